@@ -183,7 +183,7 @@ public class BubbleObjectController : MonoBehaviour
                         multiply = 10;
                     }
                 }
-                if (FruitManager.CurrentFruitManager.Fruits[fruitindex].FruitType != BubbleObjectType.Food)
+                if (FruitManager.CurrentFruitManager.Fruits[fruitindex].FruitType != FruitManager.FRUITTYPE)
                 {
                     size = 1;
                     multiply = 1;

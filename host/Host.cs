@@ -1,0 +1,146 @@
+// The host's commands (DESIGN.md): load, frames, click, type, axis, button, touch, send, platform, show, eval.
+using System;
+using System.Collections;
+using System.Globalization;
+using System.IO;
+using System.Reflection;
+using System.Text;
+using UnityEngine;
+
+namespace CamaleonteHost
+{
+	public class Host
+	{
+		/// <summary>Starts Unity's part: saved files go to dataPath (default: a "camaleonte" folder in the user's
+		/// application data), then the first scene, "intro", is loaded and its first frame runs (as after every load).</summary>
+		public void Start(string dataPath)
+		{
+			Application.persistentDataPath = dataPath ?? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "camaleonte");
+			Directory.CreateDirectory(Application.persistentDataPath);
+			Engine.Reset();
+			PhotonNetwork.Reset();
+			Engine.BuildScene = Scenes.Build;
+			Engine.SceneIndex = Scenes.Index;
+			Engine.Prefab = Scenes.Prefab;
+			Application.LoadLevel("intro");
+			Engine.Frame();
+		}
+
+		public string Run(string line)
+		{
+			string[] w = line.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
+			if (w.Length == 0 || w[0].StartsWith("#")) return "";
+			try
+			{
+				switch (w[0])
+				{
+					case "load": Application.LoadLevel(w[1]); Engine.Frame(); return "loaded " + Application.loadedLevelName;
+					case "frames": for (int i = int.Parse(w[1]); i > 0; i--) Engine.Frame(); return "";
+					case "click": return Click(w[1]);
+					case "type": Find(w[1]).GetComponent<UIInput>().value = w.Length > 2 ? w[2] : ""; return "";
+					case "axis": Input.SetAxis(w[1], float.Parse(w[2], CultureInfo.InvariantCulture)); return "";
+					case "button": Input.SetButton(w[1], w[2] == "down"); return "";
+					case "touch":
+					case "leave": return Touch(w[0], w[1], w[2]);
+					case "send": return Send(w[1], w[2]);
+					case "platform": Application.platform = (RuntimePlatform)Enum.Parse(typeof(RuntimePlatform), w[1]); return "";
+					case "show": return Show(w[1]);
+					case "eval": return w[1] + " = " + Format(Eval(w[1]));
+					default: return "unknown command: " + w[0];
+				}
+			}
+			catch (Exception e) when (e is IndexOutOfRangeException || e is FormatException || e is ArgumentException || e is NullReferenceException)
+			{
+				return "error: " + e.Message;
+			}
+		}
+
+		private static GameObject Find(string path)
+		{
+			GameObject go = GameObject.Find(path);
+			if (go == null) throw new ArgumentException(path + " not found");
+			return go;
+		}
+
+		private static string Click(string path)
+		{
+			Find(path).GetComponent<UIButton>().Click();
+			return "";
+		}
+
+		private static string Touch(string verb, string path, string other)
+		{
+			Collider c = Find(other).GetComponent<Collider>();
+			Engine.Send(Find(path), verb == "touch" ? "OnTriggerEnter" : "OnTriggerExit", c);
+			return "";
+		}
+
+		private static string Send(string path, string rest)
+		{
+			string[] w = rest.Split(' ', 2);
+			if (w.Length == 1) { Engine.Send(Find(path), w[0]); return ""; }
+			object arg = w[1];
+			int n;
+			if (int.TryParse(w[1], out n)) arg = n;
+			else if (GameObject.Find(w[1]) != null) arg = GameObject.Find(w[1]);
+			Engine.Send(Find(path), w[0], arg);
+			return "";
+		}
+
+		public static string Show(string path)
+		{
+			GameObject go = GameObject.Find(path);
+			if (go == null) return path + ": not found (or inactive)";
+			StringBuilder sb = new StringBuilder();
+			Vector3 p = go.transform.localPosition;
+			sb.Append(path + ": tag " + go.tag + ", " + (go.activeInHierarchy ? "active" : "inactive")
+				+ ", at (" + p.x + ", " + p.y + ", " + p.z + ")");
+			foreach (Component c in Engine.ComponentsOf(go))
+			{
+				if (c is Transform) continue;
+				sb.Append("\n  " + c.GetType().Name);
+				if (c is Behaviour && !((Behaviour)c).enabled) sb.Append(" (disabled)");
+				if (c is UIWidget) sb.Append(" " + ((UIWidget)c).width + "x" + ((UIWidget)c).height);
+				if (c is UILabel) sb.Append(" text \"" + ((UILabel)c).text + "\"");
+				if (c is UIInput) sb.Append(" value \"" + ((UIInput)c).value + "\"");
+			}
+			return sb.ToString();
+		}
+
+		/// <summary>A static member path such as NetworkGameController.CurrentGameInfo.score (an index as [i]).</summary>
+		public static object Eval(string expr)
+		{
+			string[] parts = expr.Split('.');
+			object v = null;
+			Type t = Scenes.Script(parts[0]);
+			for (int i = 1; i < parts.Length; i++)
+			{
+				string name = parts[i];
+				int index = -1;
+				int b = name.IndexOf('[');
+				if (b > 0) { index = int.Parse(name.Substring(b + 1, name.Length - b - 2)); name = name.Substring(0, b); }
+				BindingFlags f = BindingFlags.Public | BindingFlags.NonPublic | (v == null ? BindingFlags.Static : BindingFlags.Instance);
+				FieldInfo fi = t.GetField(name, f);
+				PropertyInfo pi = fi == null ? t.GetProperty(name, f) : null;
+				if (fi == null && pi == null) throw new ArgumentException(t.Name + " has no " + name);
+				v = fi != null ? fi.GetValue(v) : pi.GetValue(v);
+				if (index >= 0) v = ((IList)v)[index];
+				if (v == null) return null;
+				t = v.GetType();
+			}
+			return v;
+		}
+
+		private static string Format(object v)
+		{
+			if (v == null) return "null";
+			if (v is IList && !(v is string))
+			{
+				StringBuilder sb = new StringBuilder("[");
+				foreach (object e in (IList)v) sb.Append((sb.Length > 1 ? ", " : "") + e);
+				return sb + "]";
+			}
+			return Convert.ToString(v, CultureInfo.InvariantCulture);
+		}
+	}
+}

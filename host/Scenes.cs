@@ -1,0 +1,65 @@
+// What the absent Unity scenes and prefabs would hold: their root objects, tags and scripts (DESIGN.md).
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+
+namespace CamaleonteHost
+{
+	public static class Scenes
+	{
+		private static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>
+		{
+			{ "intro", () => Root("GUIIntro", null, "GUIResizer", "GUIManagerIntro") },
+			{ "main", () => { } },
+		};
+
+		private static readonly Dictionary<string, string[]> prefabs = new Dictionary<string, string[]>
+		{
+		};
+
+		/// <summary>A script (or plug-in component) type by its class name.</summary>
+		public static Type Script(string name)
+		{
+			foreach (Assembly a in new[] { typeof(GUIResizer).Assembly, typeof(UIWidget).Assembly, typeof(GameObject).Assembly })
+			{
+				Type t = a.GetType(name) ?? a.GetType("UnityEngine." + name);
+				if (t != null) return t;
+			}
+			throw new ArgumentException("no script " + name);
+		}
+
+		public static GameObject Root(string name, string tag, params string[] scripts)
+		{
+			return Engine.Root(name, tag, Array.ConvertAll(scripts, Script));
+		}
+
+		/// <summary>Build indices: intro 0, main 1, "world" + LevelManager.LevelToString(n) is n + 2.</summary>
+		public static int Index(string name)
+		{
+			if (name == "intro") return 0;
+			if (name == "main") return 1;
+			MethodInfo levelToString = Script("LevelManager").GetMethod("LevelToString");
+			int n = 0;
+			for (string l; (l = (string)levelToString.Invoke(null, new object[] { n })) != "xxxx"; n++)
+				if (name == "world" + l) return n + 2;
+			return n + 2;
+		}
+
+		public static void Build(string name)
+		{
+			Action build;
+			if (scenes.TryGetValue(name, out build)) build();
+			else UnityEngine.Debug.LogError("Scene " + name + " is not in the host");
+		}
+
+		public static GameObject Prefab(string path)
+		{
+			string[] spec;
+			if (!prefabs.TryGetValue(path, out spec)) return null;
+			GameObject go = null;
+			Engine.Build(true, () => go = Root(path, spec[0], spec[1..]));
+			return go;
+		}
+	}
+}

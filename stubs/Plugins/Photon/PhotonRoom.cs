@@ -1,0 +1,152 @@
+// Stand-in for Photon PUN classic's room and player types: Hashtable, PhotonPlayer, RoomInfo, Room, RoomOptions, TypedLobby, AuthenticationValues.
+using System.Collections.Generic;
+using ExitGames.Client.Photon;
+
+namespace ExitGames.Client.Photon
+{
+	/// <summary>Photon's property table: a missing key reads as null.</summary>
+	public class Hashtable : Dictionary<object, object>
+	{
+		public Hashtable() { }
+		public Hashtable(int size) : base(size) { }
+
+		public new object this[object key]
+		{
+			get { object v; return key != null && TryGetValue(key, out v) ? v : null; }
+			set { base[key] = value; }
+		}
+	}
+}
+
+public enum CustomAuthenticationType : byte { Custom = 0, Steam = 1, Facebook = 2, None = byte.MaxValue }
+
+/// <summary>What the client shows the cloud when it connects. The stand-in cloud accepts everyone.</summary>
+public class AuthenticationValues
+{
+	public CustomAuthenticationType AuthType = CustomAuthenticationType.None;
+	public string AuthGetParameters = string.Empty;
+
+	public void AddAuthParameter(string key, string value)
+	{
+		string pair = System.Uri.EscapeDataString(key) + "=" + System.Uri.EscapeDataString(value ?? string.Empty);
+		AuthGetParameters = string.IsNullOrEmpty(AuthGetParameters) ? pair : AuthGetParameters + "&" + pair;
+	}
+
+	public override string ToString() { return "AuthenticationValues " + AuthType + " " + AuthGetParameters; }
+}
+
+/// <summary>A player. This process's own player is PhotonNetwork.player; its ID is its number in the room (-1 outside one).</summary>
+public class PhotonPlayer
+{
+	private readonly bool mLocal;
+	private string mName = string.Empty;
+	private readonly Hashtable mProperties = new Hashtable();
+	internal int mID = -1;
+
+	public PhotonPlayer(bool isLocal, int actorID, string name)
+	{
+		mLocal = isLocal;
+		mID = actorID;
+		mName = name ?? string.Empty;
+	}
+
+	public int ID { get { return mID; } }
+	public string name { get { return mName; } set { mName = value ?? string.Empty; } }
+	public bool isLocal { get { return mLocal; } }
+	public bool isMasterClient { get { return PhotonNetwork.masterClient == this; } }
+	public Hashtable customProperties { get { return mProperties; } }
+
+	public override string ToString() { return "#" + mID.ToString("00") + " '" + mName + "'"; }
+}
+
+/// <summary>What a room tells the lobby: the room list's entries.</summary>
+public class RoomInfo
+{
+	internal string mName;
+	internal int mMaxPlayers;
+	internal bool mOpen = true;
+	internal bool mVisible = true;
+	internal Hashtable mProperties = new Hashtable();
+	private int mListedPlayers;
+
+	internal RoomInfo(string roomName) { mName = roomName; }
+
+	public string name { get { return mName; } }
+	public virtual int playerCount { get { return mListedPlayers; } }
+	public int maxPlayers { get { return mMaxPlayers; } }
+	public bool open { get { return mOpen; } }
+	public bool visible { get { return mVisible; } }
+	public Hashtable customProperties { get { return mProperties; } }
+
+	/// <summary>The lobby's copy of a room: only the properties listed in the lobby.</summary>
+	internal static RoomInfo Listing(Room r)
+	{
+		RoomInfo info = new RoomInfo(r.mName);
+		info.mMaxPlayers = r.mMaxPlayers;
+		info.mOpen = r.mOpen;
+		info.mVisible = r.mVisible;
+		info.mListedPlayers = r.playerCount;
+		if (r.lobbyProperties != null)
+			foreach (string key in r.lobbyProperties)
+				if (key != null && r.mProperties.ContainsKey(key)) info.mProperties[key] = r.mProperties[key];
+		return info;
+	}
+
+	public override string ToString()
+	{
+		return "Room: '" + mName + "' " + (mVisible ? "visible" : "hidden") + "," + (mOpen ? "open" : "closed") + " " + playerCount + "/" + mMaxPlayers;
+	}
+}
+
+/// <summary>A room of the stand-in cloud (or the offline room), the one PhotonNetwork.room gives while in it.</summary>
+public class Room : RoomInfo
+{
+	internal readonly List<PhotonPlayer> players = new List<PhotonPlayer>();
+	internal string[] lobbyProperties = new string[0];
+	internal int lastActor;
+	internal int masterID = -1;
+
+	internal Room(string roomName, RoomOptions options) : base(roomName)
+	{
+		if (options == null) return;
+		mOpen = options.isOpen;
+		mVisible = options.isVisible;
+		mMaxPlayers = options.maxPlayers;
+		if (options.customRoomProperties != null)
+			foreach (KeyValuePair<object, object> kv in options.customRoomProperties) mProperties[kv.Key] = kv.Value;
+		if (options.customRoomPropertiesForLobby != null) lobbyProperties = (string[])options.customRoomPropertiesForLobby.Clone();
+	}
+
+	public override int playerCount { get { return players.Count; } }
+	public new int maxPlayers { get { return mMaxPlayers; } set { mMaxPlayers = value; } }
+	public new bool open { get { return mOpen; } set { mOpen = value; } }
+	public new bool visible { get { return mVisible; } set { mVisible = value; } }
+
+	/// <summary>Sets (null removes) the given room properties.</summary>
+	public void SetCustomProperties(Hashtable propertiesToSet)
+	{
+		if (propertiesToSet == null) return;
+		foreach (KeyValuePair<object, object> kv in propertiesToSet)
+		{
+			if (kv.Value == null) mProperties.Remove(kv.Key);
+			else mProperties[kv.Key] = kv.Value;
+		}
+	}
+}
+
+/// <summary>How a new room is made.</summary>
+public class RoomOptions
+{
+	public bool isVisible = true;
+	public bool isOpen = true;
+	public int maxPlayers;
+	public Hashtable customRoomProperties;
+	public string[] customRoomPropertiesForLobby = new string[0];
+}
+
+/// <summary>A lobby of the cloud; the stand-in has only the default one.</summary>
+public class TypedLobby
+{
+	public static readonly TypedLobby Default = new TypedLobby();
+	public string name = string.Empty;
+}

@@ -1,0 +1,63 @@
+// Stand-in for Photon PUN classic's PhotonView: a networked object's id, owner, instantiation data and RPCs.
+using UnityEngine;
+
+public class PhotonView : Photon.MonoBehaviour
+{
+	public ViewSynchronization synchronization;
+
+	// Set on the prefab just before PhotonNetwork.Instantiate clones it, so that the clone has them before its Awake.
+	[SerializeField] private int mViewID;
+	[SerializeField] private bool mInstantiated;
+	[SerializeField] private object[] mInstantiationData;
+	[SerializeField] private PhotonPlayer mOwner;
+
+	/// <summary>The view's network id: a scene view gets one of 1..999 on first use, an instantiated one 1001 and up.</summary>
+	public int viewID
+	{
+		get
+		{
+			if (mViewID == 0 && !mInstantiated) mViewID = PhotonNetwork.AllocateSceneViewID();
+			return mViewID;
+		}
+		set { mViewID = value; }
+	}
+
+	/// <summary>Views made by PhotonNetwork.Instantiate are this player's; scene views belong to the master client.</summary>
+	public bool isMine { get { return mInstantiated ? true : PhotonNetwork.isMasterClient; } }
+
+	/// <summary>The player who instantiated it (null for a scene view).</summary>
+	public PhotonPlayer owner { get { return mInstantiated ? mOwner : null; } }
+
+	public bool isSceneView { get { return !mInstantiated; } }
+
+	/// <summary>The data given to PhotonNetwork.Instantiate (null for a scene view).</summary>
+	public object[] instantiationData { get { return mInstantiationData; } set { mInstantiationData = value; } }
+
+	public void RPC(string methodName, PhotonTargets target, params object[] parameters)
+	{
+		PhotonNetwork.RPC(this, methodName, target, false, parameters);
+	}
+
+	internal bool instantiated { get { return mInstantiated; } }
+
+	internal void Prepare(int id, PhotonPlayer player, object[] data)
+	{
+		mViewID = id;
+		mInstantiated = true;
+		mOwner = player;
+		mInstantiationData = data;
+	}
+
+	internal void Unprepare()
+	{
+		mViewID = 0;
+		mInstantiated = false;
+		mOwner = null;
+		mInstantiationData = null;
+	}
+
+	public override string ToString()
+	{
+		return string.Format("View ({0}) {1}{2}", mViewID, gameObject != null ? gameObject.name : "GO==null", isSceneView ? " (scene)" : "");
+	}
+}
