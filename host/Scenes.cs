@@ -6,17 +6,17 @@ using UnityEngine;
 
 namespace CamaleonteHost
 {
-	public static class Scenes
+	public static partial class Scenes
 	{
+		// each scene's part of the host is in its own file (MainScene.cs, WorldScene.cs, ...)
 		private static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>
 		{
 			{ "intro", () => Root("GUIIntro", null, "GUIResizer", "GUIManagerIntro") },
-			{ "main", () => { } },
+			{ "main", MainMenu },
 		};
 
-		private static readonly Dictionary<string, string[]> prefabs = new Dictionary<string, string[]>
-		{
-		};
+		/// <summary>Prefabs by Resources path: their tag, then the scripts nothing asks for by GetComponent.</summary>
+		private static readonly Dictionary<string, string[]> prefabs = new Dictionary<string, string[]>();
 
 		/// <summary>A script (or plug-in component) type by its class name.</summary>
 		public static Type Script(string name)
@@ -50,6 +50,7 @@ namespace CamaleonteHost
 		{
 			Action build;
 			if (scenes.TryGetValue(name, out build)) build();
+			else if (name.StartsWith("world")) World(name);
 			else UnityEngine.Debug.LogError("Scene " + name + " is not in the host");
 		}
 
