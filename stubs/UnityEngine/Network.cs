@@ -1,4 +1,5 @@
-// Stand-in for Unity's WWW and WWWForm: a real HTTP POST on a background task; `yield return www` waits for the answer.
+// Stand-in for Unity's WWW and WWWForm: a real HTTP POST on a background task; `yield return www` waits for the answer
+// (the frame waits for it, at most the client's timeout, so runs do not hang on how fast the server answers).
 using System;
 using System.Collections.Generic;
 using System.Net.Http;
@@ -36,8 +37,9 @@ namespace UnityEngine
 
 	public class WWW : CustomYieldInstruction, IDisposable
 	{
-		private static readonly HttpClient client = new HttpClient();
+		private static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
 
+		private readonly Task mTask;
 		private volatile bool mDone;
 		private byte[] mBytes = new byte[0];
 		private string mError;
@@ -45,7 +47,7 @@ namespace UnityEngine
 		/// <summary>Posts form to url at once; the answer comes on a background task.</summary>
 		public WWW(string url, WWWForm form)
 		{
-			Task.Run(() => Post(url, form));
+			mTask = Task.Run(() => Post(url, form));
 		}
 
 		private async Task Post(string url, WWWForm form)
@@ -63,7 +65,7 @@ namespace UnityEngine
 		}
 
 		public bool isDone { get { return mDone; } }
-		public override bool keepWaiting { get { return !mDone; } }
+		public override bool keepWaiting { get { mTask.Wait(); return !mDone; } }
 		/// <summary>Null when the answer came back OK.</summary>
 		public string error { get { return mDone ? mError : null; } }
 		public byte[] bytes { get { return mDone ? mBytes : new byte[0]; } }

@@ -2502,7 +2502,7 @@ public class GUIManagerMenu : MonoBehaviour
     {
 		
         ClickSound.Play();
-        PhotonNetwork.Disconnect();
+        MyNetworkManager.CurrentManager.Disconnect();
         backwindow = "frmmain";
         showwindow(backwindow);
     }

@@ -92,12 +92,12 @@ public class MyNetworkManager : MonoBehaviour
 
 	void OnPhotonCreateRoomFailed(object[] codeAndMsg)
 	{
-		GUIGameManager.CurrentGuiManager.showmessage("OnPhotonCreateRoomFailed: " + DescribeError(codeAndMsg), null);
+		GUIManagerMenu.CurrentGuiManager.showmessage("OnPhotonCreateRoomFailed: " + DescribeError(codeAndMsg), null);
 	}
 
 	void OnPhotonJoinRoomFailed(object[] codeAndMsg)
 	{
-		GUIGameManager.CurrentGuiManager.showmessage("OnPhotonJoinRoomFailed: " + DescribeError(codeAndMsg), null);
+		GUIManagerMenu.CurrentGuiManager.showmessage("OnPhotonJoinRoomFailed: " + DescribeError(codeAndMsg), null);
 	}
 
 	private static string DescribeError(object[] codeAndMsg)
@@ -109,7 +109,7 @@ public class MyNetworkManager : MonoBehaviour
 
 	public void Disconnect()
 	{
-		LoggingOut = true;
+		LoggingOut = PhotonNetwork.connectionState != ConnectionState.Disconnected;
 		PhotonNetwork.Disconnect();
 	}
 }

@@ -17,13 +17,13 @@ public class UIButton : MonoBehaviour
 	// Whether the button reacts to clicks: its enabled state.
 	public bool isEnabled { get { return enabled; } set { enabled = value; } }
 
-	// A click (the host's `click PATH`): runs onClick if the button is enabled and its object
+	// A click (the host's `click PATH`): runs onClick, then the object's OnClick messages (a UIToggle's), if the button is enabled and its object
 	// active, as NGUI does; a disabled or hidden button does nothing. True if onClick ran.
 	// An exception in a callback is logged, as Unity logs it, and does not escape.
 	public bool Click()
 	{
 		if (!isEnabled || !enabled || !gameObject.activeInHierarchy) return false;
-		try { EventDelegate.Execute(onClick); }
+		try { EventDelegate.Execute(onClick); Engine.Send(gameObject, "OnClick"); }
 		catch (Exception e) { Debug.LogError("Exception: " + e.GetType().Name + ": " + e.Message + "\n" + e.StackTrace); }
 		return true;
 	}

@@ -6,4 +6,7 @@ public class UIToggle : MonoBehaviour
 	private bool mValue;
 
 	public bool value { get { return mValue; } set { mValue = value; } }
+
+	// A click on the checkbox checks or unchecks it.
+	void OnClick() { mValue = !mValue; }
 }
