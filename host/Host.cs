@@ -55,9 +55,14 @@ namespace CamaleonteHost
 			}
 		}
 
+		/// <summary>An object by path; "NAME#N" is the N-th root object so named (clones share their name).</summary>
 		private static GameObject Find(string path)
 		{
+			int n, hash = path.LastIndexOf('#');
 			GameObject go = GameObject.Find(path);
+			if (go == null && hash > 0 && int.TryParse(path.Substring(hash + 1), out n))
+				foreach (GameObject root in Engine.SceneObjects())
+					if (root.transform.parent == null && root.name == path.Substring(0, hash) && root.activeInHierarchy && --n == 0) return root;
 			if (go == null) throw new ArgumentException(path + " not found");
 			return go;
 		}

@@ -13,10 +13,13 @@ namespace CamaleonteHost
 		{
 			{ "intro", () => Root("GUIIntro", null, "GUIResizer", "GUIManagerIntro") },
 			{ "main", MainMenu },
+			{ "endtitle", EndTitle },
 		};
 
 		/// <summary>Prefabs by Resources path: their tag, then the scripts nothing asks for by GetComponent.</summary>
 		private static readonly Dictionary<string, string[]> prefabs = new Dictionary<string, string[]>();
+		/// <summary>What a prefab's Inspector sets (values of its scripts' fields), by Resources path.</summary>
+		private static readonly Dictionary<string, Action<GameObject>> prefabValues = new Dictionary<string, Action<GameObject>>();
 
 		/// <summary>A script (or plug-in component) type by its class name.</summary>
 		public static Type Script(string name)
@@ -29,9 +32,12 @@ namespace CamaleonteHost
 			throw new ArgumentException("no script " + name);
 		}
 
+		/// <summary>A script named "-Name" is there disabled (the code enables it).</summary>
 		public static GameObject Root(string name, string tag, params string[] scripts)
 		{
-			return Engine.Root(name, tag, Array.ConvertAll(scripts, Script));
+			GameObject go = Engine.Root(name, tag, Array.ConvertAll(scripts, s => Script(s.TrimStart('-'))));
+			foreach (string s in scripts) if (s.StartsWith("-")) ((Behaviour)go.GetComponent(Script(s.Substring(1)))).enabled = false;
+			return go;
 		}
 
 		/// <summary>Build indices: intro 0, main 1, "world" + LevelManager.LevelToString(n) is n + 2.</summary>
@@ -57,9 +63,11 @@ namespace CamaleonteHost
 		public static GameObject Prefab(string path)
 		{
 			string[] spec;
-			if (!prefabs.TryGetValue(path, out spec)) return null;
+			if (!prefabs.TryGetValue(path, out spec)) return EnemyPrefab(path);
 			GameObject go = null;
-			Engine.Build(true, () => go = Root(path, spec[0], spec[1..]));
+			Action<GameObject> values;
+			prefabValues.TryGetValue(path, out values);
+			Engine.Build(true, () => { go = Root(path, spec[0], spec[1..]); values?.Invoke(go); });
 			return go;
 		}
 	}

@@ -5,8 +5,66 @@ namespace CamaleonteHost
 {
 	public static partial class Scenes
 	{
+		// FruitManager's fruits: FruitStore clones them from the children of "fruitstore" named so.
+		private static readonly string[] Frutti = ("albicocca pera banana arancia pesca avocado anguria coppagelato caramella castagne"
+			+ " cocco hamburger patatine popcorn ananas ficodindia formaggio fragola fruttidibosco kiwi limone mango mela melograno"
+			+ " arachide melone miele noce papaya cappuccino uva pannocchia caffe ciliegia cioccolato conogelato corona diamante"
+			+ " leccalecca arcobaleno sveglia ombrello pupazzodineve donut ciuccio fungo quadrifoglio ferrodicavallo lettera0 lettera1"
+			+ " lettera2 lettera3 lettera4 lettera5 ghiacciolo peperoncino colla luna polipo imbuto").Split(' ');
+
+		// Templates of "specials" (SpecialObjectInfoColl.CollectObject), cloned and then activated by the code.
+		private static readonly string[] Speciali = ("vanishfruit fxfruit1 fxfruit2 fxfruit3 fxfruit4 fxfruit1marcia fxfruit2marcia"
+			+ " fxfruit3marcia fxfruit4marcia macchia1a macchia2a macchia3a macchia4a macchia1b macchia2b macchia3b macchia4b fxenemy").Split(' ');
+
+		private static void WorldPrefabs()
+		{
+			prefabs["camaleonte"] = new[] { "Player", "-CamaleontePlayerController", "CamaleonteNetworkController", "CamaleonteFXController", "-BlinkController" };
+			prefabs["moneta"] = new[] { null, "CollectCoin" };
+			prefabs["fruitzone"] = new[] { null, "FruitExplosionTrigger" };
+			prefabs["arealoader"] = new[] { "arealoader" };
+			prefabs["barattolorosso"] = new[] { null, "CollectBubbleColor" };
+			prefabs["barattoloblu"] = new[] { null, "CollectBubbleColor" };
+			prefabs["barattologiallo"] = new[] { null, "CollectBubbleColor" };
+			prefabValues["barattoloblu"] = go => go.GetComponent<CollectBubbleColor>().BubbleColor = NetworkGameController.COLOR_BLUE;
+			prefabValues["barattologiallo"] = go => go.GetComponent<CollectBubbleColor>().BubbleColor = NetworkGameController.COLOR_YELLOW;
+		}
+
 		private static void World(string name)
 		{
+			WorldPrefabs();
+			// GUIGameManager starts before NetworkGameController, which asks it for the loading screen
+			Root("GUIGame", null, "GUIResizer", "GUIGameManager");
+			Root("gamecontroller", null, "NetworkGameController", "PhotonView");
+			Root("levelmanager", null, "LevelManager", "PhotonView");
+			GameObject store = Root("fruitstore", null, "FruitStore", "EnemyStore", "PhotonView");
+			foreach (string frutto in Frutti) Child(store, frutto, false);
+			Root("fruitmanager", null, "FruitManager");
+			Root("MainCamera", "MainCamera", "Camera");
+			Root("bgmusic", null, "AudioSource");
+			Root("Directional light", null, "Light");
+			Root("vespasiano", null, "AreaWin").transform.position = new Vector3(0f, 0f, 80f);
+			GameObject specials = Root("specials", null);
+			foreach (string s in Speciali) Child(specials, s, false);
+			Child(specials, "popupfruit", true);
+			GameObject target = Child(specials, "fruittarget", true);
+			for (int i = 0; i < 12; i++)
+				Child(target, "drop" + i, true).transform.localPosition = Quaternion.Euler(0f, i * 30f, 0f) * new Vector3(0f, 0f, 1.5f + i % 3);
+			// the level's own: an object to bubble, a fall out of it, a damaging area and a tip zone
+			GameObject oggetto = Root("bubbleobject", "bubbleobject");
+			oggetto.transform.position = new Vector3(-15f, 0f, -15f);
+			Child(oggetto, "oggetto/bolla", true).AddComponent<BubbleObjectController>().BubbleObjectId = "bubbleobject";
+			Root("deadplane", "deadplane", "FallingController").transform.position = new Vector3(0f, -20f, 0f);
+			Root("areadamage", null, "AreaDamage").transform.position = new Vector3(-10f, 0f, 10f);
+			GameObject tip = Root("tipzone", "tipzone", "TipperController");
+			tip.GetComponent<TipperController>().TipToShow = "tip02";
+			tip.transform.position = new Vector3(10f, 0f, -10f);
+		}
+
+		private static GameObject Child(GameObject parent, string name, bool active)
+		{
+			GameObject go = parent.transform.Find(name).gameObject;
+			go.SetActive(active);
+			return go;
 		}
 	}
 }

@@ -886,7 +886,7 @@ public class CamaleontePlayerController : MonoBehaviour
         if (OldAngolo == -1f) {
             DiffAngolo = 0;
         }
-        DiffAngolo = Mathf.Abs(Angolo - OldAngolo);
+        else DiffAngolo = Mathf.Abs(Angolo - OldAngolo);
         float speed=Mathf.Sqrt(v * v + h * h);
         if (speed > AnimationSpeedLimit) {
             speed = AnimationSpeedLimit;

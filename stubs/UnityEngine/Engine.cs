@@ -50,14 +50,14 @@ namespace UnityEngine
 
 		/// <summary>Builds objects as a scene or a prefab does: their scripts' Inspector fields get blanks,
 		/// and a scene's scripts wake once all of it is there. A prefab (asset) is not in the scene.</summary>
-		public static void Build(bool asset, Action build)
+		public static void Build(bool asset, Action build, bool fill = true)
 		{
 			List<Component> outer = batch; bool outerAsset = batchAsset;
 			batch = new List<Component>(); batchAsset = asset;
 			List<Component> mine = batch;
 			try { build(); }
 			finally { batch = outer; batchAsset = outerAsset; }
-			foreach (Component c in mine) { c.gameObject.placeholder = true; FillInspectorFields(c); }
+			if (fill) foreach (Component c in mine) { c.gameObject.placeholder = true; FillInspectorFields(c); }
 			if (!asset) foreach (Component c in mine) Wake(c);
 		}
 
@@ -162,7 +162,7 @@ namespace UnityEngine
 						if (kv.Key is Component && !(kv.Key is Transform)) CopyFields((Component)kv.Key, (Component)kv.Value, map);
 					if (pos.HasValue) copy.transform.position = pos.Value;
 					if (rot.HasValue) copy.transform.rotation = rot.Value;
-				});
+				}, false);  // a clone has its original's fields, None ones too
 				return original is GameObject ? (Object)copy : (Object)map[original];
 			}
 			return (Object)typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(original, null);

@@ -39,6 +39,7 @@ public class BollaController : MonoBehaviour {
 			if (cm.enabled && controller.IsImblubbato && controller.IsAlive)
 			{
 				CanExplode = false;
+				NetworkGameController.CurrentGameInfo.EnemyKilled++;
 				controller.HideEnemyBeforeExplode();
 				controller.SendFXExplosion(ExplosionType, transform.position, transform.rotation);
 				controller.SendExplodeToMaster(!StandardLook, 0);

@@ -1,0 +1,18 @@
+// Scene "endtitle" (the end titles, after the boss): its root object and the script Unity would start there.
+using UnityEngine;
+
+namespace CamaleonteHost
+{
+	public static partial class Scenes
+	{
+		/// <summary>How many frames the titles' Inspector gives EndTitleController (ACH_END comes at frame 6).</summary>
+		public const int EndTitleFrames = 7;
+
+		private static void EndTitle()
+		{
+			EndTitleController titles = Root("EndTitle", null, "EndTitleController").GetComponent<EndTitleController>();
+			titles.Frames = new Sprite[EndTitleFrames];
+			for (int i = 0; i < EndTitleFrames; i++) titles.Frames[i] = (Sprite)Engine.BlankAsset(typeof(Sprite), "endtitle" + (i + 1));
+		}
+	}
+}

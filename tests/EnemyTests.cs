@@ -1,0 +1,96 @@
+using System.Linq;
+using UnityEngine;
+using CamaleonteHost;
+using Xunit;
+
+public class EnemyTests
+{
+	// story mode from the menu into world1-1 (one enemy, "granchio1", patrolling (15,0,15)-(25,0,15)), start tip closed
+	private static Game Level()
+	{
+		Game g = new Game();
+		Engine.Prefab = p => Scenes.EnemyPrefab(p) ?? Scenes.Prefab(p);
+		g.Run("click GUIIntro/sfondo\nframes 2\nclick GUIMenu/frmMain/btstorymode\nclick GUIMenu/frmSlotSelection/btstartgame\nframes 200\nclick GUIGame/frmTip/btclosetip");
+		return g;
+	}
+
+	[Fact]
+	public void EnemyWakesHurtsDodgesIsCapturedEscapesAndPopsToUnlockTheGift()
+	{
+		Game g = Level();
+		EnemyController enemy = GameObject.Find("granchio(Clone)").GetComponent<EnemyController>();
+		Assert.Equal("granchio1", enemy.EnemyId);
+		g.Run("send granchio(Clone)/nulloanimabile OnBecameVisible\nframes 50");
+		Assert.True(enemy.transform.position.x > 15.5f);
+		g.Run("touch granchio(Clone)/areadanno player1");
+		Assert.Equal(9, g.Eval("NetworkGameController.CurrentGameInfo.life"));
+		enemy.MonsterColor = 2;
+		g.Run("send player1/sparo OnParticleCollision granchio(Clone)/nulloanimabile/corpo");
+		Assert.False(enemy.IsImblubbato);
+		Assert.True(enemy.SchivataSound.isPlaying);
+		enemy.MonsterColor = 0;
+		g.Run("send player1/sparo OnParticleCollision granchio(Clone)/nulloanimabile/corpo\nframes 205");
+		Assert.False(enemy.IsImblubbato);
+		g.Run("send player1/sparo OnParticleCollision granchio(Clone)/nulloanimabile/corpo\ntouch granchio(Clone)/bolla player1\nframes 200");
+		Assert.Equal(0, g.Eval("NetworkGameController.CurrentGameController.EnemyAlive"));
+		Assert.Equal(1, g.Eval("NetworkGameController.CurrentGameInfo.EnemyKilled"));
+		Assert.Equal("0", GameObject.Find("GUIGame/frmGame/lenemy").GetComponent<UILabel>().text);
+		Assert.True(enemy == null);
+		Assert.True(GameObject.Find("vespasiano").GetComponent<AreaWin>().Regalo.activeSelf);
+		Assert.Equal(0, Engine.Errors);
+	}
+
+	[Fact]
+	public void GoalShowsTheBonusAndNextLevelStartsWithListsCleared()
+	{
+		Game g = Level();
+		NetworkGameController.CurrentGameInfo.nemiciuccisi.Add("x");
+		g.Run("touch vespasiano player1\nframes 600");
+		Assert.False(NetworkGameController.CurrentGameController.CurrentPlayerController.enabled);
+		Assert.Contains("GOAL BONUS:   500", GameObject.Find("GUIGame/frmNextLevel/lpunteggiofinale").GetComponent<UILabel>().text);
+		Assert.Equal(500L, g.Eval("NetworkGameController.CurrentGameInfo.score"));
+		g.Run("click GUIGame/frmNextLevel/btnextlevel\nframes 5");
+		Assert.Equal("world1-2", g.Eval("Application.loadedLevelName"));
+		Assert.Empty(NetworkGameController.CurrentGameInfo.nemiciuccisi);
+		Assert.Equal(0, Engine.Errors);
+	}
+
+	[Fact]
+	public void EndTitlesStepWithTheClickAndGoBackToMainAfterTheLast()
+	{
+		Game g = new Game();
+		g.Run("load endtitle");
+		EndTitleController titles = GameObject.Find("EndTitle").GetComponent<EndTitleController>();
+		g.Run("send EndTitle PrevFrame");
+		Assert.Same(titles.Frames[0], titles.Title.sprite);
+		Assert.True(titles.Click.isPlaying);
+		for (int i = 1; i < 6; i++) g.Run("send EndTitle NextFrame");
+		Assert.Equal(0, g.Eval("AchievementController.STATUS_ACH_END"));
+		g.Run("send EndTitle NextFrame");
+		Assert.Same(titles.Frames[6], titles.Title.sprite);
+		Assert.Equal(1, g.Eval("AchievementController.STATUS_ACH_END"));
+		g.Run("send EndTitle NextFrame\nframes 1");
+		Assert.Equal("main", g.Eval("Application.loadedLevelName"));
+		Assert.Equal(0, Engine.Errors);
+	}
+
+	[Fact]
+	public void CollectionsFindEnemiesAndBossCyclesById()
+	{
+		new Game();
+		EnemyInfoColl enemies = new EnemyInfoColl();
+		enemies.Add(new EnemyInfo("e1", null, null));
+		enemies.Add(new EnemyInfo("e2", null, null));
+		Assert.Equal(1, enemies.GetIndex("e2"));
+		Assert.Null(enemies["e3"]);
+		enemies.RemoveByEnemyId("e3");
+		enemies.RemoveByEnemyId("e1");
+		Assert.Equal("e2", enemies.Single().EnemyId);
+		BossConfigCollection cycles = new BossConfigCollection();
+		cycles.Init();
+		Assert.Equal(30, cycles.Count);
+		Assert.Equal(29, cycles.Search(29));
+		Assert.Equal(-1, cycles.Search(30));
+		foreach (BossConfig c in cycles) Assert.Equal(new[] { 0, 1, 2, 3, 4 }, c.IndexPosizioni.OrderBy(i => i));
+	}
+}
