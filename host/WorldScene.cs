@@ -37,12 +37,18 @@ namespace CamaleonteHost
 			Root("gamecontroller", null, "NetworkGameController", "PhotonView");
 			Root("levelmanager", null, "LevelManager", "PhotonView");
 			GameObject store = Root("fruitstore", null, "FruitStore", "EnemyStore", "PhotonView");
-			foreach (string frutto in Frutti) Child(store, frutto, false);
+			foreach (string frutto in Frutti) Frutto(Child(store, frutto, false));
 			Root("fruitmanager", null, "FruitManager");
 			Root("MainCamera", "MainCamera", "Camera");
 			Root("bgmusic", null, "AudioSource");
 			Root("Directional light", null, "Light");
-			Root("vespasiano", null, "AreaWin").transform.position = new Vector3(0f, 0f, 80f);
+			GameObject vespasiano = Root("vespasiano", null, "AreaWin");
+			vespasiano.transform.position = new Vector3(0f, 0f, 80f);
+			// its gift (AreaWin.Regalo), an object to bubble too
+			GameObject regalo = Child(vespasiano, "regalo", true);
+			regalo.tag = "bubbleobject";
+			Child(regalo, "oggetto/bolla", true).AddComponent<BubbleObjectController>().BubbleObjectId = "regalo";
+			vespasiano.GetComponent<AreaWin>().Regalo = regalo;
 			GameObject specials = Root("specials", null);
 			foreach (string s in Speciali) Child(specials, s, false);
 			Child(specials, "popupfruit", true);
@@ -58,6 +64,27 @@ namespace CamaleonteHost
 			GameObject tip = Root("tipzone", "tipzone", "TipperController");
 			tip.GetComponent<TipperController>().TipToShow = "tip02";
 			tip.transform.position = new Vector3(10f, 0f, -10f);
+		}
+
+		// CollectFruit's Inspector values on the fruits: letters, power-ups, maluses (SetDepotenziamento's cases 0..10 in this order), achievements
+		private static readonly string[] Malus = "ciuccio ombrello pupazzodineve peperoncino donut polipo sveglia luna colla imbuto fungo".Split(' ');
+		private static readonly string[] PowerUp = "quadrifoglio ferrodicavallo caramella leccalecca arcobaleno".Split(' ');
+
+		private static void Frutto(GameObject model)
+		{
+			string n = model.name;
+			model.AddComponent<AutoRotate>().enabled = false;
+			CollectFruit f = model.AddComponent<CollectFruit>();
+			f.enabled = false;
+			f.Lettera = n.StartsWith("lettera") ? 1 << (n[7] - '0') : 0;
+			f.PowerUpLuckyQuadrifoglio = n == PowerUp[0];
+			f.PowerUpLuckyFerrodicavallo = n == PowerUp[1];
+			f.PowerUpFireCoolDown = n == PowerUp[2];
+			f.PowerUpFireBubble = n == PowerUp[3];
+			f.PowerUpFireRainbow = n == PowerUp[4];
+			f.Depotenziamento = System.Array.IndexOf(Malus, n);
+			if (n == "diamante") f.Achievement_ID = "ACH_DIAMONDS";
+			else if (f.Lettera == 0 && f.Depotenziamento == -1 && System.Array.IndexOf(PowerUp, n) == -1) f.Achievement_ID = "ACH_EAT";
 		}
 
 		private static GameObject Child(GameObject parent, string name, bool active)
