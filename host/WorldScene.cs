@@ -64,6 +64,7 @@ namespace CamaleonteHost
 			GameObject tip = Root("tipzone", "tipzone", "TipperController");
 			tip.GetComponent<TipperController>().TipToShow = "tip02";
 			tip.transform.position = new Vector3(10f, 0f, -10f);
+			if (name == "world10-1") BossLevel();
 		}
 
 		// CollectFruit's Inspector values on the fruits: letters, power-ups, maluses (SetDepotenziamento's cases 0..10 in this order), achievements

@@ -55,6 +55,63 @@ public class EnemyTests
 		Assert.Equal(0, Engine.Errors);
 	}
 
+	private static int Dropped(string fruit) { return Engine.SceneObjects().Count(o => o.name == fruit + "(Clone)"); }
+	private static int Fruits() { return Engine.SceneObjects().SelectMany(Engine.ComponentsOf).OfType<CollectFruit>().Count(f => f.enabled); }
+
+	// the five parts' animation events: "FineDown" ends the rise (all up: hits count), "FineUp" the sinking (a new cycle)
+	private static void Parts(Game g, string evento)
+	{
+		foreach (string p in new[] { "polipo", "tentacolo1", "tentacolo2", "tentacolo3", "tentacolo4" }) g.Run("send " + p + " " + evento);
+	}
+
+	[Fact]
+	public void BossRisesAndSinksTakesHitsOfItsColourDropsFruitDiesAndTheGameEnds()
+	{
+		Game g = new Game();
+		StoryModeInfo slot = new GameObject("slot").AddComponent<StoryModeInfo>();
+		slot.checkfile();
+		slot.level = 58;
+		slot.Save();
+		g.Run("click GUIIntro/sfondo\nframes 2\nclick GUIMenu/frmMain/btstorymode\nclick GUIMenu/frmSlotSelection/btstartgame\nframes 200");
+		BossManager boss = NetworkGameController.CurrentGameController.CurrentBossManager;
+		SparoController sparo = GameObject.Find("player1/sparo").GetComponent<SparoController>();
+		const string hit = "send player1/sparo OnParticleCollision boss/cesso0/capsula";
+		Assert.Equal(70, boss.Life);
+		Parts(g, "FineDown");
+		g.Run(hit);
+		Assert.Equal(69, boss.Life);
+		Assert.Equal(69f / 70f, boss.TRiempimento.localScale.x);
+		g.Run("send tentacolo1 FineUp\n" + hit);
+		Assert.Equal(69, boss.Life);
+		g.Run("send tentacolo1 FineDown");
+		Parts(g, "FineUp");
+		Assert.False(boss.CanReceiveBubble);
+		int colour = boss.CurrentPolipoColor;
+		Parts(g, "FineDown");
+		sparo.LastBubbleColor = colour == 1 ? 2 : 1;
+		g.Run(hit);
+		Assert.True(colour == 0 || boss.SchivatoSound[boss.IndexPosizioni[0]].isPlaying);
+		sparo.LastBubbleColor = colour;
+		for (int i = 0; i < 6; i++) g.Run(hit);
+		Assert.Equal(colour == 0 ? 62 : 63, boss.Life);
+		Assert.Equal(BossManager.K_TESTA_DOWN_FAST, boss.Anims[0].GetInteger("status_testa"));
+		int fruits = Fruits();
+		g.Run("frames 400");
+		Assert.True(Fruits() >= fruits + BossManager.K_FRUTTA_MIN);
+		while (boss.Life > 0) g.Run(hit);
+		Assert.True(boss.IsDead);
+		// the first spout's ten diamonds and crowns down (the second's still to come)
+		g.Run("frames 710");
+		Assert.Equal(10, Dropped("diamante") + Dropped("corona"));
+		Assert.False(boss.PortaAnimator.enabled);
+		g.Run("frames 300");
+		Assert.True(boss.PortaAnimator.enabled);
+		Assert.True(boss.PioggiaStelle.activeSelf);
+		g.Run("touch endgame player1\nframes 1");
+		Assert.Equal("endtitle", g.Eval("Application.loadedLevelName"));
+		Assert.Equal(0, Engine.Errors);
+	}
+
 	[Fact]
 	public void EndTitlesStepWithTheClickAndGoBackToMainAfterTheLast()
 	{
