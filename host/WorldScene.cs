@@ -34,8 +34,9 @@ namespace CamaleonteHost
 			WorldPrefabs();
 			// GUIGameManager starts before NetworkGameController, which asks it for the loading screen
 			Root("GUIGame", null, "GUIResizer", "GUIGameManager");
-			Root("gamecontroller", null, "NetworkGameController", "PhotonView");
+			// LevelManager starts before NetworkGameController, which asks it (online) to have the others load the level
 			Root("levelmanager", null, "LevelManager", "PhotonView");
+			Root("gamecontroller", null, "NetworkGameController", "PhotonView");
 			GameObject store = Root("fruitstore", null, "FruitStore", "EnemyStore", "PhotonView");
 			foreach (string frutto in Frutti) Frutto(Child(store, frutto, false));
 			Root("fruitmanager", null, "FruitManager");

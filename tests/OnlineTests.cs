@@ -83,6 +83,12 @@ public class OnlineTests : IDisposable
 		Assert.Equal(0, Engine.Errors);
 		g.Run("click GUIMenu/frmWaitRoom/btstartnetworkgame\nframes 1");
 		Assert.Equal("world1-3", Application.loadedLevelName);
+		// online, the next level posts the score first and shows the server's error on the game's screen
+		OnlineAccountController.currentid_session = "expired";
+		NetworkGameController.CurrentGameController.BTNextLevel_OnClick();
+		g.Run("frames 2");
+		Assert.Contains("Error Id", GameObject.Find("GUIGame/frmDialogSingleMessage/lmessage").GetComponent<UILabel>().text);
+		Assert.Equal(0, Engine.Errors);
 	}
 
 	[Fact]

@@ -1350,13 +1350,13 @@ public class NetworkGameController : MonoBehaviour
 		WWW www = new WWW (url, form);
 		yield return www;
 		if (!string.IsNullOrEmpty (www.error)) {
-			GUIManagerMenu.CurrentGuiManager.showmessage ("Error during connection to server", null);
+			GUIGameManager.CurrentGuiManager.showmessage ("Error during connection to server", null);
 		} else {
 			JSONObject _jo = JSONObject.Parse (www.text);
 			if (_jo.GetNumber ("result") == 0) {
 				ProcedeToNextLevel();
 			} else {
-				GUIManagerMenu.CurrentGuiManager.showmessage ("Error Id: " + _jo.GetNumber ("result").ToString () + "\r\n" + _jo.GetString ("error"), null);
+				GUIGameManager.CurrentGuiManager.showmessage ("Error Id: " + _jo.GetNumber ("result").ToString () + "\r\n" + _jo.GetString ("error"), null);
 			}
 		}
 	}

@@ -244,7 +244,7 @@ public class LevelManager : MonoBehaviour
 		yield return result;
 		if (!string.IsNullOrEmpty(result.error))
 		{
-			GUIManagerMenu.CurrentGuiManager.showmessage("Error during connection to server", null);
+			GUIGameManager.CurrentGuiManager.showmessage("Error during connection to server", null);
 		}
 		else
 		{
@@ -258,7 +258,7 @@ public class LevelManager : MonoBehaviour
 			}
 			else
 			{			
-				GUIManagerMenu.CurrentGuiManager.showmessage("Error Id: "+jsonObject.GetNumber("result")+"\r\n"+jsonObject.GetString("error"), null);
+				GUIGameManager.CurrentGuiManager.showmessage("Error Id: "+jsonObject.GetNumber("result")+"\r\n"+jsonObject.GetString("error"), null);
 			}
 		}
 	}
