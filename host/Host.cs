@@ -15,7 +15,7 @@ namespace CamaleonteHost
 		/// application data), then the first scene, "intro", is loaded and its first frame runs (as after every load).</summary>
 		public void Start(string dataPath)
 		{
-			Application.persistentDataPath = dataPath ?? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "camaleonte");
+			Application.persistentDataPath = dataPath ?? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData, Environment.SpecialFolderOption.Create), "camaleonte");
 			Directory.CreateDirectory(Application.persistentDataPath);
 			Engine.Reset();
 			PhotonNetwork.Reset();
