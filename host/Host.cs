@@ -104,7 +104,7 @@ namespace CamaleonteHost
 			{
 				if (c is Transform) continue;
 				sb.Append("\n  " + c.GetType().Name);
-				if (c is Behaviour && !((Behaviour)c).enabled) sb.Append(" (disabled)");
+				if ((c is Behaviour && !((Behaviour)c).enabled) || (c is Renderer && !((Renderer)c).enabled)) sb.Append(" (disabled)");
 				if (c is UIWidget) sb.Append(" " + ((UIWidget)c).width + "x" + ((UIWidget)c).height);
 				if (c is UILabel) sb.Append(" text \"" + ((UILabel)c).text + "\"");
 				if (c is UIInput) sb.Append(" value \"" + ((UIInput)c).value + "\"");

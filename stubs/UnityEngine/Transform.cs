@@ -92,6 +92,7 @@ namespace UnityEngine
 		public Transform Find(string path)
 		{
 			Transform t = this;
+			if (path.Length == 0) return t;
 			foreach (string part in path.Split('/'))
 			{
 				Transform next = null;
