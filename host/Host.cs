@@ -108,6 +108,11 @@ namespace CamaleonteHost
 				if (c is UIWidget) sb.Append(" " + ((UIWidget)c).width + "x" + ((UIWidget)c).height);
 				if (c is UILabel) sb.Append(" text \"" + ((UILabel)c).text + "\"");
 				if (c is UIInput) sb.Append(" value \"" + ((UIInput)c).value + "\"");
+				if (c is AudioSource && ((AudioSource)c).isPlaying) sb.Append(" playing");
+				if (c is MonoBehaviour)	// the sounds its Inspector set that are playing
+					foreach (FieldInfo f in c.GetType().GetFields())
+						foreach (object a in f.GetValue(c) is AudioSource[] ? (AudioSource[])f.GetValue(c) : new[] { f.GetValue(c) })
+							if (a is AudioSource && ((AudioSource)a).isPlaying) sb.Append(" " + f.Name + " playing");
 			}
 			return sb.ToString();
 		}

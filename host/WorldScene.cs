@@ -65,6 +65,18 @@ namespace CamaleonteHost
 			GameObject tip = Root("tipzone", "tipzone", "TipperController");
 			tip.GetComponent<TipperController>().TipToShow = "tip02";
 			tip.transform.position = new Vector3(10f, 0f, -10f);
+			// a moving platform (collected by its tag) and the level's sounds
+			GameObject piattaforma = Root("piattaforma", "platform", "MobilePlatformController", "PlatformInfo", "BoxCollider");
+			piattaforma.GetComponent<PlatformInfo>().PlatformId = "p1";
+			piattaforma.transform.position = new Vector3(20f, -0.5f, 2f);
+			Root("cascata", null, "LoopingSoundController");
+			GameObject pestone = Root("pestone", null, "StompSoundController");	// a stomper that falls on the floor
+			pestone.transform.position = new Vector3(0f, 0.5f, 20f);
+			pestone.GetComponent<StompSoundController>().RayDirection = Vector3.down;
+			Root("masso", null, "FallingRockSoundController").transform.position = new Vector3(5f, 3f, 20f);
+			SoundStationController[] stazioni = new SoundStationController[3];
+			for (int i = 0; i < stazioni.Length; i++) stazioni[i] = Root("station" + i, null, "SoundStationController").GetComponent<SoundStationController>();
+			Root("soundcentral", null, "SoundCentralStationController").GetComponent<SoundCentralStationController>().Stations = stazioni;
 			if (name == "world10-1") BossLevel();
 		}
 

@@ -92,8 +92,7 @@ public class ComponentTests
 		Game g = new Game();
 		g.Run("click GUIIntro/sfondo\nframes 2\nclick GUIMenu/frmMain/btstorymode\nclick GUIMenu/frmSlotSelection/btstartgame\nframes 10");
 		GameObject chameleon = GameObject.Find("player1");
-		GameObject platform = Make("piattaforma", "platform", "MobilePlatformController", "PlatformInfo", "BoxCollider");
-		platform.GetComponent<PlatformInfo>().PlatformId = "p1";
+		GameObject platform = GameObject.Find("piattaforma");
 		Vector3 start = chameleon.transform.position;
 		platform.transform.position = start + new Vector3(0f, -0.5f, 0f); // its top level with the floor, under the chameleon
 		g.Run("frames 1");
