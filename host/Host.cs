@@ -26,7 +26,16 @@ namespace CamaleonteHost
 			Engine.Frame();
 		}
 
+		/// <summary>Runs a command; says when a scene was loaded during it.</summary>
 		public string Run(string line)
+		{
+			string scene = Application.loadedLevelName;
+			string output = Command(line);
+			if (Application.loadedLevelName != scene) output += (output.Length > 0 ? "\n" : "") + "scene " + Application.loadedLevelName + " loaded";
+			return output;
+		}
+
+		private string Command(string line)
 		{
 			string[] w = line.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
 			if (w.Length == 0 || w[0].StartsWith("#")) return "";
@@ -34,7 +43,7 @@ namespace CamaleonteHost
 			{
 				switch (w[0])
 				{
-					case "load": Application.LoadLevel(w[1]); Engine.Frame(); return "loaded " + Application.loadedLevelName;
+					case "load": Application.LoadLevel(w[1]); Engine.Frame(); return "";
 					case "frames": for (int i = int.Parse(w[1]); i > 0; i--) Engine.Frame(); return "";
 					case "click": return Click(w[1]);
 					case "type": Find(w[1]).GetComponent<UIInput>().value = w.Length > 2 ? w[2] : ""; return "";
