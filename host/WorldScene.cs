@@ -36,7 +36,9 @@ namespace CamaleonteHost
 			Root("GUIGame", null, "GUIResizer", "GUIGameManager");
 			// LevelManager starts before NetworkGameController, which asks it (online) to have the others load the level
 			Root("levelmanager", null, "LevelManager", "PhotonView");
-			Root("gamecontroller", null, "NetworkGameController", "PhotonView");
+			NetworkGameController controller = Root("gamecontroller", null, "NetworkGameController", "PhotonView").GetComponent<NetworkGameController>();
+			Engine.None(controller, "CurrentBossManager");	// the boss level finds its own
+			controller.CanFireEnemy = name == "world1-2";	// the level whose enemies fire
 			GameObject store = Root("fruitstore", null, "FruitStore", "EnemyStore", "PhotonView");
 			foreach (string frutto in Frutti) Frutto(Child(store, frutto, false));
 			Root("fruitmanager", null, "FruitManager");

@@ -1,6 +1,5 @@
 using System.Linq;
 using UnityEngine;
-using CamaleonteHost;
 using Xunit;
 
 public class EnemyTests
@@ -9,7 +8,6 @@ public class EnemyTests
 	private static Game Level()
 	{
 		Game g = new Game();
-		Engine.Prefab = p => Scenes.EnemyPrefab(p) ?? Scenes.Prefab(p);
 		g.Run("click GUIIntro/sfondo\nframes 2\nclick GUIMenu/frmMain/btstorymode\nclick GUIMenu/frmSlotSelection/btstartgame\nframes 200\nclick GUIGame/frmTip/btclosetip");
 		return g;
 	}
@@ -37,6 +35,25 @@ public class EnemyTests
 		Assert.Equal("0", GameObject.Find("GUIGame/frmGame/lenemy").GetComponent<UILabel>().text);
 		Assert.True(enemy == null);
 		Assert.True(GameObject.Find("vespasiano").GetComponent<AreaWin>().Regalo.activeSelf);
+		Assert.Equal(0, Engine.Errors);
+	}
+
+	[Fact]
+	public void EnemySpotsThePlayerInRangeChasesAndFires()
+	{
+		Game g = Level();
+		EnemyController enemy = GameObject.Find("granchio(Clone)").GetComponent<EnemyController>();
+		enemy.CanFire = true;	// as on a level whose NetworkGameController has CanFireEnemy set
+		GameObject.Find("player1").transform.position = new Vector3(15f, 0f, 5f);
+		g.Run("send granchio(Clone)/nulloanimabile OnBecameVisible\nframes 260");
+		Assert.Equal("player1", enemy.TrackingPlayer.name);
+		Assert.True(enemy.transform.position.z < 7f);
+		Assert.Equal(1, GameObject.Find("granchio(Clone)/sparonemico").GetComponent<ParticleSystem>().emitted);
+		g.Run("send granchio(Clone)/sparonemico OnParticleCollision player1");
+		Assert.Equal(9, g.Eval("NetworkGameController.CurrentGameInfo.life"));
+		GameObject.Find("player1").transform.position = new Vector3(15f, 0f, 40f);
+		g.Run("frames 1");
+		Assert.Null(enemy.TrackingPlayer);
 		Assert.Equal(0, Engine.Errors);
 	}
 

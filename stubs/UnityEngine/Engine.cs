@@ -99,13 +99,17 @@ namespace UnityEngine
 				if (t.gameObject.activeSelf) ActiveChanged(t.gameObject, nowActive);
 		}
 
+		private static readonly List<KeyValuePair<Component, string>> none = new List<KeyValuePair<Component, string>>();
+		/// <summary>The host says that a script's Inspector leaves this field None (no blank is made for it).</summary>
+		public static void None(Component c, string field) { none.Add(new KeyValuePair<Component, string>(c, field)); }
+
 		// Inspector-set fields of engine-object types are blank placeholders; an array gets one element.
 		public static void FillInspectorFields(Component c)
 		{
 			if (!(c is MonoBehaviour)) return;
 			foreach (FieldInfo f in SerializedFields(c.GetType()))
 			{
-				if (f.GetValue(c) != null) continue;
+				if (f.GetValue(c) != null || none.Remove(new KeyValuePair<Component, string>(c, f.Name))) continue;
 				Type ft = f.FieldType;
 				if (ft.IsArray && typeof(Object).IsAssignableFrom(ft.GetElementType()))
 				{
