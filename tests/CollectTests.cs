@@ -5,14 +5,6 @@ using Xunit;
 public class CollectTests
 {
 	// Story mode, slot a, level 1-1 (offline), through the menu.
-	private static Game Level()
-	{
-		Game g = new Game();
-		g.Run("click GUIIntro/sfondo\nframes 2\nclick GUIMenu/frmMain/btstorymode\nframes 2\nclick GUIMenu/frmSlotSelection/btslota\nframes 2"
-			+ "\nclick GUIMenu/frmSlotSelection/btstartgame\nframes 160\nclick GUIGame/frmTip/btclosetip\nframes 1");
-		return g;
-	}
-
 	private static GameInfo Info { get { return NetworkGameController.CurrentGameInfo; } }
 	private static SpecialObjectInfoColl Dropped(Game g) { return (SpecialObjectInfoColl)g.Eval("NetworkGameController.CurrentGameController.CurrentFruitStore.ActiveFruits"); }
 	private static string Popup() { return GameObject.Find("GUIGame").GetComponentsInChildren<HUDText>().Last().lastText; }
@@ -30,7 +22,7 @@ public class CollectTests
 	[Fact]
 	public void CoinsCountAndTheSixthGivesALife()
 	{
-		Game g = Level();
+		Game g = Game.InLevel();
 		Info.coin = 5;
 		int life = Info.life;
 		GameObject coin = GameObject.Find("moneta(Clone)");
@@ -48,7 +40,7 @@ public class CollectTests
 	[Fact]
 	public void AFruitZoneDropsFruitThatScoresOrVanishes()
 	{
-		Game g = Level();
+		Game g = Game.InLevel();
 		g.Run("touch fruitzone(Clone) player1\nframes 130");
 		Assert.Equal("zona1", Info.zonefruttaesplose.Single());
 		Assert.InRange(Dropped(g).Count, 5, 8);
@@ -68,7 +60,7 @@ public class CollectTests
 	[Fact]
 	public void LettersPowerUpsAndMalusesTakeEffect()
 	{
-		Game g = Level();
+		Game g = Game.InLevel();
 		int eaten = AchievementController.COUNTER_GOAL_EAT;
 		Eat(g, "mela", 5);
 		Assert.Equal("+5", Popup());
@@ -96,7 +88,7 @@ public class CollectTests
 	[Fact]
 	public void ABubbledObjectBurstsIntoFruitAndThePotsColourTheBubbles()
 	{
-		Game g = Level();
+		Game g = Game.InLevel();
 		BubbleObjectController b = GameObject.Find("bubbleobject/oggetto/bolla").GetComponent<BubbleObjectController>();
 		Assert.Equal(25, GameObject.Find("vespasiano").GetComponent<AreaWin>().Regalo.GetComponentInChildren<BubbleObjectController>(true).FruitDrops);
 		g.Run("send player1/sparo OnParticleCollision bubbleobject\nframes 1");
@@ -122,7 +114,7 @@ public class CollectTests
 	[Fact]
 	public void FruitDrawsFollowProbabilitiesAndFilters()
 	{
-		Game g = Level();
+		Game g = Game.InLevel();
 		FruitManager m = FruitManager.CurrentFruitManager;
 		for (int i = 1; i < m.Fruits.Length; i++)
 		{

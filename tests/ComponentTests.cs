@@ -25,28 +25,20 @@ public class ComponentTests
 	[Fact]
 	public void SoundsPlayWhileVisibleAndStationsOnSignal()
 	{
-		Game g = new Game();
-		AudioSource loop = Make("loop", null, "LoopingSoundController").GetComponent<LoopingSoundController>().LoopSound;
-		GameObject stomp = Make("stomp", null, "StompSoundController"), rock = Make("rock", null, "FallingRockSoundController");
-		Make("wall", null, "BoxCollider").transform.position = new Vector3(0f, 5f, -1.5f);
-		stomp.transform.position = new Vector3(0f, 5f, 0f);
-		rock.transform.position = new Vector3(0f, 8f, 0f);
-		g.Run("frames 1\nsend loop OnBecameVisible\nsend stomp OnBecameVisible\nsend rock OnBecameVisible\nframes 1");
-		AudioSource stompSound = stomp.GetComponent<StompSoundController>().StompSound, rockSound = rock.GetComponent<FallingRockSoundController>().StompSound;
-		Assert.True(loop.isPlaying && stompSound.isPlaying);
-		Assert.False(rockSound.isPlaying); // the floor is beyond its ray
-		rock.transform.position = new Vector3(0f, 3f, 0f);
-		g.Run("send loop OnBecameInvisible\nframes 1");
-		Assert.True(rockSound.isPlaying);
-		Assert.False(loop.isPlaying);
-
-		SoundStationController[] st = new SoundStationController[3];
-		for (int i = 0; i < 3; i++) st[i] = Make("station" + i, null, "SoundStationController").GetComponent<SoundStationController>();
-		Make("central", null, "SoundCentralStationController").GetComponent<SoundCentralStationController>().Stations = st;
-		g.Run("send station1 OnBecameInvisible\nsend central SendSoundSignal 0,2");
-		Assert.True(st[0].StationSound[0].isPlaying && st[2].StationSound[0].isPlaying);
-		g.Run("send central SendSoundSignalToAll");
-		Assert.False(st[1].StationSound[0].isPlaying);
+		Game g = Game.InLevel();
+		Func<string, bool> playing = path => g.Run("show " + path).Contains(" playing");
+		GameObject.Find("masso").transform.position = new Vector3(5f, 8f, 20f);
+		g.Run("send cascata OnBecameVisible\nsend pestone OnBecameVisible\nsend masso OnBecameVisible\nframes 1");
+		Assert.True(playing("cascata") && playing("pestone"));
+		Assert.False(playing("masso"));	// the floor is beyond its ray
+		GameObject.Find("masso").transform.position = new Vector3(5f, 3f, 20f);
+		g.Run("send cascata OnBecameInvisible\nframes 1");
+		Assert.True(playing("masso"));
+		Assert.False(playing("cascata"));
+		g.Run("send station1 OnBecameInvisible\nsend soundcentral SendSoundSignal 0,2");
+		Assert.True(playing("station0") && playing("station2"));
+		g.Run("send soundcentral SendSoundSignalToAll");
+		Assert.False(playing("station1"));
 		Assert.Equal(0, Engine.Errors);
 	}
 
@@ -89,8 +81,7 @@ public class ComponentTests
 	[Fact]
 	public void ChameleonMountsThePlatformUnderItAndIsCarried()
 	{
-		Game g = new Game();
-		g.Run("click GUIIntro/sfondo\nframes 2\nclick GUIMenu/frmMain/btstorymode\nclick GUIMenu/frmSlotSelection/btstartgame\nframes 10");
+		Game g = Game.InLevel();
 		GameObject chameleon = GameObject.Find("player1");
 		GameObject platform = GameObject.Find("piattaforma");
 		Vector3 start = chameleon.transform.position;

@@ -5,17 +5,10 @@ using Xunit;
 public class EnemyTests
 {
 	// story mode from the menu into world1-1 (one enemy, "granchio1", patrolling (15,0,15)-(25,0,15)), start tip closed
-	private static Game Level()
-	{
-		Game g = new Game();
-		g.Run("click GUIIntro/sfondo\nframes 2\nclick GUIMenu/frmMain/btstorymode\nclick GUIMenu/frmSlotSelection/btstartgame\nframes 200\nclick GUIGame/frmTip/btclosetip");
-		return g;
-	}
-
 	[Fact]
 	public void EnemyWakesHurtsDodgesIsCapturedEscapesAndPopsToUnlockTheGift()
 	{
-		Game g = Level();
+		Game g = Game.InLevel();
 		EnemyController enemy = GameObject.Find("granchio(Clone)").GetComponent<EnemyController>();
 		Assert.Equal("granchio1", enemy.EnemyId);
 		g.Run("send granchio(Clone)/nulloanimabile OnBecameVisible\nframes 50");
@@ -41,7 +34,7 @@ public class EnemyTests
 	[Fact]
 	public void EnemySpotsThePlayerInRangeChasesAndFires()
 	{
-		Game g = Level();
+		Game g = Game.InLevel();
 		EnemyController enemy = GameObject.Find("granchio(Clone)").GetComponent<EnemyController>();
 		enemy.CanFire = true;	// as on a level whose NetworkGameController has CanFireEnemy set
 		GameObject.Find("player1").transform.position = new Vector3(15f, 0f, 5f);
@@ -60,7 +53,7 @@ public class EnemyTests
 	[Fact]
 	public void GoalShowsTheBonusAndNextLevelStartsWithListsCleared()
 	{
-		Game g = Level();
+		Game g = Game.InLevel();
 		NetworkGameController.CurrentGameInfo.nemiciuccisi.Add("x");
 		g.Run("touch vespasiano player1\nframes 600");
 		Assert.False(NetworkGameController.CurrentGameController.CurrentPlayerController.enabled);

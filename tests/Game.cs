@@ -27,4 +27,12 @@ public class Game
 	}
 
 	public object Eval(string expr) { return Host.Eval(expr); }
+
+	/// <summary>A new game playing slot A's level, started from the menu as a player does, its first tip closed.</summary>
+	public static Game InLevel()
+	{
+		Game g = new Game();
+		g.Run("click GUIIntro/sfondo\nframes 2\nclick GUIMenu/frmMain/btstorymode\nclick GUIMenu/frmSlotSelection/btstartgame\nframes 200\nclick GUIGame/frmTip/btclosetip\nframes 1");
+		return g;
+	}
 }

@@ -10,13 +10,6 @@ public class LevelTests
 		+ "click GUIMenu/frmSlotSelection/btstartgame\nframes 2";
 
 	// The level running, its start-up tip closed.
-	private static Game Play()
-	{
-		Game g = new Game();
-		g.Run("click GUIIntro/sfondo\nframes 3\n" + StartGame + "\nframes 160\nclick GUIGame/frmTip/btclosetip\nframes 1");
-		return g;
-	}
-
 	private static GameInfo Info { get { return NetworkGameController.CurrentGameInfo; } }
 	private static NetworkGameController Controller { get { return NetworkGameController.CurrentGameController; } }
 	private static bool Shown(string form) { return GameObject.Find("GUIGame/" + form).transform.localPosition == Vector3.zero; }
@@ -61,7 +54,7 @@ public class LevelTests
 	[Fact]
 	public void TheChameleonWalksWithoutSkiddingJumpsLandsAndShootsAsItsPowerUpSays()
 	{
-		Game g = Play();
+		Game g = Game.InLevel();
 		Transform p = GameObject.Find("player1").transform;
 		ParticleSystem skid = p.Find("sgommata").GetComponent<ParticleSystem>();
 		int skids = skid.emitted;
@@ -99,7 +92,7 @@ public class LevelTests
 	[Fact]
 	public void DamageBlinksTheShieldAFallRespawnsAndNoLifeEndsTheGame()
 	{
-		Game g = Play();
+		Game g = Game.InLevel();
 		GameObject p = GameObject.Find("player1");
 		CamaleontePlayerController c = p.GetComponent<CamaleontePlayerController>();
 		g.Run("touch areadamage player1\nleave areadamage player1");
@@ -123,7 +116,7 @@ public class LevelTests
 	[Fact]
 	public void TouchingAnAreaLoaderMakesItTheCheckpointAndSavesSlotA()
 	{
-		Game g = Play();
+		Game g = Game.InLevel();
 		g.Run("touch arealoader(Clone)#2 player1");
 		Assert.True(Controller.Areas["area1"].GObject.GetComponent<AreaLoaderController>().IsActive);
 		Assert.False(Controller.Areas["area0"].GObject.GetComponent<AreaLoaderController>().IsActive);
@@ -138,7 +131,7 @@ public class LevelTests
 	[Fact]
 	public void PauseStopsTimeSavesASlotAndQuitsToTheMenuOnYes()
 	{
-		Game g = Play();
+		Game g = Game.InLevel();
 		Info.score = 77;
 		g.Run("click GUIGame/frmGame/btpause\nframes 1");
 		Assert.True(Shown("frmPause") && Time.timeScale == 0f);
@@ -156,7 +149,7 @@ public class LevelTests
 	[Fact]
 	public void ATipZoneShowsItsTipOnceAndIsGoneFromTheNextStart()
 	{
-		Game g = Play();
+		Game g = Game.InLevel();
 		g.Run("touch tipzone player1");
 		Assert.True(Shown("frmTip") && Time.timeScale == 0f);
 		g.Run("click GUIGame/frmTip/btclosetip\ntouch tipzone player1");
