@@ -24,7 +24,6 @@ namespace UnityEngine
 		public static float timeScale = 1f;
 		public static int frameCount;
 		public static float deltaTime { get { return Engine.Step * timeScale; } }
-		public static float fixedDeltaTime { get { return Engine.Step; } }
 	}
 
 	public static class Debug

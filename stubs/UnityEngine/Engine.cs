@@ -324,12 +324,6 @@ namespace UnityEngine
 			return c;
 		}
 
-		internal static void StopCoroutines(MonoBehaviour owner, string method)
-		{
-			foreach (Coroutine c in coroutines)
-				if (c.owner == owner && (method == null || c.routine.GetType().Name.Contains("<" + method + ">"))) c.done = true;
-		}
-
 		private static void Advance(Coroutine c)
 		{
 			bool more;

@@ -4,8 +4,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-
 	public sealed class GameObject : Object
 	{
 		internal readonly List<Component> components = new List<Component>();
@@ -128,7 +126,6 @@ namespace UnityEngine
 
 		public void SendMessage(string method) { SendMessage(method, null); }
 		public void SendMessage(string method, object arg) { Engine.Send(this, method, arg == null ? new object[0] : new object[] { arg }); }
-		public void SendMessage(string method, object arg, SendMessageOptions o) { SendMessage(method, arg); }
 
 		// Find: a root of the scene, then the path below it (blanks made below a scene's root).
 		public static GameObject Find(string path)
@@ -152,7 +149,6 @@ namespace UnityEngine
 				if (go.tag == t && go.activeInHierarchy) return go;
 			return null;
 		}
-		public static GameObject FindWithTag(string t) { return FindGameObjectWithTag(t); }
 		public static GameObject[] FindGameObjectsWithTag(string t)
 		{
 			List<GameObject> l = new List<GameObject>();

@@ -32,10 +32,6 @@ namespace UnityEngine
 			if (worldPositionStays) { position = pos; rotation = rot; SetLossyScale(scale); }
 			if (wasActive != gameObject.activeInHierarchy) Engine.ActiveChanged(gameObject, !wasActive);
 		}
-		public void DetachChildren()
-		{
-			foreach (Transform c in new List<Transform>(children)) c.SetParent(null);
-		}
 
 		public Vector3 position
 		{
@@ -69,7 +65,6 @@ namespace UnityEngine
 			return new Vector3(Div(l.x, s.x), Div(l.y, s.y), Div(l.z, s.z));
 		}
 		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
-		public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
 
 		public void Translate(Vector3 d) { Translate(d, Space.Self); }
 		public void Translate(Vector3 d, Space s) { position += s == Space.Self ? TransformDirection(d) : d; }
@@ -113,16 +108,5 @@ namespace UnityEngine
 			return t;
 		}
 		public Transform FindChild(string path) { return Find(path); }
-		public bool IsChildOf(Transform p)
-		{
-			for (Transform t = this; t != null; t = t.mParent) if (t == p) return true;
-			return false;
-		}
-		public void SetAsLastSibling()
-		{
-			if (mParent == null) return;
-			mParent.children.Remove(this);
-			mParent.children.Add(this);
-		}
 	}
 }

@@ -21,7 +21,6 @@ using Debug = UnityEngine.Debug;
 /// </summary>
 public static class PhotonNetwork
 {
-	public const string versionPUN = "1.x stand-in";
 
 	/// <summary>Stand-in only: when false, ConnectUsingSettings fails (OnFailedToConnectToPhoton).</summary>
 	public static bool CloudAvailable = true;
@@ -35,7 +34,6 @@ public static class PhotonNetwork
 	private static bool busy;          // an operation is on its way to the cloud
 	private static bool lobby;
 	private static Room current;       // the cloud room this player is in
-	private static string gameVersion;
 	private static PhotonPlayer local = new PhotonPlayer(true, -1, string.Empty);
 	private static readonly List<Room> cloud = new List<Room>();
 	private static int nextViewID = 1001;
@@ -65,11 +63,9 @@ public static class PhotonNetwork
 	public static bool connected { get { return offline || state == ConnectionState.Connected; } }
 	public static bool connectedAndReady { get { return offline || (state == ConnectionState.Connected && !busy); } }
 	public static ConnectionState connectionState { get { return offline ? ConnectionState.Connected : state; } }
-	public static bool insideLobby { get { return lobby; } }
 	public static Room room { get { return offline ? offlineRoom : current; } }
 	public static bool inRoom { get { return room != null && (offline || !busy); } }
 	public static PhotonPlayer player { get { return local; } }
-	public static string gameVersionUsed { get { return gameVersion; } }
 	public static double time { get { return Time.time; } }
 
 	public static PhotonPlayer masterClient
@@ -109,7 +105,6 @@ public static class PhotonNetwork
 		busy = false;
 		lobby = false;
 		current = null;
-		gameVersion = null;
 		local = new PhotonPlayer(true, -1, string.Empty);
 		cloud.Clear();
 		nextViewID = 1001;
@@ -131,7 +126,6 @@ public static class PhotonNetwork
 			Debug.LogWarning("ConnectUsingSettings() disabled the offline mode.");
 			offlineMode = false;
 		}
-		gameVersion = version;
 		state = ConnectionState.Connecting;
 		busy = true;
 		Later(() =>
@@ -216,20 +210,6 @@ public static class PhotonNetwork
 		return CreateRoom(roomName, null, null);
 	}
 
-	public static bool CreateRoom(string roomName, bool isVisible, bool isOpen, int maxPlayers)
-	{
-		return CreateRoom(roomName, new RoomOptions { isVisible = isVisible, isOpen = isOpen, maxPlayers = maxPlayers }, null);
-	}
-
-	public static bool CreateRoom(string roomName, bool isVisible, bool isOpen, int maxPlayers, Hashtable customRoomProperties, string[] propsToListInLobby)
-	{
-		return CreateRoom(roomName, new RoomOptions
-		{
-			isVisible = isVisible, isOpen = isOpen, maxPlayers = maxPlayers,
-			customRoomProperties = customRoomProperties, customRoomPropertiesForLobby = propsToListInLobby
-		}, null);
-	}
-
 	public static bool CreateRoom(string roomName, RoomOptions roomOptions, TypedLobby typedLobby)
 	{
 		if (offline)
@@ -295,11 +275,6 @@ public static class PhotonNetwork
 
 	public static bool JoinRandomRoom()
 	{
-		return JoinRandomRoom(null, 0);
-	}
-
-	public static bool JoinRandomRoom(Hashtable expectedCustomRoomProperties, byte expectedMaxPlayers)
-	{
 		if (offline)
 		{
 			if (!EnterOfflineRoom("JoinRandomRoom", null, null)) return false;
@@ -314,7 +289,7 @@ public static class PhotonNetwork
 			busy = false;
 			Room found = null;
 			foreach (Room r in cloud)
-				if (r.mOpen && r.mVisible && !Full(r) && Matches(r, expectedCustomRoomProperties, expectedMaxPlayers)) { found = r; break; }
+				if (r.mOpen && r.mVisible && !Full(r)) { found = r; break; }
 			if (found == null)
 			{
 				Engine.Broadcast("OnPhotonRandomJoinFailed", (object)new object[] { (short)32760, "No open room matches." });
@@ -384,15 +359,6 @@ public static class PhotonNetwork
 	}
 
 	private static bool Full(Room r) { return r.mMaxPlayers > 0 && r.players.Count >= r.mMaxPlayers; }
-
-	private static bool Matches(Room r, Hashtable expected, byte maxPlayers)
-	{
-		if (maxPlayers > 0 && r.mMaxPlayers != maxPlayers) return false;
-		if (expected != null)
-			foreach (KeyValuePair<object, object> kv in expected)
-				if (!Equals(r.mProperties[kv.Key], kv.Value)) return false;
-		return true;
-	}
 
 	private static void Enter(Room r)
 	{

@@ -121,17 +121,6 @@ public class Room : RoomInfo
 	public new int maxPlayers { get { return mMaxPlayers; } set { mMaxPlayers = value; } }
 	public new bool open { get { return mOpen; } set { mOpen = value; } }
 	public new bool visible { get { return mVisible; } set { mVisible = value; } }
-
-	/// <summary>Sets (null removes) the given room properties.</summary>
-	public void SetCustomProperties(Hashtable propertiesToSet)
-	{
-		if (propertiesToSet == null) return;
-		foreach (KeyValuePair<object, object> kv in propertiesToSet)
-		{
-			if (kv.Value == null) mProperties.Remove(kv.Key);
-			else mProperties[kv.Key] = kv.Value;
-		}
-	}
 }
 
 /// <summary>How a new room is made.</summary>
