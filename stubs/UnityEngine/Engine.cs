@@ -391,6 +391,7 @@ namespace UnityEngine
 			scene.Clear(); coroutines.Clear(); timed.Clear(); doomed.Clear();
 			pendingLevel = null; inFrame = false; Errors = 0;
 			Time.time = 0f; Time.frameCount = 0; Time.timeScale = 1f;
+			Input.Reset();
 		}
 
 		internal static void LoadLevel(string name)

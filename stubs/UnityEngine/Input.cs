@@ -16,8 +16,6 @@ namespace UnityEngine
 	{
 		private static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
 		private static readonly Dictionary<string, int> downSince = new Dictionary<string, int>();
-		private static Touch[] mTouches = new Touch[0];
-		private static string[] joysticks = new string[0];
 
 		// ---- for the host ----
 		public static void SetAxis(string name, float value) { axes[name] = value; }
@@ -27,8 +25,7 @@ namespace UnityEngine
 			if (!down) downSince.Remove(name);
 			else if (!downSince.ContainsKey(name)) downSince[name] = Time.frameCount;
 		}
-		public static void SetTouches(params Touch[] touches) { mTouches = touches ?? new Touch[0]; }
-		public static void SetJoystickNames(params string[] names) { joysticks = names ?? new string[0]; }
+		internal static void Reset() { axes.Clear(); downSince.Clear(); }
 
 		// ---- for the game ----
 		public static float GetAxis(string name)
@@ -41,7 +38,8 @@ namespace UnityEngine
 			int frame;
 			return downSince.TryGetValue(name, out frame) && frame == Time.frameCount;
 		}
-		public static Touch[] touches { get { return (Touch[])mTouches.Clone(); } }
-		public static string[] GetJoystickNames() { return (string[])joysticks.Clone(); }
+		// no touch screen and no joystick here
+		public static Touch[] touches { get { return new Touch[0]; } }
+		public static string[] GetJoystickNames() { return new string[0]; }
 	}
 }
