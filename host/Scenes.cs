@@ -45,9 +45,8 @@ namespace CamaleonteHost
 		{
 			if (name == "intro") return 0;
 			if (name == "main") return 1;
-			MethodInfo levelToString = Script("LevelManager").GetMethod("LevelToString");
 			int n = 0;
-			for (string l; (l = (string)levelToString.Invoke(null, new object[] { n })) != "xxxx"; n++)
+			for (string l; (l = LevelManager.LevelToString(n)) != "xxxx"; n++)
 				if (name == "world" + l) return n + 2;
 			return n + 2;
 		}

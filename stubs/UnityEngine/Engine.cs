@@ -57,7 +57,7 @@ namespace UnityEngine
 			List<Component> mine = batch;
 			try { build(); }
 			finally { batch = outer; batchAsset = outerAsset; }
-			if (fill) foreach (Component c in mine) { c.gameObject.placeholder = true; FillInspectorFields(c); }
+			if (fill) foreach (Component c in mine) FillInspectorFields(c);
 			if (!asset) foreach (Component c in mine) Wake(c);
 		}
 
