@@ -1,10 +1,12 @@
 // The host's commands (DESIGN.md): load, frames, click, type, axis, button, touch, send, platform, show, eval.
 using System;
 using System.Collections;
+using System.Diagnostics;
 using System.Globalization;
 using System.IO;
 using System.Reflection;
 using System.Text;
+using System.Threading;
 using UnityEngine;
 
 namespace CamaleonteHost
@@ -44,7 +46,7 @@ namespace CamaleonteHost
 				switch (w[0])
 				{
 					case "load": Application.LoadLevel(w[1]); Engine.Frame(); return "";
-					case "frames": for (int i = int.Parse(w[1]); i > 0; i--) Engine.Frame(); return "";
+					case "frames": Frames(int.Parse(w[1])); return "";
 					case "click": return Click(w[1]);
 					case "type": Find(w[1]).GetComponent<UIInput>().value = w.Length > 2 ? w[2] : ""; return "";
 					case "axis": Input.SetAxis(w[1], float.Parse(w[2], CultureInfo.InvariantCulture)); return "";
@@ -61,6 +63,18 @@ namespace CamaleonteHost
 			catch (Exception e) when (e is IndexOutOfRangeException || e is FormatException || e is ArgumentException || e is NullReferenceException)
 			{
 				return "error: " + e.Message;
+			}
+		}
+
+		/// <summary>Runs n frames; while the game is connected to the Photon cloud they keep real time (Engine.Step a frame), so that running games keep step.</summary>
+		private static void Frames(int n)
+		{
+			Stopwatch clock = Stopwatch.StartNew();
+			for (int i = 1; i <= n; i++)
+			{
+				Engine.Frame();
+				if (PhotonNetwork.connected && !PhotonNetwork.offlineMode)
+					Thread.Sleep(Math.Max(0, (int)(i * Engine.Step * 1000 - clock.ElapsedMilliseconds)));
 			}
 		}
 

@@ -161,37 +161,4 @@ public class ComponentTests
 		LorviLiaStatisticsController.StatOn();
 		Assert.False(LorviLiaStatisticsController.ExistExcludeFile());
 	}
-
-	[Fact]
-	public void RemoteChameleonFollowsWhatTheStreamSends()
-	{
-		Game g = new Game();
-		GameObject platform = Make("piattaforma", "platform", "PlatformInfo");
-		platform.GetComponent<PlatformInfo>().PlatformId = "p1";
-		platform.transform.position = new Vector3(10f, 0f, 0f);
-		NetworkGameController game = NetworkGameController.CurrentGameController = (NetworkGameController)Engine.BlankAsset(typeof(NetworkGameController), "game");
-		game.Platforms = new SpecialObjectInfoColl();
-		game.Platforms.CollectPlatform();
-		GameObject me = Make("camaleonte", "Player", "CamaleonteNetworkController", "CamaleontePlayerController");
-		GameObject other = Make("camaleonte2", "Player", "CamaleonteNetworkController", "CamaleontePlayerController");
-		me.GetComponent<CamaleontePlayerController>().enabled = other.GetComponent<CamaleontePlayerController>().enabled = false;
-		me.GetComponent<CamaleontePlayerController>().LastMountedPlatformId = "p1";
-		me.transform.localPosition = new Vector3(1f, 2f, 3f);
-		me.transform.localRotation = Quaternion.Euler(0f, 90f, 0f);
-		me.GetComponent<Animator>().SetFloat("speed", 0.5f);
-		me.GetComponent<Animator>().SetBool("jump", true);
-
-		PhotonStream written = new PhotonStream(true, null);
-		Engine.Call(me.GetComponent<CamaleonteNetworkController>(), "OnPhotonSerializeView", written, new PhotonMessageInfo());
-		Assert.Equal(10, written.Count);
-		Engine.Call(other.GetComponent<CamaleonteNetworkController>(), "OnPhotonSerializeView", new PhotonStream(false, written.ToArray()), new PhotonMessageInfo());
-		Assert.Equal(0.5f, other.GetComponent<Animator>().GetFloat("speed"));
-		Assert.True(other.GetComponent<Animator>().GetBool("jump"));
-		g.Run("frames 40");
-		NetworkGameController.CurrentGameController = null;
-		Assert.Same(platform.transform, other.transform.parent);
-		Assert.True(Vector3.Distance(new Vector3(11f, 2f, 3f), other.transform.position) < 0.01f);
-		Assert.True(Vector3.Distance(me.transform.forward, other.transform.forward) < 0.01f);
-		Assert.Equal(0, Engine.Errors);
-	}
 }

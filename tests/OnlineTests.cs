@@ -1,4 +1,4 @@
-// The online account, cloud slot sync and multiplayer rooms, against the server stand-in on a free loopback port.
+// The online account, cloud slot sync and multiplayer rooms, against the server and the Photon cloud stand-ins on free loopback ports.
 using System;
 using System.Net.Http;
 using UnityEngine;
@@ -7,18 +7,26 @@ using Xunit;
 public class OnlineTests : IDisposable
 {
 	private readonly GameServer server = new GameServer();
+	private readonly PhotonCloud cloud = new PhotonCloud();
 	private readonly Game g;
 
 	public OnlineTests()
 	{
 		Environment.SetEnvironmentVariable("CAMALEONTE_SERVER", server.Address);
+		Environment.SetEnvironmentVariable("CAMALEONTE_PHOTON", "127.0.0.1:" + cloud.Port);
 		OnlineAccountController.currentid_session = string.Empty;
 		server.Accounts.Add(new GameServer.Account { user = "mario", password = "pippo1", email = "m@x.it", confirmed = true, level = 3 });
 		g = new Game();
 		g.Run("load main");
 	}
 
-	public void Dispose() { server.Dispose(); Environment.SetEnvironmentVariable("CAMALEONTE_SERVER", null); }
+	public void Dispose()
+	{
+		server.Dispose();
+		cloud.Dispose();
+		Environment.SetEnvironmentVariable("CAMALEONTE_SERVER", null);
+		Environment.SetEnvironmentVariable("CAMALEONTE_PHOTON", null);
+	}
 
 	private static string Text(string path) { return GameObject.Find("GUIMenu/" + path).GetComponent<UILabel>().text; }
 	private static string Message() { return Text("frmDialogSingleMessage/lmessage"); }
@@ -60,50 +68,43 @@ public class OnlineTests : IDisposable
 		Assert.True(Shown("frmOnline"));
 		Assert.Equal("", OnlineAccountController.currentid_session);
 		g.Run("click GUIMenu/frmOnline/btforgotpassword\ntype GUIMenu/frmSendPwd/ssendpwd m@x.it\nclick GUIMenu/frmSendPwd/btsendpwd\nframes 2");
-		Assert.EndsWith("password pluto2", server.Mails[0]);
-		Login("mario", "pluto2");
+		Login("mario", server.Mails[0].Substring(server.Mails[0].LastIndexOf(' ') + 1));
+		Assert.True(Shown("frmLoggedIn"));
 		g.Run("click GUIMenu/frmLoggedIn/btshowremoveaccount\nclick GUIMenu/frmLoggedIn/btremoveaccount\nframes 3");
 		Assert.Equal("Account removed", Message());
-		Assert.Empty(server.Accounts);
-		Assert.Equal(0, Engine.Errors);
-	}
-
-	[Fact]
-	public void PrivateRoomAsksItsPasswordAndTheMasterStartsItsLevel()
-	{
-		Login("mario", "pippo1");
-		g.Run("click GUIMenu/frmLoggedIn/btroomselection\nframes 3\nclick GUIMenu/frmRoomSelection/btback\nclick GUIMenu/frmLoggedIn/btback\nframes 3");
-		Assert.True(Shown("frmMain"));
-		g.Run("click GUIMenu/frmMain/btonlinemode\nclick GUIMenu/frmLoggedIn/btroomselection\nframes 3\nclick GUIMenu/frmRoomSelection/btcreateroom\nclick GUIMenu/frmCreateRoom/btleveldown\nclick GUIMenu/frmCreateRoom/chkprivateroom\ntype GUIMenu/frmCreateRoom/sroompassword 1234\nclick GUIMenu/frmCreateRoom/btcreateroomandwait\nframes 3");
-		Assert.Equal("1234", Text("frmWaitRoom/sroompassword"));
-		g.Run("click GUIMenu/frmWaitRoom/btback\nframes 4\nclick GUIMenu/frmRoomSelection/posizione0\ntype GUIMenu/frmJoinRoom/senterroompassword 9999\nclick GUIMenu/frmJoinRoom/btjoinroom");
-		Assert.Equal("Wrong room password", Message());
-		g.Run("click GUIMenu/frmDialogSingleMessage/btok\ntype GUIMenu/frmJoinRoom/senterroompassword 1234\nclick GUIMenu/frmJoinRoom/btjoinroom\nframes 3");
-		Assert.True(Shown("frmWaitRoom"));
-		Assert.Equal(0, Engine.Errors);
-		g.Run("click GUIMenu/frmWaitRoom/btstartnetworkgame\nframes 1");
-		Assert.Equal("world1-3", Application.loadedLevelName);
-		// online, the next level posts the score first and shows the server's error on the game's screen
-		OnlineAccountController.currentid_session = "expired";
-		NetworkGameController.CurrentGameController.BTNextLevel_OnClick();
-		g.Run("frames 2");
-		Assert.Contains("Error Id", GameObject.Find("GUIGame/frmDialogSingleMessage/lmessage").GetComponent<UILabel>().text);
+		g.Run("click GUIMenu/frmDialogSingleMessage/btok");
+		Login("mario", "pluto2");
+		Assert.Contains("Wrong user or password", Message());
 		Assert.Equal(0, Engine.Errors);
 	}
 
 	[Fact]
 	public void RoomsAboveThePlayersLevelOrFullKeepHimOut()
 	{
-		Login("mario", "pippo1");
-		g.Run("click GUIMenu/frmLoggedIn/btroomselection\nframes 3\nclick GUIMenu/frmRoomSelection/btcreateroom\nclick GUIMenu/frmCreateRoom/btcreateroomandwait\nframes 3\nclick GUIMenu/frmWaitRoom/btback\nframes 4");
-		OnlineAccountController.currentlevel = 2;
-		g.Run("click GUIMenu/frmRoomSelection/btrefreshroom\nclick GUIMenu/frmRoomSelection/posizione0");
-		Assert.Equal("You cannot enter this room until you reach level 1-4", Message());
-		RoomController room = GameObject.Find("GUIMenu/frmRoomSelection/posizione0").GetComponent<RoomController>();
-		room.SetRoom(room.RoomName, 0, 2, 4, "", false);
-		g.Run("click GUIMenu/frmDialogSingleMessage/btok\nclick GUIMenu/frmRoomSelection/posizione0");
-		Assert.Equal("You cannot enter this room because the room is full", Message());
-		Assert.Equal(0, Engine.Errors);
+		GameProcess[] others = new GameProcess[4];
+		for (int i = 0; i < others.Length; i++)
+		{
+			server.Accounts.Add(new GameServer.Account { user = "p" + i, password = "pippo1", email = i + "@x.it", confirmed = true, level = 3 });
+			others[i] = new GameProcess(server, cloud);
+			others[i].Run("click GUIIntro/sfondo\nframes 2\nclick GUIMenu/frmMain/btonlinemode\ntype GUIMenu/frmOnline/suser p" + i
+				+ "\ntype GUIMenu/frmOnline/spassword pippo1\nclick GUIMenu/frmOnline/btlogin\nframes 5\nclick GUIMenu/frmLoggedIn/btroomselection\nframes 10").Wait();
+		}
+		try
+		{
+			others[0].Run("click GUIMenu/frmRoomSelection/btcreateroom\nclick GUIMenu/frmCreateRoom/btcreateroomandwait\nframes 10").Wait();
+			server.Accounts.Add(new GameServer.Account { user = "peach", password = "pippo1", email = "p@x.it", confirmed = true, level = 2 });
+			Login("peach", "pippo1");
+			g.Run("click GUIMenu/frmLoggedIn/btroomselection\nframes 10\nclick GUIMenu/frmRoomSelection/posizione0");
+			Assert.Equal("You cannot enter this room until you reach level 1-4", Message());
+			for (int i = 1; i < others.Length; i++) others[i].Run("frames 5\nclick GUIMenu/frmRoomSelection/posizione0\nframes 10").Wait();
+			g.Run("click GUIMenu/frmDialogSingleMessage/btok\nframes 5\nclick GUIMenu/frmRoomSelection/btrefreshroom\nclick GUIMenu/frmRoomSelection/posizione0");
+			Assert.Equal("You cannot enter this room because the room is full", Message());
+			Assert.Equal(0, Engine.Errors);
+		}
+		finally
+		{
+			foreach (GameProcess p in others) p.Dispose();
+		}
 	}
 
 	[Fact]

@@ -7,7 +7,7 @@ using UnityEngine;
 [AttributeUsage(AttributeTargets.Method)]
 public class PunRPC : Attribute { }
 
-/// <summary>Who runs an RPC. Only this process's player is ever in a room, so "Others" reaches nobody.</summary>
+/// <summary>Who runs an RPC: the players of the room it reaches (the *ViaServer ones run here too when the cloud sends them back).</summary>
 public enum PhotonTargets { All, Others, MasterClient, AllBuffered, OthersBuffered, AllViaServer, AllBufferedViaServer }
 
 public enum ViewSynchronization { Off, ReliableDeltaCompressed, Unreliable, UnreliableOnChange }
@@ -42,8 +42,7 @@ public struct PhotonMessageInfo
 	public override string ToString() { return "[PhotonMessageInfo: Sender='" + sender + "' Timestamp=" + mTimestamp + "]"; }
 }
 
-/// <summary>The values a view writes in OnPhotonSerializeView and another client reads back in order: a plain queue.
-/// Tests: new PhotonStream(true, null), SendNext..., then new PhotonStream(false, written.ToArray()).</summary>
+/// <summary>The values a view writes in OnPhotonSerializeView and the same view in the other games reads back in order: a plain queue.</summary>
 public class PhotonStream
 {
 	private readonly bool mWriting;
@@ -57,7 +56,6 @@ public class PhotonStream
 	}
 
 	public bool isWriting { get { return mWriting; } }
-	public bool isReading { get { return !mWriting; } }
 	public int Count { get { return mData.Count; } }
 
 	public void SendNext(object obj)

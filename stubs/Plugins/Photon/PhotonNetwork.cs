@@ -1,9 +1,15 @@
-// Stand-in for Photon PUN classic's PhotonNetwork: offline mode, a Photon cloud played inside this process, RPCs, network Instantiate/Destroy and the callbacks.
+// Stand-in for Photon PUN classic's PhotonNetwork: offline mode, the client of the Photon cloud's stand-in (stubs/PhotonCloud), RPCs, network Instantiate/Destroy, serialized views and the callbacks.
 using System;
 using System.Collections;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
+using System.IO;
+using System.Net.Sockets;
 using System.Reflection;
 using System.Runtime.ExceptionServices;
+using System.Text;
+using System.Text.Json.Nodes;
+using System.Threading;
 using ExitGames.Client.Photon;
 using Hashtable = ExitGames.Client.Photon.Hashtable;
 using UnityEngine;
@@ -11,20 +17,16 @@ using Debug = UnityEngine.Debug;
 
 /// <summary>
 /// Offline mode as PUN has it: JoinRandomRoom/JoinRoom/CreateRoom make a local room at once, the player (ID 1) is master.
-/// Online, the cloud lives in this process: ConnectUsingSettings, JoinLobby, CreateRoom, JoinRoom, JoinRandomRoom,
-/// LeaveRoom and Disconnect answer on a following frame, as the server would; only this process's player is ever in a room.
-/// The cloud lists the rooms this process created while they are open (and, once closed, while someone is in them).
-/// Callbacks (OnJoinedLobby, OnJoinedRoom, ...) reach every MonoBehaviour of the scene on a following frame, from the
-/// Update of a hidden object "PhotonMono" made on demand (and made again after a level load that destroyed it).
-/// RPCs that reach this player run at once, as PUN runs them locally (the *ViaServer targets on a following frame).
-/// Tests: PhotonNetwork.Reset() puts everything back as at start; PhotonNetwork.CloudAvailable = false makes connecting fail.
+/// Online, it talks to the Photon cloud's stand-in at the address in the environment variable CAMALEONTE_PHOTON
+/// (host:port, default 127.0.0.1:5055); nothing there: OnFailedToConnectToPhoton. What the cloud sends (answers, other
+/// players' RPCs, Instantiate, Destroy, serialized views) is handled in the network step of a frame (Engine.Updating),
+/// in order, and the callbacks (OnJoinedLobby, OnJoinedRoom, OnPhotonPlayerConnected, ...) reach every MonoBehaviour then.
+/// RPCs that reach this player run at once, as PUN runs them locally (the *ViaServer ones when they come back).
+/// Every 5 frames the views this player owns whose synchronization is not Off send what OnPhotonSerializeView writes.
+/// Tests: PhotonNetwork.Reset() puts everything back as at start.
 /// </summary>
 public static class PhotonNetwork
 {
-
-	/// <summary>Stand-in only: when false, ConnectUsingSettings fails (OnFailedToConnectToPhoton).</summary>
-	public static bool CloudAvailable = true;
-
 	public static bool autoJoinLobby = true;
 	public static AuthenticationValues AuthValues;
 
@@ -35,9 +37,11 @@ public static class PhotonNetwork
 	private static bool lobby;
 	private static Room current;       // the cloud room this player is in
 	private static PhotonPlayer local = new PhotonPlayer(true, -1, string.Empty);
-	private static readonly List<Room> cloud = new List<Room>();
-	private static int nextViewID = 1001;
-	private static int nextSceneViewID;
+	private static RoomInfo[] roomList = new RoomInfo[0];
+	private static Connection cloud;
+	private static int nextViewID;
+	private static readonly Dictionary<int, PhotonView> views = new Dictionary<int, PhotonView>();
+	private const int SerializeEvery = 5;
 
 	// ---------------------------------------------------------------- state
 
@@ -73,42 +77,33 @@ public static class PhotonNetwork
 		get
 		{
 			if (offline) return local;
-			if (current != null && current.masterID == local.ID) return local;
-			return null;
+			return current == null ? null : current.players.Find(p => p.ID == current.masterID);
 		}
 	}
 
 	public static bool isMasterClient { get { return offline || (current != null && current.masterID == local.ID); } }
 
-	/// <summary>Only this process's player is ever in a room.</summary>
-	public static PhotonPlayer[] otherPlayers { get { return new PhotonPlayer[0]; } }
-	public static PhotonPlayer[] playerList { get { return new PhotonPlayer[] { local }; } }
-
-	/// <summary>The rooms the lobby lists (visible ones of the cloud); empty outside the lobby.</summary>
-	public static RoomInfo[] GetRoomList()
+	public static PhotonPlayer[] otherPlayers
 	{
-		List<RoomInfo> l = new List<RoomInfo>();
-		if (lobby && !offline)
-			foreach (Room r in cloud) if (r.mVisible) l.Add(RoomInfo.Listing(r));
-		return l.ToArray();
+		get { return room == null ? new PhotonPlayer[0] : room.players.FindAll(p => p != local).ToArray(); }
 	}
 
-	/// <summary>Stand-in only: back to the state at start (disconnected, online mode, no rooms in the cloud, no pending callbacks).</summary>
+	public static PhotonPlayer[] playerList { get { return room == null ? new PhotonPlayer[] { local } : room.players.ToArray(); } }
+
+	/// <summary>The rooms the lobby lists (visible ones, with the properties listed in the lobby); empty outside the lobby.</summary>
+	public static RoomInfo[] GetRoomList() { return lobby && !offline ? roomList : new RoomInfo[0]; }
+
+	/// <summary>Stand-in only: back to the state at start (disconnected, online mode, no pending callbacks).</summary>
 	public static void Reset()
 	{
-		CloudAvailable = true;
+		Drop();
 		autoJoinLobby = true;
 		AuthValues = null;
 		offline = false;
 		offlineRoom = null;
-		state = ConnectionState.Disconnected;
-		busy = false;
-		lobby = false;
-		current = null;
 		local = new PhotonPlayer(true, -1, string.Empty);
-		cloud.Clear();
-		nextViewID = 1001;
-		nextSceneViewID = 0;
+		nextViewID = 0;
+		views.Clear();
 		queue.Clear();
 	}
 
@@ -128,11 +123,13 @@ public static class PhotonNetwork
 		}
 		state = ConnectionState.Connecting;
 		busy = true;
+		try { cloud = new Connection(Environment.GetEnvironmentVariable("CAMALEONTE_PHOTON") ?? "127.0.0.1:5055"); }
+		catch (SocketException) { cloud = null; }
 		Later(() =>
 		{
 			if (state != ConnectionState.Connecting) return;
 			busy = false;
-			if (!CloudAvailable)
+			if (cloud == null)
 			{
 				state = ConnectionState.Disconnected;
 				Engine.Broadcast("OnFailedToConnectToPhoton");
@@ -145,20 +142,12 @@ public static class PhotonNetwork
 		return true;
 	}
 
-	// Back on the master server: into the lobby when autoJoinLobby, else OnConnectedToMaster.
+	// On the master server: into the lobby when autoJoinLobby, else OnConnectedToMaster.
 	private static void OnMaster()
 	{
-		busy = false;
-		if (autoJoinLobby) EnterLobby();
+		busy = autoJoinLobby;
+		if (autoJoinLobby) cloud.Send(new JsonObject { ["op"] = "lobby" });
 		else Engine.Broadcast("OnConnectedToMaster");
-	}
-
-	private static void EnterLobby()
-	{
-		busy = false;
-		lobby = true;
-		Engine.Broadcast("OnJoinedLobby");
-		Engine.Broadcast("OnReceivedRoomListUpdate");
 	}
 
 	public static bool JoinLobby()
@@ -175,10 +164,11 @@ public static class PhotonNetwork
 			return false;
 		}
 		busy = true;
-		Later(() => { if (state == ConnectionState.Connected) EnterLobby(); });
+		cloud.Send(new JsonObject { ["op"] = "lobby" });
 		return true;
 	}
 
+	/// <summary>Leaves the cloud (or the offline mode); OnDisconnectedFromPhoton comes at once.</summary>
 	public static void Disconnect()
 	{
 		if (offline)
@@ -187,20 +177,22 @@ public static class PhotonNetwork
 			offlineRoom = null;
 			lobby = false;
 			local.mID = -1;
-			Later(() => Engine.Broadcast("OnDisconnectedFromPhoton"));
-			return;
 		}
-		if (state == ConnectionState.Disconnected || state == ConnectionState.Disconnecting) return;
-		if (current != null) Exit(current);
-		lobby = false;
+		else if (state == ConnectionState.Disconnected) return;
+		Drop();
+		Engine.Broadcast("OnDisconnectedFromPhoton");
+	}
+
+	private static void Drop()
+	{
+		if (cloud != null) cloud.Close();
+		cloud = null;
+		state = ConnectionState.Disconnected;
 		busy = false;
-		state = ConnectionState.Disconnecting;
-		Later(() =>
-		{
-			if (state != ConnectionState.Disconnecting) return;
-			state = ConnectionState.Disconnected;
-			Engine.Broadcast("OnDisconnectedFromPhoton");
-		});
+		lobby = false;
+		current = null;
+		roomList = new RoomInfo[0];
+		local.mID = offline ? 1 : -1;
 	}
 
 	// ---------------------------------------------------------------- rooms
@@ -219,23 +211,11 @@ public static class PhotonNetwork
 			return true;
 		}
 		if (!ReadyForRoom("CreateRoom")) return false;
-		busy = true;
-		Later(() =>
-		{
-			if (state != ConnectionState.Connected) return;
-			busy = false;
-			if (roomName != null && FindRoom(roomName) != null)
-			{
-				Engine.Broadcast("OnPhotonCreateRoomFailed", (object)new object[] { (short)32766, "A room named '" + roomName + "' already exists." });
-				return;
-			}
-			Room r = new Room(roomName ?? Guid.NewGuid().ToString(), roomOptions);
-			cloud.Add(r);
-			Enter(r);
-			Engine.Broadcast("OnCreatedRoom");
-			Engine.Broadcast("OnJoinedRoom");
-		});
-		return true;
+		RoomOptions o = roomOptions ?? new RoomOptions();
+		JsonArray lobbyprops = new JsonArray();
+		foreach (string key in o.customRoomPropertiesForLobby ?? new string[0]) lobbyprops.Add(key);
+		return Operation(new JsonObject { ["op"] = "create", ["room"] = roomName ?? Guid.NewGuid().ToString(), ["max"] = o.maxPlayers,
+			["props"] = Encode(o.customRoomProperties ?? new Hashtable())[1].DeepClone(), ["lobbyprops"] = lobbyprops });
 	}
 
 	public static bool JoinRoom(string roomName)
@@ -252,25 +232,7 @@ public static class PhotonNetwork
 			Debug.LogError("JoinRoom() failed: a room name is needed.");
 			return false;
 		}
-		busy = true;
-		Later(() =>
-		{
-			if (state != ConnectionState.Connected) return;
-			busy = false;
-			Room r = FindRoom(roomName);
-			object[] error = null;
-			if (r == null) error = new object[] { (short)32758, "Room '" + roomName + "' does not exist." };
-			else if (!r.mOpen) error = new object[] { (short)32764, "Room '" + roomName + "' is closed." };
-			else if (Full(r)) error = new object[] { (short)32765, "Room '" + roomName + "' is full." };
-			if (error != null)
-			{
-				Engine.Broadcast("OnPhotonJoinRoomFailed", (object)error);
-				return;
-			}
-			Enter(r);
-			Engine.Broadcast("OnJoinedRoom");
-		});
-		return true;
+		return Operation(new JsonObject { ["op"] = "join", ["room"] = roomName });
 	}
 
 	public static bool JoinRandomRoom()
@@ -282,23 +244,7 @@ public static class PhotonNetwork
 			return true;
 		}
 		if (!ReadyForRoom("JoinRandomRoom")) return false;
-		busy = true;
-		Later(() =>
-		{
-			if (state != ConnectionState.Connected) return;
-			busy = false;
-			Room found = null;
-			foreach (Room r in cloud)
-				if (r.mOpen && r.mVisible && !Full(r)) { found = r; break; }
-			if (found == null)
-			{
-				Engine.Broadcast("OnPhotonRandomJoinFailed", (object)new object[] { (short)32760, "No open room matches." });
-				return;
-			}
-			Enter(found);
-			Engine.Broadcast("OnJoinedRoom");
-		});
-		return true;
+		return Operation(new JsonObject { ["op"] = "random" });
 	}
 
 	public static bool LeaveRoom()
@@ -314,19 +260,23 @@ public static class PhotonNetwork
 			Debug.LogWarning("LeaveRoom() failed: not in a room.");
 			return false;
 		}
+		return Operation(new JsonObject { ["op"] = "leave" });
+	}
+
+	// A room operation on its way to the cloud: the player enters with its name.
+	private static bool Operation(JsonObject m)
+	{
 		busy = true;
-		Later(() =>
-		{
-			if (current == null) return;
-			Exit(current);
-			busy = false;
-			Engine.Broadcast("OnLeftRoom");
-			if (state != ConnectionState.Connected) return;
-			// back to the master server (a game that disconnects in OnLeftRoom never gets there)
-			busy = true;
-			Later(() => { if (state == ConnectionState.Connected && current == null) OnMaster(); });
-		});
+		m["name"] = local.name;
+		cloud.Send(m);
 		return true;
+	}
+
+	/// <summary>The room's open/visible flags changed: the cloud is told (the lobby lists it accordingly).</summary>
+	internal static void RoomChanged(Room r)
+	{
+		if (!offline && r == current && cloud != null)
+			cloud.Send(new JsonObject { ["op"] = "set", ["open"] = r.open, ["visible"] = r.visible });
 	}
 
 	private static bool EnterOfflineRoom(string what, string roomName, RoomOptions options)
@@ -338,7 +288,6 @@ public static class PhotonNetwork
 		}
 		offlineRoom = new Room(roomName ?? "offline room", options);
 		offlineRoom.players.Add(local);
-		offlineRoom.lastActor = 1;
 		offlineRoom.masterID = 1;
 		local.mID = 1;
 		lobby = false;
@@ -352,31 +301,172 @@ public static class PhotonNetwork
 		return false;
 	}
 
-	private static Room FindRoom(string roomName)
+	// ---------------------------------------------------------------- what the cloud sends
+
+	private static void Receive(JsonObject m)
 	{
-		foreach (Room r in cloud) if (r.mName == roomName) return r;
-		return null;
+		switch ((string)m["op"])
+		{
+			case "lobby":
+				busy = false;
+				lobby = true;
+				roomList = Rooms(m["rooms"].AsArray());
+				Engine.Broadcast("OnJoinedLobby");
+				Engine.Broadcast("OnReceivedRoomListUpdate");
+				break;
+			case "rooms":
+				roomList = Rooms(m["rooms"].AsArray());
+				if (lobby) Engine.Broadcast("OnReceivedRoomListUpdate");
+				break;
+			case "joined":
+				busy = false;
+				lobby = false;
+				local.mID = (int)m["actor"];
+				current = (Room)Listed(new Room((string)m["room"]["name"], null), m["room"].AsObject());
+				foreach (JsonNode p in m["players"].AsArray())
+					current.players.Add((int)p["actor"] == local.ID ? local : new PhotonPlayer(false, (int)p["actor"], (string)p["name"]));
+				current.masterID = (int)m["master"];
+				if ((bool)m["created"]) Engine.Broadcast("OnCreatedRoom");
+				Engine.Broadcast("OnJoinedRoom");
+				break;
+			case "error":
+				busy = false;
+				string on = (string)m["on"];
+				Engine.Broadcast(on == "create" ? "OnPhotonCreateRoomFailed" : on == "join" ? "OnPhotonJoinRoomFailed" : "OnPhotonRandomJoinFailed",
+					(object)new object[] { (short)(int)m["code"], (string)m["msg"] });
+				break;
+			case "left":
+				busy = false;
+				current = null;
+				local.mID = -1;
+				Engine.Broadcast("OnLeftRoom");
+				if (state == ConnectionState.Connected) OnMaster();
+				break;
+			case "player+":
+				PhotonPlayer joined = new PhotonPlayer(false, (int)m["actor"], (string)m["name"]);
+				current.players.Add(joined);
+				Engine.Broadcast("OnPhotonPlayerConnected", joined);
+				break;
+			case "player-":
+				PhotonPlayer gone = Sender((int)m["actor"]);
+				current.players.Remove(gone);
+				Engine.Broadcast("OnPhotonPlayerDisconnected", gone);
+				break;
+			case "master":
+				current.masterID = (int)m["actor"];
+				Engine.Broadcast("OnMasterClientSwitched", masterClient);
+				break;
+			case "rpc":
+				PhotonView target = Find((int)m["view"]);
+				if (target == null) Debug.LogWarning("Received RPC \"" + m["method"] + "\" for view " + m["view"] + ", which does not exist here.");
+				else ExecuteRpc(target, (string)m["method"], (object[])Decode(m["args"]), Sender((int)m["sender"]));
+				break;
+			case "inst":
+				Spawn((string)m["prefab"], Ints(m["ids"]), Sender((int)m["sender"]), (object[])Decode(m["data"]), (Vector3)Decode(m["pos"]), (Quaternion)Decode(m["rot"]));
+				break;
+			case "destroy":
+				PhotonView doomed = Find((int)m["view"]);
+				if (doomed != null) UnityEngine.Object.Destroy(doomed.gameObject);
+				break;
+			case "ser":
+				PhotonView observed = Find((int)m["view"]);
+				if (observed != null && !observed.isMine)
+					Engine.Send(observed.gameObject, "OnPhotonSerializeView", new PhotonStream(false, (object[])Decode(m["data"])),
+						new PhotonMessageInfo(Sender((int)m["sender"]), time, observed));
+				break;
+			case "closed":
+				Drop();
+				Engine.Broadcast("OnDisconnectedFromPhoton");
+				break;
+		}
 	}
 
-	private static bool Full(Room r) { return r.mMaxPlayers > 0 && r.players.Count >= r.mMaxPlayers; }
-
-	private static void Enter(Room r)
+	private static RoomInfo[] Rooms(JsonArray list)
 	{
-		r.players.Add(local);
-		local.mID = ++r.lastActor;
-		if (r.players.Count == 1) r.masterID = local.ID;
-		current = r;
-		lobby = false;
+		List<RoomInfo> l = new List<RoomInfo>();
+		foreach (JsonNode r in list)
+		{
+			RoomInfo info = Listed(new RoomInfo((string)r["name"]), r.AsObject());
+			info.mListedPlayers = (int)r["count"];
+			l.Add(info);
+		}
+		return l.ToArray();
 	}
 
-	// The player leaves; a room stays listed while it is open, a closed one goes when its last player leaves.
-	private static void Exit(Room r)
+	private static RoomInfo Listed(RoomInfo info, JsonObject r)
 	{
-		r.players.Remove(local);
-		if (r.players.Count == 0) r.masterID = -1;
-		if (r.players.Count == 0 && !r.mOpen) cloud.Remove(r);
-		local.mID = -1;
-		current = null;
+		info.mMaxPlayers = (int)r["max"];
+		info.mOpen = (bool)r["open"];
+		info.mVisible = (bool)r["visible"];
+		foreach (KeyValuePair<string, JsonNode> kv in r["props"].AsObject()) info.mProperties[kv.Key] = Decode(kv.Value);
+		return info;
+	}
+
+	private static PhotonPlayer Sender(int actor)
+	{
+		PhotonPlayer p = room == null ? null : room.players.Find(x => x.ID == actor);
+		return p ?? new PhotonPlayer(false, actor, string.Empty);
+	}
+
+	private static int[] Ints(JsonNode a)
+	{
+		List<int> l = new List<int>();
+		foreach (JsonNode n in a.AsArray()) l.Add((int)n);
+		return l.ToArray();
+	}
+
+	// What goes through the cloud: each value as [type, value...].
+	private static JsonNode Encode(object v)
+	{
+		if (v == null) return null;
+		if (v is int) return new JsonArray("i", (int)v);
+		if (v is long) return new JsonArray("l", (long)v);
+		if (v is short) return new JsonArray("h", (short)v);
+		if (v is float) return new JsonArray("f", (float)v);
+		if (v is double) return new JsonArray("d", (double)v);
+		if (v is bool) return new JsonArray("b", (bool)v);
+		if (v is string) return new JsonArray("s", (string)v);
+		if (v is Vector3) { Vector3 p = (Vector3)v; return new JsonArray("v", p.x, p.y, p.z); }
+		if (v is Quaternion) { Quaternion q = (Quaternion)v; return new JsonArray("q", q.x, q.y, q.z, q.w); }
+		if (v is object[])
+		{
+			JsonArray a = new JsonArray("a");
+			foreach (object e in (object[])v) a.Add(Encode(e));
+			return a;
+		}
+		if (v is Hashtable)
+		{
+			JsonObject o = new JsonObject();
+			foreach (KeyValuePair<object, object> kv in (Hashtable)v) o[kv.Key.ToString()] = Encode(kv.Value);
+			return new JsonArray("t", o);
+		}
+		throw new ArgumentException("PhotonNetwork can't send a " + v.GetType().Name);
+	}
+
+	private static object Decode(JsonNode n)
+	{
+		if (n == null) return null;
+		JsonArray a = n.AsArray();
+		switch ((string)a[0])
+		{
+			case "i": return (int)a[1];
+			case "l": return (long)a[1];
+			case "h": return (short)a[1];
+			case "f": return (float)a[1];
+			case "d": return (double)a[1];
+			case "b": return (bool)a[1];
+			case "s": return (string)a[1];
+			case "v": return new Vector3((float)a[1], (float)a[2], (float)a[3]);
+			case "q": return new Quaternion((float)a[1], (float)a[2], (float)a[3], (float)a[4]);
+			case "a":
+				object[] o = new object[a.Count - 1];
+				for (int i = 0; i < o.Length; i++) o[i] = Decode(a[i + 1]);
+				return o;
+			default:
+				Hashtable t = new Hashtable();
+				foreach (KeyValuePair<string, JsonNode> kv in a[1].AsObject()) t[kv.Key] = Decode(kv.Value);
+				return t;
+		}
 	}
 
 	// ---------------------------------------------------------------- RPCs
@@ -399,22 +489,33 @@ public static class PhotonNetwork
 			return;
 		}
 		object[] args = parameters ?? new object[0];
+		bool buffered = target == PhotonTargets.AllBuffered || target == PhotonTargets.OthersBuffered || target == PhotonTargets.AllBufferedViaServer;
 		switch (target)
 		{
 			case PhotonTargets.All:
 			case PhotonTargets.AllBuffered:
-				ExecuteRpc(view, methodName, args);
+				SendRpc(view, methodName, "others", buffered, args);
+				ExecuteRpc(view, methodName, args, local);
 				break;
 			case PhotonTargets.MasterClient:
-				if (isMasterClient) ExecuteRpc(view, methodName, args);
+				if (isMasterClient) ExecuteRpc(view, methodName, args, local);
+				else SendRpc(view, methodName, "master", false, args);
 				break;
 			case PhotonTargets.AllViaServer:
 			case PhotonTargets.AllBufferedViaServer:
-				Later(() => { if (view != null) ExecuteRpc(view, methodName, args); });
+				if (offline) Later(() => { if (view != null) ExecuteRpc(view, methodName, args, local); });
+				else SendRpc(view, methodName, "all", buffered, args);
 				break;
-			default:    // Others, OthersBuffered: nobody else is in the room
+			default:    // Others, OthersBuffered
+				SendRpc(view, methodName, "others", buffered, args);
 				break;
 		}
+	}
+
+	private static void SendRpc(PhotonView view, string methodName, string target, bool buffered, object[] args)
+	{
+		if (offline) return;
+		cloud.Send(new JsonObject { ["op"] = "rpc", ["view"] = view.viewID, ["method"] = methodName, ["target"] = target, ["buffered"] = buffered, ["args"] = Encode(args) });
 	}
 
 	private static readonly Dictionary<string, List<MethodInfo>> rpcMethods = new Dictionary<string, List<MethodInfo>>();
@@ -451,10 +552,10 @@ public static class PhotonNetwork
 	}
 
 	/// <summary>Runs the [PunRPC] method of that name on every script of the view's object, as a received RPC does.</summary>
-	private static void ExecuteRpc(PhotonView view, string methodName, object[] args)
+	private static void ExecuteRpc(PhotonView view, string methodName, object[] args, PhotonPlayer sender)
 	{
 		GameObject go = view.gameObject;
-		PhotonMessageInfo info = new PhotonMessageInfo(local, time, view);
+		PhotonMessageInfo info = new PhotonMessageInfo(sender, time, view);
 		bool named = false, ran = false;
 		foreach (Component c in Engine.ComponentsOf(go))
 		{
@@ -479,16 +580,34 @@ public static class PhotonNetwork
 		else Debug.LogError(view + " has no [PunRPC] method \"" + methodName + "\" that takes " + args.Length + " argument(s): " + types);
 	}
 
-	// ---------------------------------------------------------------- Instantiate / Destroy
+	// ---------------------------------------------------------------- views, Instantiate / Destroy
 
-	internal static int AllocateSceneViewID() { return ++nextSceneViewID; }
+	/// <summary>A scene view's id: the next after the scene's views already there (the scene is built in the same order in every game).</summary>
+	internal static int AllocateSceneViewID()
+	{
+		int max = 0;
+		foreach (KeyValuePair<int, PhotonView> kv in new List<KeyValuePair<int, PhotonView>>(views))
+		{
+			if (kv.Value == null) views.Remove(kv.Key);
+			else if (kv.Value.isSceneView && kv.Key > max) max = kv.Key;
+		}
+		return max + 1;
+	}
+
+	internal static void Register(PhotonView view) { views[view.viewID] = view; }
+
+	private static PhotonView Find(int id)
+	{
+		PhotonView v;
+		return views.TryGetValue(id, out v) && v != null ? v : null;
+	}
 
 	public static GameObject Instantiate(string prefabName, Vector3 position, Quaternion rotation, int group)
 	{
 		return Instantiate(prefabName, position, rotation, group, null);
 	}
 
-	/// <summary>Loads the prefab from Resources, clones it, and makes its PhotonViews this player's, with the data.</summary>
+	/// <summary>Loads the prefab from Resources, clones it with its PhotonViews this player's (ids of this player's), with the data; the others of the room make it too.</summary>
 	public static GameObject Instantiate(string prefabName, Vector3 position, Quaternion rotation, int group, object[] data)
 	{
 		if (!connected || room == null)
@@ -502,28 +621,34 @@ public static class PhotonNetwork
 			Debug.LogError("Failed to Instantiate prefab: " + prefabName + ". It is not in a Resources folder.");
 			return null;
 		}
-		PhotonView[] views = prefab.GetComponentsInChildren<PhotonView>(true);
-		if (views.Length == 0)
+		int n = prefab.GetComponentsInChildren<PhotonView>(true).Length;
+		if (n == 0)
 		{
 			Debug.LogError("Failed to Instantiate prefab: " + prefabName + ". It has no PhotonView.");
 			return null;
 		}
+		int[] ids = new int[n];
+		JsonArray sent = new JsonArray();
+		for (int i = 0; i < n; i++) sent.Add(ids[i] = local.ID * 100000 + ++nextViewID);
+		if (!offline)
+			cloud.Send(new JsonObject { ["op"] = "inst", ["prefab"] = prefabName, ["ids"] = sent, ["data"] = Encode(data), ["pos"] = Encode(position), ["rot"] = Encode(rotation) });
+		return Spawn(prefabName, ids, local, data, position, rotation);
+	}
+
+	private static GameObject Spawn(string prefabName, int[] ids, PhotonPlayer owner, object[] data, Vector3 position, Quaternion rotation)
+	{
+		GameObject prefab = Resources.Load<GameObject>(prefabName);
+		PhotonView[] prefabViews = prefab.GetComponentsInChildren<PhotonView>(true);
 		// the views' ids, owner and data go on the prefab just for the cloning, so the clone has them in its Awake
-		foreach (PhotonView v in views) v.Prepare(nextViewID++, local, data);
+		for (int i = 0; i < prefabViews.Length; i++) prefabViews[i].Prepare(ids[i], owner, data);
 		GameObject go;
 		try { go = (GameObject)UnityEngine.Object.Instantiate(prefab, position, rotation); }
-		finally { foreach (PhotonView v in views) v.Unprepare(); }
-		PhotonView first = null;
-		foreach (PhotonView v in go.GetComponentsInChildren<PhotonView>(true))
-		{
-			if (!v.instantiated) v.Prepare(nextViewID++, local, data);
-			if (first == null) first = v;
-		}
-		Engine.Send(go, "OnPhotonInstantiate", new PhotonMessageInfo(local, time, first));
+		finally { foreach (PhotonView v in prefabViews) v.Unprepare(); }
+		Engine.Send(go, "OnPhotonInstantiate", new PhotonMessageInfo(owner, time, go.GetComponentInChildren<PhotonView>()));
 		return go;
 	}
 
-	/// <summary>Destroys a networked object (its owner or the master client may).</summary>
+	/// <summary>Destroys a networked object (its owner or the master client may), here and in the others' games.</summary>
 	public static void Destroy(GameObject targetGo)
 	{
 		if (targetGo == null)
@@ -536,21 +661,34 @@ public static class PhotonNetwork
 			Debug.LogError("Failed to network-destroy " + targetGo.name + ": not in a room.");
 			return;
 		}
-		PhotonView[] views = targetGo.GetComponentsInChildren<PhotonView>(true);
-		if (views.Length == 0)
+		PhotonView[] targetViews = targetGo.GetComponentsInChildren<PhotonView>(true);
+		if (targetViews.Length == 0)
 		{
 			Debug.LogError("Failed to network-destroy " + targetGo.name + ": it has no PhotonView.");
 			return;
 		}
-		if (!views[0].isMine && !isMasterClient)
+		if (!targetViews[0].isMine && !isMasterClient)
 		{
 			Debug.LogError("Failed to network-destroy " + targetGo.name + ": this client is neither its owner nor the master client.");
 			return;
 		}
+		if (!offline) cloud.Send(new JsonObject { ["op"] = "destroy", ["view"] = targetViews[0].viewID });
 		UnityEngine.Object.Destroy(targetGo);
 	}
 
-	// ---------------------------------------------------------------- callbacks, on a following frame
+	// The views this player owns whose synchronization is not Off send what OnPhotonSerializeView writes.
+	private static void Serialize()
+	{
+		foreach (PhotonView v in new List<PhotonView>(views.Values))
+		{
+			if (v == null || v.synchronization == ViewSynchronization.Off || !v.isMine || !v.gameObject.activeInHierarchy) continue;
+			PhotonStream stream = new PhotonStream(true, null);
+			Engine.Send(v.gameObject, "OnPhotonSerializeView", stream, new PhotonMessageInfo(local, time, v));
+			if (stream.Count > 0) cloud.Send(new JsonObject { ["op"] = "ser", ["view"] = v.viewID, ["data"] = Encode(stream.ToArray()) });
+		}
+	}
+
+	// ---------------------------------------------------------------- the network step
 
 	private struct Pending
 	{
@@ -560,13 +698,18 @@ public static class PhotonNetwork
 
 	private static readonly List<Pending> queue = new List<Pending>();
 
-	/// <summary>Runs the action (a cloud answer, a callback) in the network step of the next frame.</summary>
+	/// <summary>Runs the action (a callback of the offline mode, a connection's outcome) in the network step of the next frame.</summary>
 	private static void Later(Action run)
 	{
-		if (!hooked) { Engine.Updating += Dispatch; hooked = true; }
+		Hook();
 		queue.Add(new Pending { due = Time.frameCount + (Engine.InFrame ? 1 : 0), run = run });
 	}
+
 	private static bool hooked;
+	private static void Hook()
+	{
+		if (!hooked) { Engine.Updating += Dispatch; hooked = true; }
+	}
 
 	internal static void Dispatch()
 	{
@@ -576,9 +719,52 @@ public static class PhotonNetwork
 			if (queue[i].due > now) { i++; continue; }
 			Action run = queue[i].run;
 			queue.RemoveAt(i);
-			try { run(); }
-			catch (Exception e) { Debug.LogError(e.GetType().Name + ": " + e.Message + "\n" + e.StackTrace); }
+			Step(run);
 		}
+		JsonObject m;
+		while (cloud != null && cloud.incoming.TryDequeue(out m)) Step(() => Receive(m));
+		if (cloud != null && current != null && now % SerializeEvery == 0) Step(Serialize);
+	}
+
+	private static void Step(Action run)
+	{
+		try { run(); }
+		catch (Exception e) { Debug.LogError(e.GetType().Name + ": " + e.Message + "\n" + e.StackTrace); }
+	}
+
+	/// <summary>The line to the cloud: one JSON object a line each way; a thread reads what comes, the network step handles it.</summary>
+	private class Connection
+	{
+		public readonly ConcurrentQueue<JsonObject> incoming = new ConcurrentQueue<JsonObject>();
+		private readonly TcpClient tcp = new TcpClient();
+		private readonly StreamWriter writer;
+
+		public Connection(string address)
+		{
+			string[] hostPort = address.Split(':');
+			tcp.NoDelay = true;
+			tcp.Connect(hostPort[0], hostPort.Length > 1 ? int.Parse(hostPort[1]) : 5055);
+			writer = new StreamWriter(tcp.GetStream(), new UTF8Encoding(false)) { AutoFlush = true };
+			new Thread(Read) { IsBackground = true }.Start();
+			Hook();
+		}
+
+		private void Read()
+		{
+			try
+			{
+				StreamReader reader = new StreamReader(tcp.GetStream(), Encoding.UTF8);
+				for (string line; (line = reader.ReadLine()) != null;) incoming.Enqueue(JsonNode.Parse(line).AsObject());
+			}
+			catch (Exception) { }
+			incoming.Enqueue(new JsonObject { ["op"] = "closed" });
+		}
+
+		public void Send(JsonObject m)
+		{
+			try { writer.WriteLine(m.ToJsonString()); } catch (Exception) { }
+		}
+
+		public void Close() { tcp.Close(); }
 	}
 }
-

@@ -67,7 +67,7 @@ public class RoomInfo
 	internal bool mOpen = true;
 	internal bool mVisible = true;
 	internal Hashtable mProperties = new Hashtable();
-	private int mListedPlayers;
+	internal int mListedPlayers;
 
 	internal RoomInfo(string roomName) { mName = roomName; }
 
@@ -78,56 +78,33 @@ public class RoomInfo
 	public bool visible { get { return mVisible; } }
 	public Hashtable customProperties { get { return mProperties; } }
 
-	/// <summary>The lobby's copy of a room: only the properties listed in the lobby.</summary>
-	internal static RoomInfo Listing(Room r)
-	{
-		RoomInfo info = new RoomInfo(r.mName);
-		info.mMaxPlayers = r.mMaxPlayers;
-		info.mOpen = r.mOpen;
-		info.mVisible = r.mVisible;
-		info.mListedPlayers = r.playerCount;
-		if (r.lobbyProperties != null)
-			foreach (string key in r.lobbyProperties)
-				if (key != null && r.mProperties.ContainsKey(key)) info.mProperties[key] = r.mProperties[key];
-		return info;
-	}
-
 	public override string ToString()
 	{
 		return "Room: '" + mName + "' " + (mVisible ? "visible" : "hidden") + "," + (mOpen ? "open" : "closed") + " " + playerCount + "/" + mMaxPlayers;
 	}
 }
 
-/// <summary>A room of the stand-in cloud (or the offline room), the one PhotonNetwork.room gives while in it.</summary>
+/// <summary>The room PhotonNetwork.room gives while in it: the cloud's (its players as the cloud tells them) or the offline room.</summary>
 public class Room : RoomInfo
 {
 	internal readonly List<PhotonPlayer> players = new List<PhotonPlayer>();
-	internal string[] lobbyProperties = new string[0];
-	internal int lastActor;
 	internal int masterID = -1;
 
 	internal Room(string roomName, RoomOptions options) : base(roomName)
 	{
 		if (options == null) return;
-		mOpen = options.isOpen;
-		mVisible = options.isVisible;
 		mMaxPlayers = options.maxPlayers;
 		if (options.customRoomProperties != null)
 			foreach (KeyValuePair<object, object> kv in options.customRoomProperties) mProperties[kv.Key] = kv.Value;
-		if (options.customRoomPropertiesForLobby != null) lobbyProperties = (string[])options.customRoomPropertiesForLobby.Clone();
 	}
 
 	public override int playerCount { get { return players.Count; } }
-	public new int maxPlayers { get { return mMaxPlayers; } set { mMaxPlayers = value; } }
-	public new bool open { get { return mOpen; } set { mOpen = value; } }
-	public new bool visible { get { return mVisible; } set { mVisible = value; } }
+	public new bool open { get { return mOpen; } set { mOpen = value; PhotonNetwork.RoomChanged(this); } }
 }
 
 /// <summary>How a new room is made.</summary>
 public class RoomOptions
 {
-	public bool isVisible = true;
-	public bool isOpen = true;
 	public int maxPlayers;
 	public Hashtable customRoomProperties;
 	public string[] customRoomPropertiesForLobby = new string[0];

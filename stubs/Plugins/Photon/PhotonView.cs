@@ -11,19 +11,26 @@ public class PhotonView : Photon.MonoBehaviour
 	[SerializeField] private object[] mInstantiationData;
 	[SerializeField] private PhotonPlayer mOwner;
 
-	/// <summary>The view's network id: a scene view gets one of 1..999 on first use, an instantiated one 1001 and up.</summary>
+	/// <summary>The view's network id, the same in every game of the room: a scene view's is given in the order the scene
+	/// is built (1, 2, ...), an instantiated one's by the player who instantiated it (its actor number * 100000 + n).</summary>
 	public int viewID
 	{
 		get
 		{
-			if (mViewID == 0 && !mInstantiated) mViewID = PhotonNetwork.AllocateSceneViewID();
+			if (mViewID == 0 && !mInstantiated) Awake();
 			return mViewID;
 		}
 		set { mViewID = value; }
 	}
 
-	/// <summary>Views made by PhotonNetwork.Instantiate are this player's; scene views belong to the master client.</summary>
-	public bool isMine { get { return mInstantiated ? true : PhotonNetwork.isMasterClient; } }
+	private void Awake()
+	{
+		if (mViewID == 0 && !mInstantiated) mViewID = PhotonNetwork.AllocateSceneViewID();
+		PhotonNetwork.Register(this);
+	}
+
+	/// <summary>A view made by PhotonNetwork.Instantiate is its owner's; scene views belong to the master client.</summary>
+	public bool isMine { get { return mInstantiated ? mOwner == PhotonNetwork.player : PhotonNetwork.isMasterClient; } }
 
 	/// <summary>The player who instantiated it (null for a scene view).</summary>
 	public PhotonPlayer owner { get { return mInstantiated ? mOwner : null; } }

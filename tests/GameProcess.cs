@@ -1,0 +1,61 @@
+// Test helper: a game run as its own process (the host), as a player starts it, driven through its standard input.
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Threading.Tasks;
+
+public class GameProcess : IDisposable
+{
+	private readonly Process process;
+	private readonly string data = Path.Combine(Path.GetTempPath(), "camaleonte-test-" + Guid.NewGuid().ToString("N"));
+	public string Output = "";
+
+	public GameProcess(GameServer server, PhotonCloud cloud)
+	{
+		ProcessStartInfo start = new ProcessStartInfo(Environment.GetEnvironmentVariable("DOTNET_HOST_PATH") ?? "dotnet", "host.dll")
+		{
+			WorkingDirectory = AppContext.BaseDirectory,
+			RedirectStandardInput = true,
+			RedirectStandardOutput = true,
+			UseShellExecute = false,
+		};
+		start.Environment["CAMALEONTE_SERVER"] = server.Address;
+		start.Environment["CAMALEONTE_PHOTON"] = "127.0.0.1:" + cloud.Port;
+		start.Environment["XDG_CONFIG_HOME"] = data;	// its saved files
+		process = Process.Start(start);
+	}
+
+	/// <summary>Runs host commands, one a line; returns what they printed.</summary>
+	public async Task<string> Run(string commands)
+	{
+		await process.StandardInput.WriteLineAsync(commands + "\neval Engine.Step");
+		string output = "";
+		for (string line; (line = await process.StandardOutput.ReadLineAsync()) != "Engine.Step = 0.02";)
+		{
+			if (line == null) throw new EndOfStreamException(Output + output);
+			output += line + "\n";
+		}
+		Output += output;
+		return output;
+	}
+
+	public string Eval(string expr)
+	{
+		string line = Run("eval " + expr).Result;
+		return line.Substring(line.IndexOf(" = ") + 3).TrimEnd();
+	}
+
+	public string Label(string path)
+	{
+		string show = Run("show " + path).Result;
+		int i = show.IndexOf("text \"");
+		return i < 0 ? null : show.Substring(i + 6, show.IndexOf('"', i + 6) - i - 6);
+	}
+
+	public void Dispose()
+	{
+		process.Kill();
+		process.WaitForExit();
+		if (Directory.Exists(data)) Directory.Delete(data, true);
+	}
+}

@@ -1,0 +1,112 @@
+// Online play: two games, each its own process, play one room through the Photon cloud stand-in.
+using System;
+using System.Linq;
+using System.Threading.Tasks;
+using Xunit;
+using Xunit.Abstractions;
+
+public class TwoGamesTests : IDisposable
+{
+	private readonly GameServer server = new GameServer();
+	private readonly PhotonCloud cloud = new PhotonCloud();
+	private readonly GameProcess a, b;
+	private readonly ITestOutputHelper log;
+
+	public TwoGamesTests(ITestOutputHelper log)
+	{
+		this.log = log;
+		server.Accounts.Add(new GameServer.Account { user = "mario", password = "pippo1", email = "m@x.it", confirmed = true, level = 3 });
+		server.Accounts.Add(new GameServer.Account { user = "luigi", password = "abcd", email = "l@x.it", confirmed = true, level = 3 });
+		a = new GameProcess(server, cloud);
+		b = new GameProcess(server, cloud);
+	}
+
+	public void Dispose()
+	{
+		log.WriteLine("A:\n" + a.Output + "\nB:\n" + b.Output);
+		a.Dispose();
+		b.Dispose();
+		cloud.Dispose();
+		server.Dispose();
+	}
+
+	private static string Login(string user, string password)
+	{
+		return "click GUIIntro/sfondo\nframes 2\nclick GUIMenu/frmMain/btonlinemode\ntype GUIMenu/frmOnline/suser " + user + "\ntype GUIMenu/frmOnline/spassword " + password
+			+ "\nclick GUIMenu/frmOnline/btlogin\nframes 5\nclick GUIMenu/frmLoggedIn/btroomselection\nframes 10";
+	}
+
+	private void Both(int frames) { Task.WaitAll(a.Run("frames " + frames), b.Run("frames " + frames)); }
+
+	[Fact]
+	public void TwoGamesPlayOneRoom()
+	{
+		Task.WaitAll(a.Run(Login("mario", "pippo1")), b.Run(Login("luigi", "abcd")));
+		a.Run("click GUIMenu/frmRoomSelection/btcreateroom\nclick GUIMenu/frmCreateRoom/btleveldown\nclick GUIMenu/frmCreateRoom/btleveldown\nclick GUIMenu/frmCreateRoom/btleveldown"
+			+ "\nclick GUIMenu/frmCreateRoom/chkprivateroom\ntype GUIMenu/frmCreateRoom/sroompassword 1234\nclick GUIMenu/frmCreateRoom/btcreateroomandwait\nframes 10").Wait();
+		b.Run("frames 5\nclick GUIMenu/frmRoomSelection/posizione0\ntype GUIMenu/frmJoinRoom/senterroompassword 9999\nclick GUIMenu/frmJoinRoom/btjoinroom").Wait();
+		Assert.Equal("Wrong room password", b.Label("GUIMenu/frmDialogSingleMessage/lmessage"));
+		b.Run("click GUIMenu/frmDialogSingleMessage/btok\ntype GUIMenu/frmJoinRoom/senterroompassword 1234\nclick GUIMenu/frmJoinRoom/btjoinroom\nframes 10").Wait();
+		Both(5);
+		foreach (GameProcess g in new[] { b })
+		{
+			Assert.Equal("mario", g.Label("GUIMenu/frmWaitRoom/lplayer1"));
+			Assert.Equal("luigi", g.Label("GUIMenu/frmWaitRoom/lplayer2"));
+		}
+		a.Run("click GUIMenu/frmWaitRoom/btstartnetworkgame").Wait();
+		Both(250);
+		foreach (GameProcess g in new[] { a, b })
+		{
+			Assert.Equal("world1-1", g.Eval("Application.loadedLevelName"));
+			Assert.Contains("Player", g.Run("show player1\nshow player2").Result);
+			Assert.Equal("8", g.Label("GUIGame/frmGame/llife"));
+		}
+		// B moves: its chameleon follows in A; A takes a coin: B counts it; B pops the crab: gone in both
+		b.Run("axis Horizontal 1").Wait();
+		Both(40);
+		b.Run("axis Horizontal 0").Wait();
+		Both(40);
+		Assert.Equal(Position(b, "player2"), Position(a, "player2"), 1);
+		Assert.True(Position(a, "player2") > 0f);
+		a.Run("touch moneta(Clone) player1").Wait();
+		b.Run("send player2/sparo OnParticleCollision granchio(Clone)/nulloanimabile/corpo\ntouch granchio(Clone)/bolla player2").Wait();
+		Both(200);
+		foreach (GameProcess g in new[] { a, b })
+		{
+			Assert.Equal("1", g.Label("GUIGame/frmGame/lcoin"));
+			Assert.Equal("0", g.Label("GUIGame/frmGame/lenemy"));
+			Assert.Contains("not found", g.Run("show granchio(Clone)").Result);
+		}
+		// A reaches the end: both show the next level's form; A's next level posts the score and both load it
+		a.Run("touch vespasiano player1").Wait();
+		Both(520);
+		Assert.Contains("YOUR FINAL SCORE", b.Label("GUIGame/frmNextLevel/lpunteggiofinale"));
+		a.Run("click GUIGame/frmNextLevel/btnextlevel").Wait();
+		Both(300);
+		Assert.Equal("world1-2", a.Eval("Application.loadedLevelName"));
+		Assert.Equal("world1-2", b.Eval("Application.loadedLevelName"));
+		string score = a.Eval("NetworkGameController.CurrentGameInfo.score");
+		// B quits: A is told, and both go back to the menu
+		b.Run("click GUIGame/frmGame/btpause\nclick GUIGame/frmPause/btquit\nclick GUIGame/frmDialog/btyes").Wait();
+		Both(20);
+		Assert.Equal("The game room has been closed", a.Label("GUIGame/frmDialogSingleMessage/lmessage"));
+		a.Run("click GUIGame/frmDialogSingleMessage/btok").Wait();
+		Both(20);
+		foreach (GameProcess g in new[] { a, b })
+		{
+			Assert.Equal("main", g.Eval("Application.loadedLevelName"));
+			Assert.Contains("at (0, 0, 0)", g.Run("show GUIMenu/frmMain").Result);
+		}
+		a.Run("click GUIMenu/frmMain/btonlinemode\nclick GUIMenu/frmLoggedIn/btlogout\nframes 5\ntype GUIMenu/frmOnline/suser mario\ntype GUIMenu/frmOnline/spassword pippo1\nclick GUIMenu/frmOnline/btlogin\nframes 5").Wait();
+		Assert.Equal("max score " + score, a.Label("GUIMenu/frmLoggedIn/lmaxscore"));
+		Assert.DoesNotContain("Exception", a.Output);
+		// only the master gives the crabs their waypoints: the others' copies fail in EnemyController.Start (Waypoints[-1]), as in Unity
+		Assert.All(b.Output.Split("\nException: ").Skip(1), e => Assert.StartsWith("   at EnemyController.Start()", e.Split('\n')[1]));
+	}
+
+	private static float Position(GameProcess g, string player)
+	{
+		string show = g.Run("show " + player).Result;
+		return float.Parse(show.Substring(show.IndexOf("at (") + 4).Split(',')[0], System.Globalization.CultureInfo.InvariantCulture);
+	}
+}
