@@ -3,6 +3,7 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Threading.Tasks;
+using Xunit;
 
 public class GameProcess : IDisposable
 {
@@ -37,6 +38,13 @@ public class GameProcess : IDisposable
 		}
 		Output += output;
 		return output;
+	}
+
+	/// <summary>Runs frames until what the command prints holds the text (what comes through the cloud takes its time).</summary>
+	public void Until(string command, string text)
+	{
+		for (int i = 0; i < 200 && !Run(command).Result.Contains(text); i++) Run("frames 5").Wait();
+		Assert.Contains(text, Run(command).Result);
 	}
 
 	public string Eval(string expr)

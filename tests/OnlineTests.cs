@@ -1,6 +1,7 @@
 // The online account, cloud slot sync and multiplayer rooms, against the server and the Photon cloud stand-ins on free loopback ports.
 using System;
 using System.Net.Http;
+using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 
@@ -31,6 +32,12 @@ public class OnlineTests : IDisposable
 	private static string Text(string path) { return GameObject.Find("GUIMenu/" + path).GetComponent<UILabel>().text; }
 	private static string Message() { return Text("frmDialogSingleMessage/lmessage"); }
 	private static bool Shown(string form) { return GameObject.Find("GUIMenu/" + form).transform.localPosition == Vector3.zero; }
+
+	/// <summary>Runs frames until done (what comes through the cloud takes its time).</summary>
+	private void Until(Func<bool> done)
+	{
+		for (int i = 0; i < 200 && !done(); i++) g.Run("frames 5");
+	}
 
 	private void Login(string user, string password)
 	{
@@ -64,7 +71,9 @@ public class OnlineTests : IDisposable
 		g.Run("click GUIMenu/frmLoggedIn/btcambiapwd\ntype GUIMenu/frmCambiaPwd/soldpassword bad\ntype GUIMenu/frmCambiaPwd/snewpassword1 pluto2\ntype GUIMenu/frmCambiaPwd/snewpassword2 pluto2\nclick GUIMenu/frmCambiaPwd/btconfirmcambiapwd\nframes 2");
 		Assert.Contains("Wrong password", Message());
 		g.Run("click GUIMenu/frmDialogSingleMessage/btok\ntype GUIMenu/frmCambiaPwd/soldpassword pippo1\nclick GUIMenu/frmCambiaPwd/btconfirmcambiapwd\nframes 2\nclick GUIMenu/frmDialogSingleMessage/btok");
-		g.Run("click GUIMenu/frmLoggedIn/btroomselection\nframes 3\nclick GUIMenu/frmLoggedIn/btlogout\nframes 3");
+		g.Run("click GUIMenu/frmLoggedIn/btroomselection");
+		Until(() => Shown("frmRoomSelection"));
+		g.Run("click GUIMenu/frmLoggedIn/btlogout\nframes 3");
 		Assert.True(Shown("frmOnline"));
 		Assert.Equal("", OnlineAccountController.currentid_session);
 		g.Run("click GUIMenu/frmOnline/btforgotpassword\ntype GUIMenu/frmSendPwd/ssendpwd m@x.it\nclick GUIMenu/frmSendPwd/btsendpwd\nframes 2");
@@ -86,18 +95,29 @@ public class OnlineTests : IDisposable
 		{
 			server.Accounts.Add(new GameServer.Account { user = "p" + i, password = "pippo1", email = i + "@x.it", confirmed = true, level = 3 });
 			others[i] = new GameProcess(server, cloud);
-			others[i].Run("click GUIIntro/sfondo\nframes 2\nclick GUIMenu/frmMain/btonlinemode\ntype GUIMenu/frmOnline/suser p" + i
-				+ "\ntype GUIMenu/frmOnline/spassword pippo1\nclick GUIMenu/frmOnline/btlogin\nframes 5\nclick GUIMenu/frmLoggedIn/btroomselection\nframes 10").Wait();
 		}
 		try
 		{
-			others[0].Run("click GUIMenu/frmRoomSelection/btcreateroom\nclick GUIMenu/frmCreateRoom/btcreateroomandwait\nframes 10").Wait();
+			Task.WaitAll(Array.ConvertAll(others, p => p.Run("click GUIIntro/sfondo\nframes 2\nclick GUIMenu/frmMain/btonlinemode\ntype GUIMenu/frmOnline/suser p"
+				+ Array.IndexOf(others, p) + "\ntype GUIMenu/frmOnline/spassword pippo1\nclick GUIMenu/frmOnline/btlogin\nframes 5\nclick GUIMenu/frmLoggedIn/btroomselection")));
+			foreach (GameProcess p in others) p.Until("show GUIMenu/frmRoomSelection", "at (0, 0, 0)");
+			others[0].Run("click GUIMenu/frmRoomSelection/btcreateroom\nclick GUIMenu/frmCreateRoom/btcreateroomandwait").Wait();
+			others[0].Until("show GUIMenu/frmWaitRoom", "at (0, 0, 0)");
 			server.Accounts.Add(new GameServer.Account { user = "peach", password = "pippo1", email = "p@x.it", confirmed = true, level = 2 });
 			Login("peach", "pippo1");
-			g.Run("click GUIMenu/frmLoggedIn/btroomselection\nframes 10\nclick GUIMenu/frmRoomSelection/posizione0");
+			g.Run("click GUIMenu/frmLoggedIn/btroomselection");
+			Until(() => Shown("frmRoomSelection") && GameObject.Find("GUIMenu/frmRoomSelection/posizione0") != null);
+			g.Run("click GUIMenu/frmRoomSelection/posizione0");
 			Assert.Equal("You cannot enter this room until you reach level 1-4", Message());
-			for (int i = 1; i < others.Length; i++) others[i].Run("frames 5\nclick GUIMenu/frmRoomSelection/posizione0\nframes 10").Wait();
-			g.Run("click GUIMenu/frmDialogSingleMessage/btok\nframes 5\nclick GUIMenu/frmRoomSelection/btrefreshroom\nclick GUIMenu/frmRoomSelection/posizione0");
+			for (int i = 1; i < others.Length; i++)
+			{
+				others[i].Until("show GUIMenu/frmRoomSelection/posizione0", ", active");
+				others[i].Run("click GUIMenu/frmRoomSelection/posizione0").Wait();
+				others[i].Until("show GUIMenu/frmWaitRoom", "at (0, 0, 0)");
+			}
+			g.Run("click GUIMenu/frmDialogSingleMessage/btok");
+			Until(() => GameObject.Find("GUIMenu/frmRoomSelection/posizione0").GetComponent<RoomController>().Messaggio.Contains("full"));
+			g.Run("click GUIMenu/frmRoomSelection/btrefreshroom\nclick GUIMenu/frmRoomSelection/posizione0");
 			Assert.Equal("You cannot enter this room because the room is full", Message());
 			Assert.Equal(0, Engine.Errors);
 		}

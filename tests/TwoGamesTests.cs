@@ -30,36 +30,44 @@ public class TwoGamesTests : IDisposable
 		server.Dispose();
 	}
 
+	private const string Shown = "at (0, 0, 0)";
+
 	private static string Login(string user, string password)
 	{
 		return "click GUIIntro/sfondo\nframes 2\nclick GUIMenu/frmMain/btonlinemode\ntype GUIMenu/frmOnline/suser " + user + "\ntype GUIMenu/frmOnline/spassword " + password
-			+ "\nclick GUIMenu/frmOnline/btlogin\nframes 5\nclick GUIMenu/frmLoggedIn/btroomselection\nframes 10";
+			+ "\nclick GUIMenu/frmOnline/btlogin\nframes 5\nclick GUIMenu/frmLoggedIn/btroomselection";
 	}
 
 	private void Both(int frames) { Task.WaitAll(a.Run("frames " + frames), b.Run("frames " + frames)); }
+
+	/// <summary>Both games run until what the command prints in each holds the text.</summary>
+	private void Both(string command, string text)
+	{
+		for (int i = 0; i < 200 && !(a.Run(command).Result.Contains(text) && b.Run(command).Result.Contains(text)); i++) Both(5);
+		foreach (GameProcess g in new[] { a, b }) Assert.Contains(text, g.Run(command).Result);
+	}
 
 	[Fact]
 	public void TwoGamesPlayOneRoom()
 	{
 		Task.WaitAll(a.Run(Login("mario", "pippo1")), b.Run(Login("luigi", "abcd")));
+		Both("show GUIMenu/frmRoomSelection", Shown);
 		a.Run("click GUIMenu/frmRoomSelection/btcreateroom\nclick GUIMenu/frmCreateRoom/btleveldown\nclick GUIMenu/frmCreateRoom/btleveldown\nclick GUIMenu/frmCreateRoom/btleveldown"
-			+ "\nclick GUIMenu/frmCreateRoom/chkprivateroom\ntype GUIMenu/frmCreateRoom/sroompassword 1234\nclick GUIMenu/frmCreateRoom/btcreateroomandwait\nframes 10").Wait();
-		b.Run("frames 5\nclick GUIMenu/frmRoomSelection/posizione0\ntype GUIMenu/frmJoinRoom/senterroompassword 9999\nclick GUIMenu/frmJoinRoom/btjoinroom").Wait();
+			+ "\nclick GUIMenu/frmCreateRoom/chkprivateroom\ntype GUIMenu/frmCreateRoom/sroompassword 1234\nclick GUIMenu/frmCreateRoom/btcreateroomandwait").Wait();
+		a.Until("show GUIMenu/frmWaitRoom", Shown);
+		b.Until("show GUIMenu/frmRoomSelection/posizione0", ", active");
+		b.Run("click GUIMenu/frmRoomSelection/posizione0\ntype GUIMenu/frmJoinRoom/senterroompassword 9999\nclick GUIMenu/frmJoinRoom/btjoinroom").Wait();
 		Assert.Equal("Wrong room password", b.Label("GUIMenu/frmDialogSingleMessage/lmessage"));
-		b.Run("click GUIMenu/frmDialogSingleMessage/btok\ntype GUIMenu/frmJoinRoom/senterroompassword 1234\nclick GUIMenu/frmJoinRoom/btjoinroom\nframes 10").Wait();
-		Both(5);
-		foreach (GameProcess g in new[] { b })
-		{
-			Assert.Equal("mario", g.Label("GUIMenu/frmWaitRoom/lplayer1"));
-			Assert.Equal("luigi", g.Label("GUIMenu/frmWaitRoom/lplayer2"));
-		}
+		b.Run("click GUIMenu/frmDialogSingleMessage/btok\ntype GUIMenu/frmJoinRoom/senterroompassword 1234\nclick GUIMenu/frmJoinRoom/btjoinroom").Wait();
+		Both("show GUIMenu/frmWaitRoom/lplayer2", "luigi");
+		foreach (GameProcess g in new[] { a, b }) Assert.Equal("mario", g.Label("GUIMenu/frmWaitRoom/lplayer1"));
+		// A starts: both load the level, the master builds it when B has loaded it, each HUD shows the room's lives
 		a.Run("click GUIMenu/frmWaitRoom/btstartnetworkgame").Wait();
-		Both(250);
+		Both("show GUIGame/frmGame/llife", "text \"8\"");
 		foreach (GameProcess g in new[] { a, b })
 		{
 			Assert.Equal("world1-1", g.Eval("Application.loadedLevelName"));
 			Assert.Contains("Player", g.Run("show player1\nshow player2").Result);
-			Assert.Equal("8", g.Label("GUIGame/frmGame/llife"));
 		}
 		// B moves: its chameleon follows in A; A takes a coin: B counts it; B pops the crab: gone in both
 		b.Run("axis Horizontal 1").Wait();
@@ -70,33 +78,27 @@ public class TwoGamesTests : IDisposable
 		Assert.True(Position(a, "player2") > 0f);
 		a.Run("touch moneta(Clone) player1").Wait();
 		b.Run("send player2/sparo OnParticleCollision granchio(Clone)/nulloanimabile/corpo\ntouch granchio(Clone)/bolla player2").Wait();
-		Both(200);
+		Both("show granchio(Clone)", "not found");
 		foreach (GameProcess g in new[] { a, b })
 		{
 			Assert.Equal("1", g.Label("GUIGame/frmGame/lcoin"));
 			Assert.Equal("0", g.Label("GUIGame/frmGame/lenemy"));
-			Assert.Contains("not found", g.Run("show granchio(Clone)").Result);
 		}
 		// A reaches the end: both show the next level's form; A's next level posts the score and both load it
 		a.Run("touch vespasiano player1").Wait();
-		Both(520);
-		Assert.Contains("YOUR FINAL SCORE", b.Label("GUIGame/frmNextLevel/lpunteggiofinale"));
+		Both("show GUIGame/frmNextLevel/lpunteggiofinale", "YOUR FINAL SCORE");
 		a.Run("click GUIGame/frmNextLevel/btnextlevel").Wait();
-		Both(300);
-		Assert.Equal("world1-2", a.Eval("Application.loadedLevelName"));
-		Assert.Equal("world1-2", b.Eval("Application.loadedLevelName"));
+		Both("eval Application.loadedLevelName", "world1-2");
 		string score = a.Eval("NetworkGameController.CurrentGameInfo.score");
 		// B quits: A is told, and both go back to the menu
 		b.Run("click GUIGame/frmGame/btpause\nclick GUIGame/frmPause/btquit\nclick GUIGame/frmDialog/btyes").Wait();
-		Both(20);
-		Assert.Equal("The game room has been closed", a.Label("GUIGame/frmDialogSingleMessage/lmessage"));
+		b.Until("eval Application.loadedLevelName", "main");
+		a.Until("show GUIGame/frmDialogSingleMessage/lmessage", "The game room has been closed");
 		a.Run("click GUIGame/frmDialogSingleMessage/btok").Wait();
-		Both(20);
-		foreach (GameProcess g in new[] { a, b })
-		{
-			Assert.Equal("main", g.Eval("Application.loadedLevelName"));
-			Assert.Contains("at (0, 0, 0)", g.Run("show GUIMenu/frmMain").Result);
-		}
+		a.Until("eval Application.loadedLevelName", "main");
+		Both(5);
+		foreach (GameProcess g in new[] { a, b }) Assert.Contains(Shown, g.Run("show GUIMenu/frmMain").Result);
+		// the score reached the game's server: the next login shows it
 		a.Run("click GUIMenu/frmMain/btonlinemode\nclick GUIMenu/frmLoggedIn/btlogout\nframes 5\ntype GUIMenu/frmOnline/suser mario\ntype GUIMenu/frmOnline/spassword pippo1\nclick GUIMenu/frmOnline/btlogin\nframes 5").Wait();
 		Assert.Equal("max score " + score, a.Label("GUIMenu/frmLoggedIn/lmaxscore"));
 		Assert.DoesNotContain("Exception", a.Output);
