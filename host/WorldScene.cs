@@ -82,8 +82,8 @@ namespace CamaleonteHost
 			if (name == "world10-1") BossLevel();
 		}
 
-		// CollectFruit's Inspector values on the fruits: letters, power-ups, maluses (SetDepotenziamento's cases 0..10 in this order), achievements
-		private static readonly string[] Malus = "ciuccio ombrello pupazzodineve peperoncino donut polipo sveglia luna colla imbuto fungo".Split(' ');
+		// CollectFruit's Inspector values on the fruits: letters, power-ups, maluses (NetworkGameController's DEPOTENZIAMENTO_ cases 0..10 in this order, 0 the slow-down), achievements
+		private static readonly string[] Malus = "sveglia ombrello pupazzodineve donut ciuccio fungo peperoncino luna colla polipo imbuto".Split(' ');
 		private static readonly string[] PowerUp = "quadrifoglio ferrodicavallo caramella leccalecca arcobaleno".Split(' ');
 
 		private static void Frutto(GameObject model)
