@@ -92,13 +92,23 @@ namespace CamaleonteHost
 		private static string Send(string path, string rest)
 		{
 			string[] w = rest.Split(' ', 2);
-			if (w.Length == 1) { Engine.Send(Find(path), w[0]); return ""; }
-			object arg = w[1];
-			int n;
-			if (int.TryParse(w[1], out n)) arg = n;
-			else if (GameObject.Find(w[1]) != null) arg = GameObject.Find(w[1]);
-			Engine.Send(Find(path), w[0], arg);
+			GameObject go = Find(path);
+			if (w.Length == 1) { Engine.Send(go, w[0]); return ""; }
+			Type t = ParameterType(go, w[0]);
+			object arg = t == typeof(GameObject) ? Find(w[1]) : typeof(Component).IsAssignableFrom(t) ? Find(w[1]).GetComponent(t)
+				: Convert.ChangeType(w[1], t, CultureInfo.InvariantCulture);
+			Engine.Send(go, w[0], arg);
 			return "";
+		}
+
+		/// <summary>What the one-parameter method so named of go's scripts takes (a string if none has one).</summary>
+		private static Type ParameterType(GameObject go, string method)
+		{
+			foreach (Component c in Engine.ComponentsOf(go))
+				for (Type t = c.GetType(); c is MonoBehaviour && t != null; t = t.BaseType)
+					foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+						if (m.Name == method && m.GetParameters().Length == 1) return m.GetParameters()[0].ParameterType;
+			return typeof(string);
 		}
 
 		public static string Show(string path)
