@@ -1,5 +1,6 @@
-// Scene "endtitle" (the end titles, after the boss): its root object and the script Unity would start there.
+// Scene "endtitle" (the end titles, after the boss): its root object and the script Unity would start there, with its buttons.
 using UnityEngine;
+using UnityEngine.UI;
 
 namespace CamaleonteHost
 {
@@ -13,6 +14,11 @@ namespace CamaleonteHost
 			EndTitleController titles = Root("EndTitle", null, "EndTitleController").GetComponent<EndTitleController>();
 			titles.Frames = new Sprite[EndTitleFrames];
 			for (int i = 0; i < EndTitleFrames; i++) titles.Frames[i] = (Sprite)Engine.BlankAsset(typeof(Sprite), "endtitle" + (i + 1));
+			// the Next/Back buttons, their onClick wired in the Inspector
+			titles.BtNext = Child(titles.gameObject, "BtNext", true).AddComponent<Button>();
+			titles.BtNext.onClick.AddListener(titles.NextFrame);
+			titles.BtPrev = Child(titles.gameObject, "BtPrev", true).AddComponent<Button>();
+			titles.BtPrev.onClick.AddListener(titles.PrevFrame);
 		}
 	}
 }

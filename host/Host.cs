@@ -76,9 +76,13 @@ namespace CamaleonteHost
 			return go;
 		}
 
+		/// <summary>A uGUI Button's onClick if the object holds one (and it is enabled), else NGUI's click.</summary>
 		private static string Click(string path)
 		{
-			Find(path).GetComponent<UIButton>().Click();
+			GameObject go = Find(path);
+			foreach (Component c in Engine.ComponentsOf(go))
+				if (c is UnityEngine.UI.Button) { if (((Behaviour)c).enabled) ((UnityEngine.UI.Button)c).onClick.Invoke(); return ""; }
+			go.GetComponent<UIButton>().Click();
 			return "";
 		}
 

@@ -128,15 +128,15 @@ public class EnemyTests
 		Game g = new Game();
 		g.Run("load endtitle");
 		EndTitleController titles = GameObject.Find("EndTitle").GetComponent<EndTitleController>();
-		g.Run("send EndTitle PrevFrame");
+		g.Run("click EndTitle/BtPrev");
 		Assert.Same(titles.Frames[0], titles.Title.sprite);
 		Assert.True(titles.Click.isPlaying);
-		for (int i = 1; i < 6; i++) g.Run("send EndTitle NextFrame");
+		for (int i = 1; i < 6; i++) g.Run("click EndTitle/BtNext");
 		Assert.Equal(0, g.Eval("AchievementController.STATUS_ACH_END"));
-		g.Run("send EndTitle NextFrame");
+		g.Run("click EndTitle/BtNext");
 		Assert.Same(titles.Frames[6], titles.Title.sprite);
 		Assert.Equal(1, g.Eval("AchievementController.STATUS_ACH_END"));
-		g.Run("send EndTitle NextFrame\nframes 1");
+		g.Run("click EndTitle/BtNext\nframes 1");
 		Assert.Equal("main", g.Eval("Application.loadedLevelName"));
 		Assert.Equal(0, Engine.Errors);
 	}
