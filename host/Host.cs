@@ -1,4 +1,4 @@
-// The host's commands (DESIGN.md): load, frames, click, type, axis, button, touch, send, platform, show, eval.
+// The host's commands (DESIGN.md): load, frames, click, type, axis, button, touch, send, finger, joystick, platform, show, eval.
 using System;
 using System.Collections;
 using System.Globalization;
@@ -52,6 +52,8 @@ namespace CamaleonteHost
 					case "touch":
 					case "leave": return Touch(w[0], w[1], w[2]);
 					case "send": return Send(w[1], w[2]);
+					case "finger": return Finger(w[1], w[2]);
+					case "joystick": Input.SetJoysticks(w[1] == "none" ? new string[0] : new[] { string.Join(" ", w[1..]) }); return "";
 					case "platform": Application.platform = (RuntimePlatform)Enum.Parse(typeof(RuntimePlatform), w[1]); return "";
 					case "show": return Show(w[1]);
 					case "eval": return w[1] + " = " + Format(Eval(w[1]));
@@ -83,6 +85,14 @@ namespace CamaleonteHost
 			foreach (Component c in Engine.ComponentsOf(go))
 				if (c is UnityEngine.UI.Button) { if (((Behaviour)c).enabled) ((UnityEngine.UI.Button)c).onClick.Invoke(); return ""; }
 			go.GetComponent<UIButton>().Click();
+			return "";
+		}
+
+		private static string Finger(string id, string rest)
+		{
+			string[] w = rest.Split(' ');
+			Input.SetTouch(int.Parse(id), (TouchPhase)Enum.Parse(typeof(TouchPhase), w[0]),
+				new Vector2(float.Parse(w[1], CultureInfo.InvariantCulture), float.Parse(w[2], CultureInfo.InvariantCulture)));
 			return "";
 		}
 

@@ -16,6 +16,8 @@ namespace UnityEngine
 	{
 		private static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
 		private static readonly Dictionary<string, int> downSince = new Dictionary<string, int>();
+		private static readonly List<KeyValuePair<int, Touch>> fingers = new List<KeyValuePair<int, Touch>>();	// (frame set for, touch)
+		private static string[] joysticks = new string[0];
 
 		// ---- for the host ----
 		public static void SetAxis(string name, float value) { axes[name] = value; }
@@ -25,7 +27,16 @@ namespace UnityEngine
 			if (!down) downSince.Remove(name);
 			else if (!downSince.ContainsKey(name)) downSince[name] = Time.frameCount;
 		}
-		internal static void Reset() { axes.Clear(); downSince.Clear(); }
+		/// <summary>A finger on the screen (pixels): its phase holds in the frame that follows, then a touch
+		/// that has not ended is Stationary and an ended one is gone.</summary>
+		public static void SetTouch(int id, TouchPhase phase, Vector2 position)
+		{
+			fingers.RemoveAll(f => f.Value.fingerId == id);
+			fingers.Add(new KeyValuePair<int, Touch>(Time.frameCount, new Touch { fingerId = id, phase = phase, position = position }));
+		}
+		/// <summary>The gamepads plugged in, by name.</summary>
+		public static void SetJoysticks(params string[] names) { joysticks = names; }
+		internal static void Reset() { axes.Clear(); downSince.Clear(); fingers.Clear(); joysticks = new string[0]; }
 
 		// ---- for the game ----
 		public static float GetAxis(string name)
@@ -38,8 +49,14 @@ namespace UnityEngine
 			int frame;
 			return downSince.TryGetValue(name, out frame) && frame == Time.frameCount;
 		}
-		// no touch screen and no joystick here
-		public static Touch[] touches { get { return new Touch[0]; } }
-		public static string[] GetJoystickNames() { return new string[0]; }
+		public static Touch[] touches
+		{
+			get
+			{
+				fingers.RemoveAll(f => f.Key < Time.frameCount && f.Value.phase == TouchPhase.Ended);
+				return fingers.ConvertAll(f => { Touch t = f.Value; if (f.Key < Time.frameCount) t.phase = TouchPhase.Stationary; return t; }).ToArray();
+			}
+		}
+		public static string[] GetJoystickNames() { return (string[])joysticks.Clone(); }
 	}
 }
