@@ -7,7 +7,8 @@ namespace CamaleonteHost
 	{
 		/// <summary>An enemy: the root (tag "enemy") with its scripts; "nulloanimabile" (the animated body, seen by the
 		/// camera: ShutDownEnemyController) holding "corpo" (tag "bodyenemy"); "bolla" (tag "bollaenemy", BollaController);
-		/// "areadanno" (AreaDamageEnemy) and "sparonemico" (FireEnemyController) pointing at the root's EnemyController.
+		/// "areadanno" (AreaDamageEnemy) and "sparonemico" (FireEnemyController) pointing at the root's EnemyController;
+		/// "sprite" (SpriteLookAtCamera), the enemy's sprite that faces the camera.
 		public static GameObject EnemyPrefab(string path)
 		{
 			bool enemy = false;
@@ -22,6 +23,7 @@ namespace CamaleonteHost
 				go.GetComponent<ProximityController>().DamagePoints = new[] { "nulloanimabile" };
 				Transform body = Part(go, "nulloanimabile", null, "ShutDownEnemyController");
 				Part(body.gameObject, "corpo", "bodyenemy");
+				Part(go, "sprite", null, "SpriteLookAtCamera");
 				Part(go, "bolla", "bollaenemy", "BollaController");
 				Part(go, "areadanno", null, "AreaDamageEnemy").GetComponent<AreaDamageEnemy>().Controller = controller;
 				Part(go, "sparonemico", null, "ParticleSystem", "FireEnemyController").GetComponent<FireEnemyController>().Controller = controller;

@@ -42,7 +42,7 @@ namespace CamaleonteHost
 			GameObject store = Root("fruitstore", null, "FruitStore", "EnemyStore", "PhotonView");
 			foreach (string frutto in Frutti) Frutto(Child(store, frutto, false));
 			Root("fruitmanager", null, "FruitManager");
-			Root("MainCamera", "MainCamera", "Camera");
+			GameObject camera = Root("MainCamera", "MainCamera", "Camera");
 			Root("bgmusic", null, "AudioSource");
 			Root("Directional light", null, "Light");
 			GameObject vespasiano = Root("vespasiano", null, "AreaWin");
@@ -79,6 +79,16 @@ namespace CamaleonteHost
 			SoundStationController[] stazioni = new SoundStationController[3];
 			for (int i = 0; i < stazioni.Length; i++) stazioni[i] = Root("station" + i, null, "SoundStationController").GetComponent<SoundStationController>();
 			Root("soundcentral", null, "SoundCentralStationController").GetComponent<SoundCentralStationController>().Stations = stazioni;
+			// a buzzer (its mesh and collider go for a while once touched), a blinking object, and one before the camera
+			// scaled at the start to a tenth of the screen's width (the goal's shots turn the main camera off)
+			GameObject buzzer = Root("buzzer", null, "BuzzerController", "MeshRenderer", "BoxCollider", "AudioSource");
+			buzzer.transform.position = new Vector3(-5f, -0.5f, 5f);
+			buzzer.GetComponent<BuzzerController>().MRenders = new[] { buzzer.GetComponent<MeshRenderer>() };
+			buzzer.GetComponent<BuzzerController>().BCollider = buzzer.GetComponent<BoxCollider>();
+			Root("blinkobject", null, "BlinkObject", "MeshRenderer").transform.position = new Vector3(5f, 1f, 5f);
+			Transform xscale = Part(camera, "xscaleobject", null, "XScaleModifayer", "MeshRenderer");
+			xscale.localPosition = new Vector3(0f, 0f, 10f);
+			xscale.GetComponent<XScaleModifayer>().calulateStartOnly = true;
 			if (name == "world10-1") BossLevel();
 		}
 

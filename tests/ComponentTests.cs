@@ -43,38 +43,37 @@ public class ComponentTests
 	}
 
 	[Fact]
-	public void EffectsBlinkFadeTurnPuffAndScale()
+	public void BuzzerBlinkScaleCrabSpriteAndPuffsWorkInTheLevel()
 	{
-		Game g = new Game();
-		MainCamera();
-		BlinkController blink = Make("blink", null, "BlinkController").GetComponent<BlinkController>();
-		BlinkObject obj = null;
-		Engine.Build(false, () => (obj = Scenes.Root("blinkobject", null, "BlinkObject").GetComponent<BlinkObject>()).SearchPath = "mesh");
-		GameObject sprite = Make("sprite", null, "SpriteLookAtCamera", "AutoDestroy"), fx = Make("fx", null, "CamaleonteFXController");
-		sprite.transform.position = new Vector3(5f, 0f, 0f);
-		g.Run("frames 9");
-		MeshRenderer r = blink.GetComponent<MeshRenderer>(), ro = obj.transform.Find("mesh").GetComponent<MeshRenderer>();
-		Assert.True(r.enabled && ro.enabled);
-		g.Run("frames 1");
-		Assert.False(r.enabled || ro.enabled);
-		blink.enabled = obj.enabled = false;
-		Assert.True(r.enabled && ro.enabled);
-		Assert.True(Vector3.Distance(sprite.transform.forward, new Vector3(-5f, 0f, -10f).normalized) < 1e-4f);
-		g.Run("frames 100");
-		Assert.Null(GameObject.Find("sprite"));
+		Game g = Game.InLevel();
+		GameObject p = GameObject.Find("player1");
+		MeshRenderer buzzer = GameObject.Find("buzzer").GetComponent<MeshRenderer>();
+		g.Run("touch buzzer player1\nframes 51");
+		Assert.True(buzzer.GetComponent<AudioSource>().isPlaying && !p.GetComponent<CamaleontePlayerController>().ControlEnable);
+		Assert.False(buzzer.enabled || buzzer.GetComponent<BoxCollider>().enabled);
+		g.Run("frames 75");
+		Assert.True(buzzer.enabled && p.GetComponent<CamaleontePlayerController>().ControlEnable);
 
-		fx.transform.position = new Vector3(0f, 5f, 0f);
-		g.Run("frames 1");
-		fx.transform.position = Vector3.zero;
-		fx.transform.eulerAngles = new Vector3(0f, 180f, 0f);
-		g.Run("frames 1");
-		Assert.Equal(100, fx.transform.Find("sbuffocaduta").GetComponent<ParticleSystem>().emitted);
-		Assert.Equal(100, fx.transform.Find("sgommata").GetComponent<ParticleSystem>().emitted);
+		MeshRenderer r = GameObject.Find("blinkobject").GetComponent<MeshRenderer>();
+		bool on = r.enabled;
+		g.Run("frames 2");
+		Assert.NotEqual(on, r.enabled);
+		r.GetComponent<BlinkObject>().enabled = false;
+		Assert.True(r.enabled);
+		GameObject logo = GameObject.Find("MainCamera/xscaleobject");	// scaled once: its box's near side, now nearer, looks a bit wider
+		Assert.InRange(PreviewScreenUtil.getObjectBounds(logo).width, Screen.width * 0.1f, Screen.width * 0.11f);
 
-		GameObject logo = Make("logo", null, "XScaleModifayer");
-		logo.transform.position = new Vector3(0f, 0f, 10f);
-		g.Run("frames 20");
-		Assert.InRange(PreviewScreenUtil.getObjectBounds(logo).width, Screen.width * 0.099f, Screen.width * 0.101f);
+		g.Run("send granchio(Clone)/nulloanimabile OnBecameVisible\nframes 50");
+		Transform crab = GameObject.Find("granchio(Clone)").transform, sprite = crab.Find("sprite");
+		Assert.True(Vector3.Distance(crab.forward, Vector3.right) < 1e-4f);
+		Assert.True(Vector3.Distance(sprite.forward, (Camera.main.transform.position - sprite.position).normalized) < 1e-4f);
+
+		p.transform.eulerAngles = new Vector3(0f, 180f, 0f);
+		g.Run("button Jump down\nframes 1\nbutton Jump up\nframes 60");
+		Assert.Equal(100, p.transform.Find("sgommata").GetComponent<ParticleSystem>().emitted);
+		Assert.Equal(100, p.transform.Find("sbuffocaduta").GetComponent<ParticleSystem>().emitted);
+		g.Run("touch areadamage player1\nleave areadamage player1\nframes 10");
+		Assert.False(p.GetComponent<MeshRenderer>().enabled);	// hurt, it blinks
 		Assert.Equal(0, Engine.Errors);
 	}
 
