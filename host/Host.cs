@@ -44,7 +44,7 @@ namespace CamaleonteHost
 				switch (w[0])
 				{
 					case "load": Application.LoadLevel(w[1]); Engine.Frame(); return "";
-					case "frames": for (int i = int.Parse(w[1]); i > 0; i--) Engine.Frame(); return "";
+					case "frames": for (int i = int.Parse(w[1]); i > 0; i--) Frame(); return "";
 					case "click": return Click(w[1]);
 					case "type": Find(w[1]).GetComponent<UIInput>().value = w.Length > 2 ? w[2] : ""; return "";
 					case "axis": Input.SetAxis(w[1], float.Parse(w[2], CultureInfo.InvariantCulture)); return "";
@@ -64,6 +64,15 @@ namespace CamaleonteHost
 			{
 				return "error: " + e.Message;
 			}
+		}
+
+		/// <summary>A frame; connected to the Photon cloud, it takes at least its step of wall-clock time (real time, as the others' games).</summary>
+		private static void Frame()
+		{
+			System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
+			Engine.Frame();
+			TimeSpan rest = TimeSpan.FromSeconds(Engine.Step) - clock.Elapsed;
+			if (PhotonNetwork.connected && !PhotonNetwork.offlineMode && rest > TimeSpan.Zero) System.Threading.Thread.Sleep(rest);
 		}
 
 		/// <summary>An object by path; "NAME#N" is the N-th root object so named (clones share their name).</summary>
