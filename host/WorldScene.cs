@@ -18,7 +18,8 @@ namespace CamaleonteHost
 
 		private static void WorldPrefabs()
 		{
-			prefabs["camaleonte"] = new[] { "Player", "-CamaleontePlayerController", "CamaleonteNetworkController", "CamaleonteFXController", "-BlinkController" };
+			prefabs["camaleonte"] = new[] { "Player", "-CamaleontePlayerController", "CamaleonteNetworkController", "CamaleonteFXController", "-BlinkController", "PhotonView" };
+			prefabValues["camaleonte"] = go => go.GetComponent<PhotonView>().synchronization = ViewSynchronization.UnreliableOnChange;
 			prefabs["moneta"] = new[] { null, "CollectCoin" };
 			prefabs["fruitzone"] = new[] { null, "FruitExplosionTrigger" };
 			prefabs["arealoader"] = new[] { "arealoader" };
