@@ -1,12 +1,10 @@
-// The host's commands (DESIGN.md): load, frames, click, type, axis, button, touch, send, platform, show, eval.
+// The host's commands (DESIGN.md): load, frames, click, type, axis, button, touch, send, finger, joystick, platform, show, eval.
 using System;
 using System.Collections;
-using System.Diagnostics;
 using System.Globalization;
 using System.IO;
 using System.Reflection;
 using System.Text;
-using System.Threading;
 using UnityEngine;
 
 namespace CamaleonteHost
@@ -46,7 +44,7 @@ namespace CamaleonteHost
 				switch (w[0])
 				{
 					case "load": Application.LoadLevel(w[1]); Engine.Frame(); return "";
-					case "frames": Frames(int.Parse(w[1])); return "";
+					case "frames": for (int i = int.Parse(w[1]); i > 0; i--) Frame(); return "";
 					case "click": return Click(w[1]);
 					case "type": Find(w[1]).GetComponent<UIInput>().value = w.Length > 2 ? w[2] : ""; return "";
 					case "axis": Input.SetAxis(w[1], float.Parse(w[2], CultureInfo.InvariantCulture)); return "";
@@ -54,6 +52,8 @@ namespace CamaleonteHost
 					case "touch":
 					case "leave": return Touch(w[0], w[1], w[2]);
 					case "send": return Send(w[1], w[2]);
+					case "finger": return Finger(w[1], w[2]);
+					case "joystick": Input.SetJoysticks(w[1] == "none" ? new string[0] : new[] { string.Join(" ", w[1..]) }); return "";
 					case "platform": Application.platform = (RuntimePlatform)Enum.Parse(typeof(RuntimePlatform), w[1]); return "";
 					case "show": return Show(w[1]);
 					case "eval": return w[1] + " = " + Format(Eval(w[1]));
@@ -66,16 +66,13 @@ namespace CamaleonteHost
 			}
 		}
 
-		/// <summary>Runs n frames; while the game is connected to the Photon cloud they keep real time (Engine.Step a frame), so that running games keep step.</summary>
-		private static void Frames(int n)
+		/// <summary>A frame; connected to the Photon cloud, it takes at least its step of wall-clock time (real time, as the others' games).</summary>
+		private static void Frame()
 		{
-			Stopwatch clock = Stopwatch.StartNew();
-			for (int i = 1; i <= n; i++)
-			{
-				Engine.Frame();
-				if (PhotonNetwork.connected && !PhotonNetwork.offlineMode)
-					Thread.Sleep(Math.Max(0, (int)(i * Engine.Step * 1000 - clock.ElapsedMilliseconds)));
-			}
+			System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
+			Engine.Frame();
+			TimeSpan rest = TimeSpan.FromSeconds(Engine.Step) - clock.Elapsed;
+			if (PhotonNetwork.connected && !PhotonNetwork.offlineMode && rest > TimeSpan.Zero) System.Threading.Thread.Sleep(rest);
 		}
 
 		/// <summary>An object by path; "NAME#N" is the N-th root object so named (clones share their name).</summary>
@@ -90,9 +87,21 @@ namespace CamaleonteHost
 			return go;
 		}
 
+		/// <summary>A uGUI Button's onClick if the object holds one (and it is enabled), else NGUI's click.</summary>
 		private static string Click(string path)
 		{
-			Find(path).GetComponent<UIButton>().Click();
+			GameObject go = Find(path);
+			foreach (Component c in Engine.ComponentsOf(go))
+				if (c is UnityEngine.UI.Button) { if (((Behaviour)c).enabled) ((UnityEngine.UI.Button)c).onClick.Invoke(); return ""; }
+			go.GetComponent<UIButton>().Click();
+			return "";
+		}
+
+		private static string Finger(string id, string rest)
+		{
+			string[] w = rest.Split(' ');
+			Input.SetTouch(int.Parse(id), (TouchPhase)Enum.Parse(typeof(TouchPhase), w[0]),
+				new Vector2(float.Parse(w[1], CultureInfo.InvariantCulture), float.Parse(w[2], CultureInfo.InvariantCulture)));
 			return "";
 		}
 
@@ -106,13 +115,23 @@ namespace CamaleonteHost
 		private static string Send(string path, string rest)
 		{
 			string[] w = rest.Split(' ', 2);
-			if (w.Length == 1) { Engine.Send(Find(path), w[0]); return ""; }
-			object arg = w[1];
-			int n;
-			if (int.TryParse(w[1], out n)) arg = n;
-			else if (GameObject.Find(w[1]) != null) arg = GameObject.Find(w[1]);
-			Engine.Send(Find(path), w[0], arg);
+			GameObject go = Find(path);
+			if (w.Length == 1) { Engine.Send(go, w[0]); return ""; }
+			Type t = ParameterType(go, w[0]);
+			object arg = t == typeof(GameObject) ? Find(w[1]) : typeof(Component).IsAssignableFrom(t) ? Find(w[1]).GetComponent(t)
+				: Convert.ChangeType(w[1], t, CultureInfo.InvariantCulture);
+			Engine.Send(go, w[0], arg);
 			return "";
+		}
+
+		/// <summary>What the one-parameter method so named of go's scripts takes (a string if none has one).</summary>
+		private static Type ParameterType(GameObject go, string method)
+		{
+			foreach (Component c in Engine.ComponentsOf(go))
+				for (Type t = c.GetType(); c is MonoBehaviour && t != null; t = t.BaseType)
+					foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+						if (m.Name == method && m.GetParameters().Length == 1) return m.GetParameters()[0].ParameterType;
+			return typeof(string);
 		}
 
 		public static string Show(string path)

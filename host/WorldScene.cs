@@ -18,7 +18,8 @@ namespace CamaleonteHost
 
 		private static void WorldPrefabs()
 		{
-			prefabs["camaleonte"] = new[] { "Player", "-CamaleontePlayerController", "CamaleonteNetworkController", "CamaleonteFXController", "-BlinkController" };
+			prefabs["camaleonte"] = new[] { "Player", "-CamaleontePlayerController", "CamaleonteNetworkController", "CamaleonteFXController", "-BlinkController", "PhotonView" };
+			prefabValues["camaleonte"] = go => go.GetComponent<PhotonView>().synchronization = ViewSynchronization.UnreliableOnChange;
 			prefabs["moneta"] = new[] { null, "CollectCoin" };
 			prefabs["fruitzone"] = new[] { null, "FruitExplosionTrigger" };
 			prefabs["arealoader"] = new[] { "arealoader" };
@@ -43,7 +44,7 @@ namespace CamaleonteHost
 			GameObject store = Root("fruitstore", null, "FruitStore", "EnemyStore", "PhotonView");
 			foreach (string frutto in Frutti) Frutto(Child(store, frutto, false));
 			Root("fruitmanager", null, "FruitManager");
-			Root("MainCamera", "MainCamera", "Camera");
+			GameObject camera = Root("MainCamera", "MainCamera", "Camera");
 			Root("bgmusic", null, "AudioSource");
 			Root("Directional light", null, "Light");
 			GameObject vespasiano = Root("vespasiano", null, "AreaWin");
@@ -80,11 +81,21 @@ namespace CamaleonteHost
 			SoundStationController[] stazioni = new SoundStationController[3];
 			for (int i = 0; i < stazioni.Length; i++) stazioni[i] = Root("station" + i, null, "SoundStationController").GetComponent<SoundStationController>();
 			Root("soundcentral", null, "SoundCentralStationController").GetComponent<SoundCentralStationController>().Stations = stazioni;
+			// a buzzer (its mesh and collider go for a while once touched), a blinking object, and one before the camera
+			// scaled at the start to a tenth of the screen's width (the goal's shots turn the main camera off)
+			GameObject buzzer = Root("buzzer", null, "BuzzerController", "MeshRenderer", "BoxCollider", "AudioSource");
+			buzzer.transform.position = new Vector3(-5f, -0.5f, 5f);
+			buzzer.GetComponent<BuzzerController>().MRenders = new[] { buzzer.GetComponent<MeshRenderer>() };
+			buzzer.GetComponent<BuzzerController>().BCollider = buzzer.GetComponent<BoxCollider>();
+			Root("blinkobject", null, "BlinkObject", "MeshRenderer").transform.position = new Vector3(5f, 1f, 5f);
+			Transform xscale = Part(camera, "xscaleobject", null, "XScaleModifayer", "MeshRenderer");
+			xscale.localPosition = new Vector3(0f, 0f, 10f);
+			xscale.GetComponent<XScaleModifayer>().calulateStartOnly = true;
 			if (name == "world10-1") BossLevel();
 		}
 
-		// CollectFruit's Inspector values on the fruits: letters, power-ups, maluses (SetDepotenziamento's cases 0..10 in this order), achievements
-		private static readonly string[] Malus = "ciuccio ombrello pupazzodineve peperoncino donut polipo sveglia luna colla imbuto fungo".Split(' ');
+		// CollectFruit's Inspector values on the fruits: letters, power-ups, maluses (NetworkGameController's DEPOTENZIAMENTO_ cases 0..10 in this order, 0 the slow-down), achievements
+		private static readonly string[] Malus = "sveglia ombrello pupazzodineve donut ciuccio fungo peperoncino luna colla polipo imbuto".Split(' ');
 		private static readonly string[] PowerUp = "quadrifoglio ferrodicavallo caramella leccalecca arcobaleno".Split(' ');
 
 		private static void Frutto(GameObject model)
