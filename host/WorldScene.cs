@@ -26,7 +26,6 @@ namespace CamaleonteHost
 			prefabs["barattolorosso"] = new[] { null, "CollectBubbleColor" };
 			prefabs["barattoloblu"] = new[] { null, "CollectBubbleColor" };
 			prefabs["barattologiallo"] = new[] { null, "CollectBubbleColor" };
-			prefabValues["camaleonte"] = go => go.GetComponent<PhotonView>().synchronization = ViewSynchronization.UnreliableOnChange;
 			prefabValues["barattoloblu"] = go => go.GetComponent<CollectBubbleColor>().BubbleColor = NetworkGameController.COLOR_BLUE;
 			prefabValues["barattologiallo"] = go => go.GetComponent<CollectBubbleColor>().BubbleColor = NetworkGameController.COLOR_YELLOW;
 		}
