@@ -22,7 +22,7 @@ public class CollectTests
 	[Fact]
 	public void CoinsCountAndTheSixthGivesALife()
 	{
-		Game g = Game.InLevel();
+		using Game g = Game.InLevel();
 		Info.coin = 5;
 		int life = Info.life;
 		GameObject coin = GameObject.Find("moneta(Clone)");
@@ -40,7 +40,7 @@ public class CollectTests
 	[Fact]
 	public void AFruitZoneDropsFruitThatScoresOrVanishes()
 	{
-		Game g = Game.InLevel();
+		using Game g = Game.InLevel();
 		g.Run("touch fruitzone(Clone) player1\nframes 130");
 		Assert.Equal("zona1", Info.zonefruttaesplose.Single());
 		Assert.InRange(Dropped(g).Count, 5, 8);
@@ -60,7 +60,7 @@ public class CollectTests
 	[Fact]
 	public void LettersPowerUpsAndMalusesTakeEffect()
 	{
-		Game g = Game.InLevel();
+		using Game g = Game.InLevel();
 		int eaten = AchievementController.COUNTER_GOAL_EAT;
 		Eat(g, "mela", 5);
 		Assert.Equal("+5", Popup());
@@ -88,7 +88,7 @@ public class CollectTests
 	[Fact]
 	public void ABubbledObjectBurstsIntoFruitAndThePotsColourTheBubbles()
 	{
-		Game g = Game.InLevel();
+		using Game g = Game.InLevel();
 		BubbleObjectController b = GameObject.Find("bubbleobject/oggetto/bolla").GetComponent<BubbleObjectController>();
 		Assert.Equal(25, GameObject.Find("vespasiano").GetComponent<AreaWin>().Regalo.GetComponentInChildren<BubbleObjectController>(true).FruitDrops);
 		g.Run("send player1/sparo OnParticleCollision bubbleobject\nframes 1");
@@ -114,7 +114,7 @@ public class CollectTests
 	[Fact]
 	public void FruitDrawsFollowProbabilitiesAndFilters()
 	{
-		Game g = Game.InLevel();
+		using Game g = Game.InLevel();
 		FruitManager m = FruitManager.CurrentFruitManager;
 		for (int i = 1; i < m.Fruits.Length; i++)
 		{

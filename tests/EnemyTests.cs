@@ -8,7 +8,7 @@ public class EnemyTests
 	[Fact]
 	public void EnemyWakesHurtsDodgesIsCapturedEscapesAndPopsToUnlockTheGift()
 	{
-		Game g = Game.InLevel();
+		using Game g = Game.InLevel();
 		EnemyController enemy = GameObject.Find("granchio(Clone)").GetComponent<EnemyController>();
 		Assert.Equal("granchio1", enemy.EnemyId);
 		g.Run("send granchio(Clone)/nulloanimabile OnBecameVisible\nframes 50");
@@ -34,7 +34,7 @@ public class EnemyTests
 	[Fact]
 	public void EnemySpotsThePlayerInRangeChasesAndFires()
 	{
-		Game g = Game.InLevel();
+		using Game g = Game.InLevel();
 		EnemyController enemy = GameObject.Find("granchio(Clone)").GetComponent<EnemyController>();
 		enemy.CanFire = true;	// as on a level whose NetworkGameController has CanFireEnemy set
 		GameObject.Find("player1").transform.position = new Vector3(15f, 0f, 5f);
@@ -53,7 +53,7 @@ public class EnemyTests
 	[Fact]
 	public void GoalShowsTheBonusAndNextLevelStartsWithListsCleared()
 	{
-		Game g = Game.InLevel();
+		using Game g = Game.InLevel();
 		NetworkGameController.CurrentGameInfo.nemiciuccisi.Add("x");
 		g.Run("touch vespasiano player1\nframes 600");
 		Assert.False(NetworkGameController.CurrentGameController.CurrentPlayerController.enabled);
@@ -77,7 +77,7 @@ public class EnemyTests
 	[Fact]
 	public void BossRisesAndSinksTakesHitsOfItsColourDropsFruitDiesAndTheGameEnds()
 	{
-		Game g = new Game();
+		using Game g = new Game();
 		StoryModeInfo slot = new GameObject("slot").AddComponent<StoryModeInfo>();
 		slot.checkfile();
 		slot.level = 58;
@@ -125,7 +125,7 @@ public class EnemyTests
 	[Fact]
 	public void EndTitlesStepWithTheClickAndGoBackToMainAfterTheLast()
 	{
-		Game g = new Game();
+		using Game g = new Game();
 		g.Run("load endtitle");
 		EndTitleController titles = GameObject.Find("EndTitle").GetComponent<EndTitleController>();
 		g.Run("send EndTitle PrevFrame");
@@ -144,7 +144,7 @@ public class EnemyTests
 	[Fact]
 	public void CollectionsFindEnemiesAndBossCyclesById()
 	{
-		new Game();
+		using Game g = new Game();
 		EnemyInfoColl enemies = new EnemyInfoColl();
 		enemies.Add(new EnemyInfo("e1", null, null));
 		enemies.Add(new EnemyInfo("e2", null, null));

@@ -1,21 +1,46 @@
-// Test helper: a fresh run of the game through the host, in a folder of its own.
+// Test helper: a fresh run of the game through the host, in a folder of its own that Dispose deletes.
 using System;
 using System.IO;
+using System.Reflection;
+using System.Reflection.Emit;
 using CamaleonteHost;
 using UnityEngine;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-public class Game
+public class Game : IDisposable
 {
 	public readonly Host Host = new Host();
 	public readonly string Data = Path.Combine(Path.GetTempPath(), "camaleonte-test-" + Guid.NewGuid().ToString("N"));
 
 	public Game()
 	{
+		Start();
+	}
+
+	/// <summary>Starts the game on this game's saved files as a new run of the program does: the game's statics
+	/// as at a process start (cleared, then each class's static initializer runs again), then the first scene.</summary>
+	public void Start()
+	{
 		Application.platform = RuntimePlatform.LinuxPlayer;
+		Application.persistentDataPath = Data;
+		foreach (Type t in typeof(AchievementController).Assembly.GetTypes())
+		{
+			foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, null);
+			if (t.TypeInitializer == null) continue;
+			DynamicMethod init = new DynamicMethod("init", null, Type.EmptyTypes, t.Module, true);
+			init.GetILGenerator().Emit(OpCodes.Call, t.TypeInitializer);
+			init.GetILGenerator().Emit(OpCodes.Ret);
+			((Action)init.CreateDelegate(typeof(Action)))();
+		}
 		Host.Start(Data);
+	}
+
+	public void Dispose()
+	{
+		Directory.Delete(Data, true);
 	}
 
 	/// <summary>Runs host commands, one a line; returns what they print.</summary>

@@ -6,7 +6,7 @@ public class GameClassesTests
 	[Fact]
 	public void CounterAchievementUnlocksAtItsGoalOnlyOnce()
 	{
-		new Game();
+		using Game g = new Game();
 		int counter = 0, status = 0;
 		AchievementController.AchievementCounter("ACH_TEST", ref counter, 2, ref status);
 		Assert.Equal(0, status);
@@ -19,7 +19,7 @@ public class GameClassesTests
 	[Fact]
 	public void CollectionsFindTheirObjectsByName()
 	{
-		new Game();
+		using Game g = new Game();
 		GameObject a = new GameObject("giocatore1"), b = new GameObject("giocatore2");
 		a.tag = b.tag = "Player";
 		TrackingPlayerInfoColl players = new TrackingPlayerInfoColl();

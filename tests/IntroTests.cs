@@ -5,7 +5,7 @@ public class IntroTests
 	[Fact]
 	public void ClickOnTheIntroLoadsTheMainMenu()
 	{
-		Game g = new Game();
+		using Game g = new Game();
 		Assert.Equal(0, g.Eval("Application.loadedLevel"));
 		g.Run("frames 1\nclick GUIIntro/sfondo\nframes 1");
 		Assert.Equal("main", g.Eval("Application.loadedLevelName"));

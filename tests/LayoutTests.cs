@@ -7,7 +7,7 @@ public class LayoutTests
 	[Fact]
 	public void ResizerPlacesAWidgetFromItsBlueprintAtTheScreensScale()
 	{
-		Game g = new Game();
+		using Game g = new Game();
 		GUIResizer resizer = GameObject.Find("GUIIntro").GetComponent<GUIResizer>();
 		UIWidget w = GameObject.Find("GUIIntro/pulsante").GetComponent<UIWidget>();
 		JSONArray bp = JSONArray.Parse("[{\"Name\":\"altro\",\"Left\":0,\"Top\":0,\"Width\":1,\"Height\":1},"

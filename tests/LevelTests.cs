@@ -26,7 +26,7 @@ public class LevelTests
 	[Fact]
 	public void SlotAStartsTheLevelFromItsMapSheetThenShowsHudSavesAndTheFirstTip()
 	{
-		Game g = new Game();
+		using Game g = new Game();
 		g.Run("click GUIIntro/sfondo\nframes 3\n" + StartGame);
 		Assert.Equal("world1-1", g.Eval("Application.loadedLevelName"));
 		g.Run("frames 1");
@@ -54,7 +54,7 @@ public class LevelTests
 	[Fact]
 	public void TheChameleonWalksWithoutSkiddingJumpsLandsAndShootsAsItsPowerUpSays()
 	{
-		Game g = Game.InLevel();
+		using Game g = Game.InLevel();
 		Transform p = GameObject.Find("player1").transform;
 		ParticleSystem skid = p.Find("sgommata").GetComponent<ParticleSystem>();
 		int skids = skid.emitted;
@@ -79,7 +79,7 @@ public class LevelTests
 	[Fact]
 	public void OnAMobileTheJoypadWidgetsComeFromTheJoypadFile()
 	{
-		Game g = new Game();
+		using Game g = new Game();
 		g.Run("click GUIIntro/sfondo\nframes 3\nplatform Android\n" + StartGame + "\nframes 2");
 		JoypadInfo pad = Controller.CurrentJoypad;
 		UITexture fire = GameObject.Find("GUIGame/frmGame/jfireup").GetComponent<UITexture>();
@@ -92,7 +92,7 @@ public class LevelTests
 	[Fact]
 	public void DamageBlinksTheShieldAFallRespawnsAndNoLifeEndsTheGame()
 	{
-		Game g = Game.InLevel();
+		using Game g = Game.InLevel();
 		GameObject p = GameObject.Find("player1");
 		CamaleontePlayerController c = p.GetComponent<CamaleontePlayerController>();
 		g.Run("touch areadamage player1\nleave areadamage player1");
@@ -116,7 +116,7 @@ public class LevelTests
 	[Fact]
 	public void TouchingAnAreaLoaderMakesItTheCheckpointAndSavesSlotA()
 	{
-		Game g = Game.InLevel();
+		using Game g = Game.InLevel();
 		g.Run("touch arealoader(Clone)#2 player1");
 		Assert.True(Controller.Areas["area1"].GObject.GetComponent<AreaLoaderController>().IsActive);
 		Assert.False(Controller.Areas["area0"].GObject.GetComponent<AreaLoaderController>().IsActive);
@@ -131,7 +131,7 @@ public class LevelTests
 	[Fact]
 	public void PauseStopsTimeSavesASlotAndQuitsToTheMenuOnYes()
 	{
-		Game g = Game.InLevel();
+		using Game g = Game.InLevel();
 		Info.score = 77;
 		g.Run("click GUIGame/frmGame/btpause\nframes 1");
 		Assert.True(Shown("frmPause") && Time.timeScale == 0f);
@@ -149,7 +149,7 @@ public class LevelTests
 	[Fact]
 	public void ATipZoneShowsItsTipOnceAndIsGoneFromTheNextStart()
 	{
-		Game g = Game.InLevel();
+		using Game g = Game.InLevel();
 		g.Run("touch tipzone player1");
 		Assert.True(Shown("frmTip") && Time.timeScale == 0f);
 		g.Run("click GUIGame/frmTip/btclosetip\ntouch tipzone player1");

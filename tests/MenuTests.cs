@@ -20,7 +20,7 @@ public class MenuTests
 	[Fact]
 	public void MenuStartsAndEachFormReturnsToMain()
 	{
-		Game g = Menu();
+		using Game g = Menu();
 		Assert.True((bool)g.Eval("GUIManagerMenu.CurrentGuiManager.IntroSound.isPlaying"));
 		Assert.Equal("frmmain", Window(g));
 		foreach (string[] f in new[] { new[] { "btstorymode", "frmSlotSelection", "btback" },
@@ -47,7 +47,7 @@ public class MenuTests
 	[Fact]
 	public void SlotsShowTheirOwnDataAndEraseResetsOnYes()
 	{
-		Game g = new Game();
+		using Game g = new Game();
 		StoryModeInfo b = new GameObject("s").AddComponent<StoryModeInfo>();
 		b.currentslot = "b";
 		b.checkfile();
@@ -80,7 +80,7 @@ public class MenuTests
 	[Fact]
 	public void StartGameCopiesTheSlotAndLoadsItsLevel()
 	{
-		Game g = Menu();
+		using Game g = Menu();
 		g.Run("click GUIMenu/frmMain/btstorymode\nclick GUIMenu/frmSlotSelection/btstartgame");
 		Assert.Equal(GameInfo.TOTAL_LIFE_LOCAL, g.Eval("NetworkGameController.CurrentGameInfo.life"));
 		Assert.True(PhotonNetwork.offlineMode && PhotonNetwork.inRoom);
@@ -94,7 +94,7 @@ public class MenuTests
 	[Fact]
 	public void SoundButtonsDriveTheMixerSaveAndCancel()
 	{
-		Game g = Menu();
+		using Game g = Menu();
 		AudioMixer mixer = GUIManagerMenu.CurrentGuiManager.CurrentMixer;
 		float music, fx;
 		g.Run("click GUIMenu/frmMain/btaudiosettings\nclick GUIMenu/frmSound/btplusmusic\nclick GUIMenu/frmSound/btlessfx");
@@ -117,7 +117,7 @@ public class MenuTests
 	[Fact]
 	public void JoypadSetupOnlyOnMobileChangesResetsAndSaves()
 	{
-		Game g = Menu();
+		using Game g = Menu();
 		g.Run("click GUIMenu/frmMain/bttouchsettings");
 		Assert.Equal("this function is available only on mobile platform", Text("frmDialogSingleMessage/lmessage"));
 		g.Run("click GUIMenu/frmDialogSingleMessage/btok\nplatform Android\nclick GUIMenu/frmMain/bttouchsettings");
@@ -138,7 +138,7 @@ public class MenuTests
 	[Fact]
 	public void DressingRoomCyclesPutsTheDressOnTheBoneSavesAndCancels()
 	{
-		Game g = Menu();
+		using Game g = Menu();
 		g.Run("click GUIMenu/frmMain/btdressingroom\nframes 1\nclick GUIMenu/frmDressingRoom/btlessdress\nframes 1\nclick GUIMenu/frmDressingRoom/btlesszone");
 		Assert.Equal(4, DressManager.CurrentDressIndex);
 		g.Run("click GUIMenu/frmDressingRoom/btplusdress\nframes 1\nclick GUIMenu/frmDressingRoom/btpluszone");
@@ -160,7 +160,7 @@ public class MenuTests
 	[Fact]
 	public void ScreenSizeShowsOnFirstAndroidRunWithinItsBounds()
 	{
-		Game g = Menu("Android");
+		using Game g = Menu("Android");
 		Assert.Equal("frmscreensize", Window(g));
 		for (int i = 0; i < 20; i++) g.Run("click GUIMenu/frmScreenSize/btlessscreensize");
 		Assert.Equal("4.0", Text("frmScreenSize/lscreensize"));
@@ -177,7 +177,7 @@ public class MenuTests
 	[Fact]
 	public void HallOfFameOpensTheAddressElseAsksForGameCenter()
 	{
-		Game g = Menu();
+		using Game g = Menu();
 		TextWriter console = Console.Out;
 		StringWriter printed = new StringWriter();
 		Console.SetOut(printed);

@@ -9,7 +9,7 @@ public class SaveFileTests
 	[Fact]
 	public void SoundSettingsSurviveSaveAndLoad()
 	{
-		Game g = new Game();
+		using Game g = new Game();
 		SoundInfo sound = new GameObject("s").AddComponent<SoundInfo>();
 		sound.checkfile();
 		Assert.True(File.Exists(Path.Combine(g.Data, "soundsetting")));
@@ -24,7 +24,7 @@ public class SaveFileTests
 	[Fact]
 	public void StorySlotKeepsEveryFieldAndItsDate()
 	{
-		Game g = new Game();
+		using Game g = new Game();
 		StoryModeInfo slot = new GameObject("s").AddComponent<StoryModeInfo>();
 		slot.currentslot = "b";
 		slot.checkfile();
