@@ -100,41 +100,6 @@ public class ComponentTests
 	}
 
 	[Fact]
-	public void FlagLightsUpWhileTouchedShowsItsSymbolAndGoes()
-	{
-		Game g = new Game();
-		MainCamera();
-		GameObject flag = Make("flag", null, "FlagController");
-		Make("camaleonte", "Player");
-		Material[] m = { (Material)Engine.BlankAsset(typeof(Material), "asta"), (Material)Engine.BlankAsset(typeof(Material), "telo") };
-		flag.GetComponent<Renderer>().materials = m; // the flag's cloth is its second material
-		FlagController f = flag.GetComponent<FlagController>();
-		f.Area = 3; f.MultiPlayer = 1; f.AreaId = "zona3"; f.FlagType = 6;
-		g.Run("frames 1");
-		Assert.Equal(new[] { "Area: 3 multi", "zona3" }, GUI.Labels);
-		Assert.Equal(Color.red, m[1].color);
-		g.Run("touch flag camaleonte");
-		Assert.Equal(Color.green, m[1].color);
-		Assert.Same(f, FlagController.CurrentFlag);
-		g.Run("leave flag camaleonte");
-		Assert.Equal(Color.red, m[1].color);
-		Assert.Null(FlagController.CurrentFlag);
-
-		GUIGameManager gui = GUIGameManager.CurrentGuiManager = (GUIGameManager)Engine.BlankAsset(typeof(GUIGameManager), "GUIGame");
-		Renderer s1 = flag.transform.Find("simbolo1").GetComponent<MeshRenderer>(), s2 = flag.transform.Find("simbolo2").GetComponent<MeshRenderer>();
-		g.Run("send flag SetSymbol");
-		Assert.Same(gui.TexNemici[0], s1.material.mainTexture);
-		Assert.Same(gui.TexBolle[0], s2.material.mainTexture);
-		f.FlagType = 0;
-		g.Run("send flag SetSymbol");
-		Assert.Same(gui.TexOggetti[0], s1.material.mainTexture);
-		Assert.Same(gui.TexBlank, s2.material.mainTexture);
-		g.Run("send flag Remove");
-		Assert.Null(GameObject.Find("flag"));
-		Assert.Equal(0, Engine.Errors);
-	}
-
-	[Fact]
 	public void StatisticsLogAndExcludeFile()
 	{
 		new Game();

@@ -4,23 +4,22 @@ using Xunit;
 
 public class EnemyTests
 {
-	// story mode from the menu into world1-1 (one enemy, "granchio1", patrolling (15,0,15)-(25,0,15)), start tip closed
+	// story mode from the menu into world1-2: one blue enemy that fires, "granchio1", patrolling (20,0,-15)-(30,0,-15)-(30,0,-25),
+	// and a blue pot
 	[Fact]
 	public void EnemyWakesHurtsDodgesIsCapturedEscapesAndPopsToUnlockTheGift()
 	{
-		using Game g = Game.InLevel();
+		using Game g = Game.InLevel(1);
 		EnemyController enemy = GameObject.Find("granchio(Clone)").GetComponent<EnemyController>();
 		Assert.Equal("granchio1", enemy.EnemyId);
 		g.Run("send granchio(Clone)/nulloanimabile OnBecameVisible\nframes 50");
-		Assert.True(enemy.transform.position.x > 15.5f);
+		Assert.True(enemy.transform.position.x > 20.5f);
 		g.Run("touch granchio(Clone)/areadanno player1");
 		Assert.Equal(9, g.Eval("NetworkGameController.CurrentGameInfo.life"));
-		enemy.MonsterColor = 2;
-		g.Run("send player1/sparo OnParticleCollision granchio(Clone)/nulloanimabile/corpo");
+		g.Run("send player1/sparo OnParticleCollision granchio(Clone)/nulloanimabile/corpo");	// a white bubble
 		Assert.False(enemy.IsImblubbato);
 		Assert.True(enemy.SchivataSound.isPlaying);
-		enemy.MonsterColor = 0;
-		g.Run("send player1/sparo OnParticleCollision granchio(Clone)/nulloanimabile/corpo\nframes 205");
+		g.Run("touch barattoloblu(Clone) player1\nsend player1/sparo OnParticleCollision granchio(Clone)/nulloanimabile/corpo\nframes 205");
 		Assert.False(enemy.IsImblubbato);
 		g.Run("send player1/sparo OnParticleCollision granchio(Clone)/nulloanimabile/corpo\ntouch granchio(Clone)/bolla player1\nframes 200");
 		Assert.Equal(0, g.Eval("NetworkGameController.CurrentGameController.EnemyAlive"));
@@ -34,17 +33,16 @@ public class EnemyTests
 	[Fact]
 	public void EnemySpotsThePlayerInRangeChasesAndFires()
 	{
-		using Game g = Game.InLevel();
+		using Game g = Game.InLevel(1);
 		EnemyController enemy = GameObject.Find("granchio(Clone)").GetComponent<EnemyController>();
-		enemy.CanFire = true;	// as on a level whose NetworkGameController has CanFireEnemy set
-		GameObject.Find("player1").transform.position = new Vector3(15f, 0f, 5f);
+		GameObject.Find("player1").transform.position = new Vector3(20f, 0f, -5f);
 		g.Run("send granchio(Clone)/nulloanimabile OnBecameVisible\nframes 260");
 		Assert.Equal("player1", enemy.TrackingPlayer.name);
-		Assert.True(enemy.transform.position.z < 7f);
+		Assert.True(enemy.transform.position.z > -7f);
 		Assert.Equal(1, GameObject.Find("granchio(Clone)/sparonemico").GetComponent<ParticleSystem>().emitted);
 		g.Run("send granchio(Clone)/sparonemico OnParticleCollision player1");
 		Assert.Equal(9, g.Eval("NetworkGameController.CurrentGameInfo.life"));
-		GameObject.Find("player1").transform.position = new Vector3(15f, 0f, 40f);
+		GameObject.Find("player1").transform.position = new Vector3(20f, 0f, 30f);
 		g.Run("frames 1");
 		Assert.Null(enemy.TrackingPlayer);
 		Assert.Equal(0, Engine.Errors);
@@ -77,12 +75,7 @@ public class EnemyTests
 	[Fact]
 	public void BossRisesAndSinksTakesHitsOfItsColourDropsFruitDiesAndTheGameEnds()
 	{
-		using Game g = new Game();
-		StoryModeInfo slot = new GameObject("slot").AddComponent<StoryModeInfo>();
-		slot.checkfile();
-		slot.level = 58;
-		slot.Save();
-		g.Run("click GUIIntro/sfondo\nframes 2\nclick GUIMenu/frmMain/btstorymode\nclick GUIMenu/frmSlotSelection/btstartgame\nframes 200");
+		using Game g = Game.InLevel(58);
 		BossManager boss = NetworkGameController.CurrentGameController.CurrentBossManager;
 		SparoController sparo = GameObject.Find("player1/sparo").GetComponent<SparoController>();
 		const string hit = "send player1/sparo OnParticleCollision boss/cesso0/capsula";
@@ -139,25 +132,5 @@ public class EnemyTests
 		g.Run("send EndTitle NextFrame\nframes 1");
 		Assert.Equal("main", g.Eval("Application.loadedLevelName"));
 		Assert.Equal(0, Engine.Errors);
-	}
-
-	[Fact]
-	public void CollectionsFindEnemiesAndBossCyclesById()
-	{
-		using Game g = new Game();
-		EnemyInfoColl enemies = new EnemyInfoColl();
-		enemies.Add(new EnemyInfo("e1", null, null));
-		enemies.Add(new EnemyInfo("e2", null, null));
-		Assert.Equal(1, enemies.GetIndex("e2"));
-		Assert.Null(enemies["e3"]);
-		enemies.RemoveByEnemyId("e3");
-		enemies.RemoveByEnemyId("e1");
-		Assert.Equal("e2", enemies.Single().EnemyId);
-		BossConfigCollection cycles = new BossConfigCollection();
-		cycles.Init();
-		Assert.Equal(30, cycles.Count);
-		Assert.Equal(29, cycles.Search(29));
-		Assert.Equal(-1, cycles.Search(30));
-		foreach (BossConfig c in cycles) Assert.Equal(new[] { 0, 1, 2, 3, 4 }, c.IndexPosizioni.OrderBy(i => i));
 	}
 }

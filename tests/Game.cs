@@ -53,11 +53,20 @@ public class Game : IDisposable
 
 	public object Eval(string expr) { return Host.Eval(expr); }
 
-	/// <summary>A new game playing slot A's level, started from the menu as a player does, its first tip closed.</summary>
-	public static Game InLevel()
+	/// <summary>A new game playing slot A's level (1-1, or the level saved in the slot first), started from the menu
+	/// as a player does; 1-1's first tip closed.</summary>
+	public static Game InLevel(int level = 0)
 	{
 		Game g = new Game();
-		g.Run("click GUIIntro/sfondo\nframes 2\nclick GUIMenu/frmMain/btstorymode\nclick GUIMenu/frmSlotSelection/btstartgame\nframes 200\nclick GUIGame/frmTip/btclosetip\nframes 1");
+		if (level > 0)
+		{
+			StoryModeInfo slot = new GameObject("slot").AddComponent<StoryModeInfo>();
+			slot.checkfile();
+			slot.level = level;
+			slot.Save();
+		}
+		g.Run("click GUIIntro/sfondo\nframes 2\nclick GUIMenu/frmMain/btstorymode\nclick GUIMenu/frmSlotSelection/btstartgame\nframes 200"
+			+ (level == 0 ? "\nclick GUIGame/frmTip/btclosetip" : "") + "\nframes 1");
 		return g;
 	}
 }

@@ -28,6 +28,9 @@ public class LevelTests
 	{
 		using Game g = new Game();
 		g.Run("click GUIIntro/sfondo\nframes 3\n" + StartGame);
+		Assert.True(PhotonNetwork.offlineMode && PhotonNetwork.inRoom);
+		Assert.Equal("frmloading", g.Eval("GUIManagerMenu.CurrentGuiManager.currentwindow"));
+		Assert.Equal("1-1", g.Eval("GUIManagerMenu.CurrentGuiManager.tsfondoloading.mainTexture.name"));
 		Assert.Equal("world1-1", g.Eval("Application.loadedLevelName"));
 		g.Run("frames 1");
 		Assert.Equal(new[] { 3, 1, 1, 2, 1 }, new[] { Count("moneta"), Count("fruitzone"), Count("barattolorosso"), Count("arealoader"), Count("granchio") });

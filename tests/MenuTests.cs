@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -51,7 +52,8 @@ public class MenuTests
 		StoryModeInfo b = new GameObject("s").AddComponent<StoryModeInfo>();
 		b.currentslot = "b";
 		b.checkfile();
-		b.score = 1234; b.life = 3; b.level = 9; b.powerup = 2; b.coin = 77; b.fastcooldown = 5; b.letters = 1;
+		b.score = 12345678901L; b.life = 3; b.level = 9; b.powerup = 2; b.coin = 77; b.fastcooldown = 5; b.letters = 1;
+		b.luckyquadrifoglio = true; b.bubblepointmultiplier = 2; b.moneteraccolte = new List<string> { "m1", "m \"2\"" };
 		b.SetDate(new DateTime(2020, 3, 4, 5, 6, 7));
 		b.Save();
 		g.Run("click GUIIntro/sfondo\nframes 2\nclick GUIMenu/frmMain/btstorymode");
@@ -60,12 +62,16 @@ public class MenuTests
 		Assert.Equal("1-1", Text("frmSlotSelection/llevel"));
 		Assert.Equal("--/--/----", Text("frmSlotSelection/ldate"));
 		g.Run("click GUIMenu/frmSlotSelection/btslotb");
-		Assert.Equal(new[] { "1234", "3", "2-1", "2", "77", "5", "4 March 2020 at 05:06:07" }, Array.ConvertAll(
+		Assert.Equal(new[] { "12345678901", "3", "2-1", "2", "77", "5", "4 March 2020 at 05:06:07" }, Array.ConvertAll(
 			new[] { "lscore", "llife", "llevel", "lpowerup", "lcoin", "lcaramella", "ldate" }, l => Text("frmSlotSelection/" + l)));
+		StoryModeInfo menus = GameObject.Find("GUIManagerMenu").GetComponent<StoryModeInfo>();
+		Assert.True(menus.luckyquadrifoglio);
+		Assert.Equal(2, menus.bubblepointmultiplier);
+		Assert.Equal(b.moneteraccolte, menus.moneteraccolte);
 		Assert.NotNull(GameObject.Find("GUIMenu/frmSlotSelection/imglettera0"));
 		Assert.Null(GameObject.Find("GUIMenu/frmSlotSelection/imglettera1"));
 		g.Run("click GUIMenu/frmSlotSelection/bteraseslot\nclick GUIMenu/frmDialog/btno");
-		Assert.Equal("1234", Text("frmSlotSelection/lscore"));
+		Assert.Equal("12345678901", Text("frmSlotSelection/lscore"));
 		g.Run("click GUIMenu/frmSlotSelection/bteraseslot\nclick GUIMenu/frmDialog/btyes");
 		Assert.Equal("frmslotselection", Window(g));
 		Assert.Equal("0", Text("frmSlotSelection/lscore"));
@@ -75,20 +81,6 @@ public class MenuTests
 		g.Run("click GUIMenu/frmSlotSelection/btslotc");
 		Assert.Equal("c", GUIManagerMenu.CurrentSlot);
 		Assert.Equal(0, Engine.Errors);
-	}
-
-	[Fact]
-	public void StartGameCopiesTheSlotAndLoadsItsLevel()
-	{
-		using Game g = Menu();
-		g.Run("click GUIMenu/frmMain/btstorymode\nclick GUIMenu/frmSlotSelection/btstartgame");
-		Assert.Equal(GameInfo.TOTAL_LIFE_LOCAL, g.Eval("NetworkGameController.CurrentGameInfo.life"));
-		Assert.True(PhotonNetwork.offlineMode && PhotonNetwork.inRoom);
-		Assert.Equal(0, Engine.Errors);
-		g.Run("frames 1");
-		Assert.Equal("frmloading", g.Eval("GUIManagerMenu.CurrentGuiManager.currentwindow"));
-		Assert.Equal("1-1", g.Eval("GUIManagerMenu.CurrentGuiManager.tsfondoloading.mainTexture.name"));
-		Assert.Equal("world1-1", g.Eval("Application.loadedLevelName"));
 	}
 
 	[Fact]
