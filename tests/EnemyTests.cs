@@ -103,6 +103,7 @@ public class EnemyTests
 		Assert.True(Fruits() >= fruits + BossManager.K_FRUTTA_MIN);
 		while (boss.Life > 0) g.Run(hit);
 		Assert.True(boss.IsDead);
+		Assert.Equal(1, AchievementController.STATUS_ACH_BOSS);
 		// the first spout's ten diamonds and crowns down (the second's still to come)
 		g.Run("frames 710");
 		Assert.Equal(10, Dropped("diamante") + Dropped("corona"));
@@ -131,6 +132,8 @@ public class EnemyTests
 		Assert.Equal(1, g.Eval("AchievementController.STATUS_ACH_END"));
 		g.Run("send EndTitle NextFrame\nframes 1");
 		Assert.Equal("main", g.Eval("Application.loadedLevelName"));
+		g.Start();	// the next run reads the achievements back from their file
+		Assert.Equal(1, g.Eval("AchievementController.STATUS_ACH_END"));
 		Assert.Equal(0, Engine.Errors);
 	}
 }

@@ -131,13 +131,19 @@ public class MenuTests
 	public void DressingRoomCyclesPutsTheDressOnTheBoneSavesAndCancels()
 	{
 		using Game g = Menu();
+		Transform chameleon = GameObject.Find("camaleonte").transform;
 		g.Run("click GUIMenu/frmMain/btdressingroom\nframes 1\nclick GUIMenu/frmDressingRoom/btlessdress\nframes 1\nclick GUIMenu/frmDressingRoom/btlesszone");
+		float turn = chameleon.eulerAngles.y;
+		g.Run("frames 10");
+		Assert.Equal(turn + 18f, chameleon.eulerAngles.y, 3);	// 90 degrees a second
+		g.Run("click GUIMenu/frmDressingRoom/btstopdress\nframes 10");
+		Assert.Equal(turn + 18f, chameleon.eulerAngles.y, 3);
 		Assert.Equal(4, DressManager.CurrentDressIndex);
 		g.Run("click GUIMenu/frmDressingRoom/btplusdress\nframes 1\nclick GUIMenu/frmDressingRoom/btpluszone");
 		int last = DressManager.TexVestiti[0].Length - 1;
 		Assert.Equal(new[] { last, 0, 0, 0, 1 }, DressManager.DressIndexis);
 		Assert.Same(DressManager.TexVestiti[0][last], GameObject.Find("GUIMenu/frmDressingRoom/imgdress").GetComponent<UITexture>().mainTexture);
-		Transform bone = GameObject.Find("camaleonte").transform.Find(DressManager.K_PATH_TESTA);
+		Transform bone = chameleon.Find(DressManager.K_PATH_TESTA);
 		Assert.Single(bone.Cast<Transform>(), t => t.name == "dress0");
 		g.Run("click GUIMenu/frmDressingRoom/btsavedress");
 		Assert.Equal(last + "-0-0-0-1", File.ReadAllText(Path.Combine(g.Data, "dress")).TrimStart('\uFEFF'));
