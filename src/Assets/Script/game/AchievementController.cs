@@ -4,9 +4,8 @@ using UnityEngine;
 using Boomlagoon.JSON;
 
 // Gli achievement del gioco: STATUS_ACH_* vale 0 finche' l'achievement e' bloccato e 1 quando e' sbloccato,
-// COUNTER_GOAL_* conta verso l'obiettivo. I progressi (stati, contatori, punti raccolti e livello massimo
-// finito in singolo e in multiplayer) stanno nel file "achievements" sotto Application.persistentDataPath,
-// letto al primo uso della classe.
+// COUNTER_GOAL_* conta verso l'obiettivo. I progressi (stati, contatori e punti raccolti) stanno nel file
+// "achievements" sotto Application.persistentDataPath, letto al primo uso della classe.
 public static class AchievementController
 {
 	// L'ultimo livello (10-1), quello del boss finale
@@ -28,9 +27,6 @@ public static class AchievementController
 	public static int COUNTER_GOAL_EAT = 0;
 	public static int COUNTER_GOAL_DIAMONDS = 0;
 	public static int COUNTER_GOAL_DRESS = 0;
-
-	private static int MaxLevelSingleplayer = -1;
-	private static int MaxLevelMultiplayer = -1;
 
 	static AchievementController()
 	{
@@ -65,17 +61,9 @@ public static class AchievementController
 		}
 	}
 
-	// Fine di un livello: tiene il livello piu' alto finito nella modalita', il boss finale sblocca ACH_BOSS
+	// Fine di un livello: il boss finale sblocca ACH_BOSS
 	public static void EndLevel(int piLevel, bool piSinglePlayer)
 	{
-		if (piSinglePlayer)
-		{
-			if (piLevel > MaxLevelSingleplayer) MaxLevelSingleplayer = piLevel;
-		}
-		else
-		{
-			if (piLevel > MaxLevelMultiplayer) MaxLevelMultiplayer = piLevel;
-		}
 		if (piLevel == LIVELLO_BOSS)
 		{
 			AchievementBool("ACH_BOSS", ref STATUS_ACH_BOSS);
@@ -97,8 +85,6 @@ public static class AchievementController
 		json.Add("COUNTER_GOAL_EAT", COUNTER_GOAL_EAT);
 		json.Add("COUNTER_GOAL_DIAMONDS", COUNTER_GOAL_DIAMONDS);
 		json.Add("COUNTER_GOAL_DRESS", COUNTER_GOAL_DRESS);
-		json.Add("MaxLevelSingleplayer", MaxLevelSingleplayer);
-		json.Add("MaxLevelMultiplayer", MaxLevelMultiplayer);
 		File.WriteAllText(Application.persistentDataPath + "/" + NOMEFILE, json.ToString(), Encoding.UTF8);
 	}
 
@@ -118,7 +104,5 @@ public static class AchievementController
 		COUNTER_GOAL_EAT = (int)json.GetNumber("COUNTER_GOAL_EAT");
 		COUNTER_GOAL_DIAMONDS = (int)json.GetNumber("COUNTER_GOAL_DIAMONDS");
 		COUNTER_GOAL_DRESS = (int)json.GetNumber("COUNTER_GOAL_DRESS");
-		MaxLevelSingleplayer = (int)json.GetNumber("MaxLevelSingleplayer");
-		MaxLevelMultiplayer = (int)json.GetNumber("MaxLevelMultiplayer");
 	}
 }
