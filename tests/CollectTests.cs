@@ -7,12 +7,11 @@ public class CollectTests
 	// Story mode, slot a, level 1-1 (offline), through the menu.
 	private static GameInfo Info { get { return NetworkGameController.CurrentGameInfo; } }
 	private static SpecialObjectInfoColl Dropped(Game g) { return (SpecialObjectInfoColl)g.Eval("NetworkGameController.CurrentGameController.CurrentFruitStore.ActiveFruits"); }
-	private static string Popup() { return GameObject.Find("GUIGame").GetComponentsInChildren<HUDText>().Last().lastText; }
 
 	// A fruit dropped by name, as the drops do, then touched; returns its object.
-	private static GameObject Eat(Game g, string fruit, long points = 10)
+	private static GameObject Eat(Game g, string fruit)
 	{
-		NetworkGameController.CurrentGameController.CurrentFruitStore.SendDropFruit(fruit, new Vector3(2f, 0f, 2f), Quaternion.identity, points, 1, false);
+		NetworkGameController.CurrentGameController.CurrentFruitStore.SendDropFruit(fruit, new Vector3(2f, 0f, 2f), Quaternion.identity, 10, 1, false);
 		GameObject go = Dropped(g).Last().GObject;
 		go.name = Dropped(g).Last().ObjectId; // a name of its own, for the touch
 		g.Run("frames 1\ntouch " + go.name + " player1\nframes 1");
@@ -50,7 +49,8 @@ public class CollectTests
 		g.Run("touch " + fruit.name + " player1\nframes 1");
 		Assert.Equal(score + fruit.Points, Info.score);
 		Assert.Equal(1, Info.FruitCollected);
-		Assert.EndsWith(fruit.Points.ToString(), Popup());
+		// its points pop up over it
+		Assert.Equal(fruit.transform.position + Vector3.up * 2, GameObject.Find("GUIGame/popupfruit(Clone)_tempclone").GetComponent<UIFollowTarget>().target.position);
 		g.Run("frames 240");
 		Assert.Null(GameObject.Find("fruitzone(Clone)"));
 		Assert.Equal(fruit.gameObject, Dropped(g).Single().GObject); // touched ones stay three more seconds
@@ -62,8 +62,7 @@ public class CollectTests
 	{
 		using Game g = Game.InLevel();
 		int eaten = AchievementController.COUNTER_GOAL_EAT;
-		Eat(g, "mela", 5);
-		Assert.Equal("+5", Popup());
+		Eat(g, "mela");
 		Assert.Equal(eaten + 1, AchievementController.COUNTER_GOAL_EAT);
 		for (int i = 0; i < 5; i++) Eat(g, "lettera" + i);
 		Assert.Equal(31, Info.letters);

@@ -37,7 +37,7 @@ namespace UnityEngine
 
 	public struct Resolution
 	{
-		public int width, height, refreshRate;
+		public int width, height;
 	}
 
 	public static class SleepTimeout
@@ -52,7 +52,7 @@ namespace UnityEngine
 		public static int height = 1080;
 		public static float dpi = 96f;
 		public static int sleepTimeout = SleepTimeout.SystemSetting;
-		public static Resolution currentResolution { get { return new Resolution { width = width, height = height, refreshRate = 60 }; } }
+		public static Resolution currentResolution { get { return new Resolution { width = width, height = height }; } }
 	}
 
 	public static class SystemInfo
@@ -64,13 +64,12 @@ namespace UnityEngine
 	public class TextAsset : Object
 	{
 		public string text = "";
-		public byte[] bytes { get { return System.Text.Encoding.UTF8.GetBytes(text); } }
 	}
 
 	public static class Resources
 	{
 		/// <summary>src/Resources, copied beside the game's assembly.</summary>
-		public static string Root = Path.Combine(AppContext.BaseDirectory, "Resources");
+		private static string Root = Path.Combine(AppContext.BaseDirectory, "Resources");
 
 		public static Object Load(string path) { return Load(path, typeof(Object)); }
 		public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }

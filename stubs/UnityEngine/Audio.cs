@@ -11,7 +11,6 @@ namespace UnityEngine
 
 	public class AudioSource : Behaviour
 	{
-		public AudioClip clip;
 		public float spatialBlend;
 		public float minDistance = 1f;
 		public float maxDistance = 500f;

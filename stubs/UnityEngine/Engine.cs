@@ -175,7 +175,7 @@ namespace UnityEngine
 		private static GameObject CloneTree(GameObject src, Dictionary<object, object> map)
 		{
 			GameObject go = new GameObject(src.name);
-			go.tag = src.tag; go.layer = src.layer; go.placeholder = src.placeholder;
+			go.tag = src.tag; go.placeholder = src.placeholder;
 			if (!src.activeSelf) go.SetActive(false);
 			map[src] = go; map[src.transform] = go.transform;
 			go.transform.localPosition = src.transform.localPosition;

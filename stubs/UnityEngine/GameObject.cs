@@ -1,4 +1,4 @@
-// Stand-in for Unity's GameObject: tag, layer, active state, components, lookups by path and tag.
+// Stand-in for Unity's GameObject: tag, active state, components, lookups by path and tag.
 using System;
 using System.Collections.Generic;
 
@@ -13,8 +13,6 @@ namespace UnityEngine
 		private Transform mTransform;
 
 		public string tag = "Untagged";
-		public int layer;
-		public bool isStatic;
 
 		public GameObject() : this("New Game Object") { }
 		public GameObject(string name)
@@ -31,7 +29,6 @@ namespace UnityEngine
 		}
 
 		public Transform transform { get { return mTransform; } }
-		public GameObject gameObject { get { return this; } }
 		public bool activeSelf { get { return mActive; } }
 		public bool activeInHierarchy
 		{
@@ -123,9 +120,6 @@ namespace UnityEngine
 			}
 			return (T)(object)Blank(typeof(T));
 		}
-
-		public void SendMessage(string method) { SendMessage(method, null); }
-		public void SendMessage(string method, object arg) { Engine.Send(this, method, arg == null ? new object[0] : new object[] { arg }); }
 
 		// Find: a root of the scene, then the path below it (blanks made below a scene's root).
 		public static GameObject Find(string path)

@@ -35,7 +35,7 @@ namespace UnityEngine
 		}
 	}
 
-	public class WWW : CustomYieldInstruction, IDisposable
+	public class WWW : CustomYieldInstruction
 	{
 		private static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
 
@@ -64,12 +64,9 @@ namespace UnityEngine
 			mDone = true;
 		}
 
-		public bool isDone { get { return mDone; } }
 		public override bool keepWaiting { get { mTask.Wait(); return !mDone; } }
 		/// <summary>Null when the answer came back OK.</summary>
 		public string error { get { return mDone ? mError : null; } }
-		public byte[] bytes { get { return mDone ? mBytes : new byte[0]; } }
 		public string text { get { return mDone ? System.Text.Encoding.UTF8.GetString(mBytes) : ""; } }
-		public void Dispose() { }
 	}
 }

@@ -20,7 +20,6 @@ namespace UnityEngine
 			return ReferenceEquals(a, b);
 		}
 		public static bool operator !=(Object a, Object b) { return !(a == b); }
-		public static implicit operator bool(Object o) { return o != null; }
 		public override bool Equals(object o) { return o is Object && this == (Object)o; }
 		public override int GetHashCode() { return base.GetHashCode(); }
 		public override string ToString() { return name; }
@@ -34,15 +33,6 @@ namespace UnityEngine
 		public static Object Instantiate(Object original) { return Engine.Clone(original, null, null); }
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Engine.Clone(original, position, rotation); }
 		public static T Instantiate<T>(T original) where T : Object { return (T)Engine.Clone(original, null, null); }
-
-		public static T FindObjectOfType<T>() where T : Object
-		{
-			foreach (GameObject go in Engine.SceneObjects())
-				if (go.activeInHierarchy)
-					foreach (Component c in go.components)
-						if (c is T) return c as T;
-			return null;
-		}
 	}
 
 	public class Component : Object
@@ -62,8 +52,6 @@ namespace UnityEngine
 		public T[] GetComponentsInChildren<T>(bool includeInactive) { return mGameObject.GetComponentsInChildren<T>(includeInactive); }
 		public T GetComponentInParent<T>() { return mGameObject.GetComponentInParent<T>(); }
 		public bool CompareTag(string t) { return mGameObject.CompareTag(t); }
-		public void SendMessage(string m) { mGameObject.SendMessage(m); }
-		public void SendMessage(string m, object arg) { mGameObject.SendMessage(m, arg); }
 	}
 
 	public class Behaviour : Component
@@ -91,8 +79,6 @@ namespace UnityEngine
 		internal float seconds;
 		public WaitForSeconds(float s) { seconds = s; }
 	}
-
-	public class WaitForEndOfFrame : YieldInstruction { }
 
 	/// <summary>A yield that waits while keepWaiting (WWW is one).</summary>
 	public abstract class CustomYieldInstruction : IEnumerator
@@ -124,6 +110,5 @@ namespace UnityEngine
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
 		public Coroutine StartCoroutine(string method) { return Engine.StartCoroutine(this, (IEnumerator)Engine.Call(this, method)); }
-		public static void print(object o) { Debug.Log(o); }
 	}
 }

@@ -18,7 +18,6 @@ namespace UnityEngine
 
 	public static class Physics
 	{
-		private const int IgnoreRaycastLayer = 2;
 		private static BoxCollider floor;
 
 		// The hidden object whose collider a hit on the floor reports (scripts ask its tag): in no scene, made on demand.
@@ -28,7 +27,6 @@ namespace UnityEngine
 			{
 				GameObject go = new GameObject("floor");
 				Engine.Unregister(go);
-				go.isStatic = true;
 				floor = go.AddComponent<BoxCollider>();
 				floor.size = new Vector3(1e6f, 0f, 1e6f);
 			}
@@ -41,7 +39,7 @@ namespace UnityEngine
 			float best = float.PositiveInfinity;
 			foreach (GameObject go in Engine.SceneObjects())
 			{
-				if (!go.activeInHierarchy || go.layer == IgnoreRaycastLayer) continue;
+				if (!go.activeInHierarchy) continue;
 				foreach (Component c in Engine.ComponentsOf(go))
 				{
 					Collider col = c as Collider;
@@ -97,9 +95,7 @@ namespace UnityEngine
 
 	public class BoxCollider : Collider
 	{
-		public Vector3 center = Vector3.zero;
 		public Vector3 size = Vector3.one;
-		internal override Vector3 localCenter { get { return center; } }
 		internal override Vector3 localSize { get { return size; } }
 	}
 
@@ -117,10 +113,8 @@ namespace UnityEngine
 		public void Move(Vector3 motion)
 		{
 			Vector3 p = transform.position + motion;
-			if (p.y <= 0f) { p.y = 0f; isGrounded = true; }
-			else isGrounded = false;
+			if (p.y < 0f) p.y = 0f;
 			transform.position = p;
 		}
-		public bool isGrounded { get; private set; }
 	}
 }

@@ -1,16 +1,9 @@
 // Stand-in for Unity's uGUI (UnityEngine.UI Image, Button), UnityEngine.Events and UnityEngine.EventSystems.
-using System.Collections.Generic;
 
 namespace UnityEngine.Events
 {
+	/// <summary>The namespace that GUIManagerMenu names: nothing calls it here.</summary>
 	public delegate void UnityAction();
-
-	public class UnityEvent
-	{
-		private readonly List<UnityAction> calls = new List<UnityAction>();
-		public void AddListener(UnityAction call) { calls.Add(call); }
-		public void Invoke() { foreach (UnityAction a in calls.ToArray()) a(); }
-	}
 }
 
 namespace UnityEngine.EventSystems
@@ -26,9 +19,6 @@ namespace UnityEngine.UI
 		public Sprite sprite;
 	}
 
-	public class Button : MonoBehaviour
-	{
-		/// <summary>What a click runs (the scene would wire it in the Inspector).</summary>
-		public UnityEngine.Events.UnityEvent onClick = new UnityEngine.Events.UnityEvent();
-	}
+	/// <summary>The end titles' buttons (their clicks are the host's "send EndTitle NextFrame / PrevFrame").</summary>
+	public class Button : MonoBehaviour { }
 }
