@@ -5,6 +5,9 @@ using UnityEngine;
 
 public class UIButton : MonoBehaviour
 {
+	// The button whose onClick is running.
+	public static UIButton current;
+
 	public List<EventDelegate> onClick = new List<EventDelegate>();
 
 	public Color defaultColor = Color.white;
@@ -23,8 +26,10 @@ public class UIButton : MonoBehaviour
 	public bool Click()
 	{
 		if (!isEnabled || !enabled || !gameObject.activeInHierarchy) return false;
+		current = this;
 		try { EventDelegate.Execute(onClick); Engine.Send(gameObject, "OnClick"); }
 		catch (Exception e) { Debug.LogError("Exception: " + e.GetType().Name + ": " + e.Message + "\n" + e.StackTrace); }
+		finally { current = null; }
 		return true;
 	}
 }

@@ -34,52 +34,98 @@ public class OnlineAccountController : MonoBehaviour
     private int roompage = 0;
     private int roomlevel = 0;
     private RoomController selectedroom;
-    private GameObject[] posizione = new GameObject[RoomsPerPage];
+    private RoomController[] posizione = new RoomController[RoomsPerPage];
+
+    private UIButton btonlinemode;
+    private UIButton btlogin;
+    private UIButton btgotonewaccount;
+    private UIButton btsignin;
+    private UIButton btsendpwd;
+    private UIButton btsendemail;
+    private UIButton btconfirmcambiapwd;
+    private UIButton btlogout;
+    private UIButton btshowremoveaccount;
+    private UIButton btremoveaccount;
+    private UIButton btroomselection;
+    private UIButton btrefreshroom;
+    private UIButton btpageup;
+    private UIButton btpagedown;
+    private UIButton btfilterroom;
+    private UIButton btcreateroom;
+    private UIButton btapply;
+    private UIButton btlevelup;
+    private UIButton btleveldown;
+    private UIButton btcreateroomandwait;
+    private UIButton btjoinroom;
+    private UIButton btbackfrmwaitroom;
+    private UIButton btstartnetworkgame;
 
     void Start()
     {
         CurrentController = this;
 
-        Button("frmMain/btonlinemode", BTOnlineMode_OnClick);
-        Button("frmOnline/btlogin", BTLogin_OnClick);
-        Button("frmOnline/btgotonewaccount", BTGotoNewAccount_OnClick);
-        Button("frmNewAccount/btsignin", BTSignIn_OnClick);
-        Button("frmSendPwd/btsendpwd", BTSendPwd_OnClick);
-        Button("frmSendEmail/btsendemail", BTSendEmail_OnClick);
-        Button("frmCambiaPwd/btconfirmcambiapwd", BTConfirmCambiaPwd_OnClick);
-        Button("frmLoggedIn/btlogout", BTLogout_OnClick);
-        Button("frmLoggedIn/btshowremoveaccount", BTShowRemoveAccount_OnClick);
-        Button("frmLoggedIn/btremoveaccount", BTRemoveAccount_OnClick);
-        Button("frmLoggedIn/btroomselection", BTRoomSelection_OnClick);
-        Button("frmRoomSelection/btrefreshroom", BTRefreshRoom_OnClick);
-        Button("frmRoomSelection/btpageup", BTPageUp_OnClick);
-        Button("frmRoomSelection/btpagedown", BTPageDown_OnClick);
-        Button("frmRoomSelection/btfilterroom", BTFilterRoom_OnClick);
-        Button("frmRoomSelection/btcreateroom", BTCreateRoom_OnClick);
-        Button("frmFilterRoom/btapply", BTApplyFilter_OnClick);
-        Button("frmCreateRoom/btlevelup", BTRoomLevelUp_OnClick);
-        Button("frmCreateRoom/btleveldown", BTRoomLevelDown_OnClick);
-        Button("frmCreateRoom/btcreateroomandwait", BTCreateRoomAndWait_OnClick);
-        Button("frmJoinRoom/btjoinroom", BTJoinRoom_OnClick);
-        Button("frmWaitRoom/btback", BTBackWaitRoom_OnClick);
-        Button("frmWaitRoom/btstartnetworkgame", BTStartNetworkGame_OnClick);
+        btonlinemode = Button("frmMain/btonlinemode");
+        btonlinemode.onClick.Add(new EventDelegate(BTOnlineMode_OnClick));
+        btlogin = Button("frmOnline/btlogin");
+        btlogin.onClick.Add(new EventDelegate(BTLogin_OnClick));
+        btgotonewaccount = Button("frmOnline/btgotonewaccount");
+        btgotonewaccount.onClick.Add(new EventDelegate(BTGotoNewAccount_OnClick));
+        btsignin = Button("frmNewAccount/btsignin");
+        btsignin.onClick.Add(new EventDelegate(BTSignIn_OnClick));
+        btsendpwd = Button("frmSendPwd/btsendpwd");
+        btsendpwd.onClick.Add(new EventDelegate(BTSendPwd_OnClick));
+        btsendemail = Button("frmSendEmail/btsendemail");
+        btsendemail.onClick.Add(new EventDelegate(BTSendEmail_OnClick));
+        btconfirmcambiapwd = Button("frmCambiaPwd/btconfirmcambiapwd");
+        btconfirmcambiapwd.onClick.Add(new EventDelegate(BTConfirmCambiaPwd_OnClick));
+        btlogout = Button("frmLoggedIn/btlogout");
+        btlogout.onClick.Add(new EventDelegate(BTLogout_OnClick));
+        btshowremoveaccount = Button("frmLoggedIn/btshowremoveaccount");
+        btshowremoveaccount.onClick.Add(new EventDelegate(BTShowRemoveAccount_OnClick));
+        btremoveaccount = Button("frmLoggedIn/btremoveaccount");
+        btremoveaccount.onClick.Add(new EventDelegate(BTRemoveAccount_OnClick));
+        btroomselection = Button("frmLoggedIn/btroomselection");
+        btroomselection.onClick.Add(new EventDelegate(BTRoomSelection_OnClick));
+        btrefreshroom = Button("frmRoomSelection/btrefreshroom");
+        btrefreshroom.onClick.Add(new EventDelegate(BTRefreshRoom_OnClick));
+        btpageup = Button("frmRoomSelection/btpageup");
+        btpageup.onClick.Add(new EventDelegate(BTPageUp_OnClick));
+        btpagedown = Button("frmRoomSelection/btpagedown");
+        btpagedown.onClick.Add(new EventDelegate(BTPageDown_OnClick));
+        btfilterroom = Button("frmRoomSelection/btfilterroom");
+        btfilterroom.onClick.Add(new EventDelegate(BTFilterRoom_OnClick));
+        btcreateroom = Button("frmRoomSelection/btcreateroom");
+        btcreateroom.onClick.Add(new EventDelegate(BTCreateRoom_OnClick));
+        btapply = Button("frmFilterRoom/btapply");
+        btapply.onClick.Add(new EventDelegate(BTApplyFilter_OnClick));
+        btlevelup = Button("frmCreateRoom/btlevelup");
+        btlevelup.onClick.Add(new EventDelegate(BTRoomLevelUp_OnClick));
+        btleveldown = Button("frmCreateRoom/btleveldown");
+        btleveldown.onClick.Add(new EventDelegate(BTRoomLevelDown_OnClick));
+        btcreateroomandwait = Button("frmCreateRoom/btcreateroomandwait");
+        btcreateroomandwait.onClick.Add(new EventDelegate(BTCreateRoomAndWait_OnClick));
+        btjoinroom = Button("frmJoinRoom/btjoinroom");
+        btjoinroom.onClick.Add(new EventDelegate(BTJoinRoom_OnClick));
+        btbackfrmwaitroom = Button("frmWaitRoom/btback");
+        btbackfrmwaitroom.onClick.Add(new EventDelegate(BTBackWaitRoom_OnClick));
+        btstartnetworkgame = Button("frmWaitRoom/btstartnetworkgame");
+        btstartnetworkgame.onClick.Add(new EventDelegate(BTStartNetworkGame_OnClick));
+        // le posizioni della lista delle stanze: il click dice quale (UIButton.current)
         for (int i = 0; i < RoomsPerPage; i++)
         {
-            int n = i;
-            posizione[i] = Button("frmRoomSelection/posizione" + i.ToString(), () => BTPosizione_OnClick(n));
+            posizione[i] = GameObject.Find("GUIMenu/frmRoomSelection/posizione" + i.ToString()).GetComponent<RoomController>();
+            posizione[i].GetComponent<UIButton>().onClick.Add(new EventDelegate(BTPosizione_OnClick));
         }
 
-        GameObject.Find("GUIMenu/frmLoggedIn/btremoveaccount").SetActive(false);
+        btremoveaccount.gameObject.SetActive(false);
         Toggle("frmFilterRoom/chkshowopen").value = true;
         Toggle("frmFilterRoom/chkshowprivate").value = true;
         Toggle("frmFilterRoom/chkshowclosed").value = true;
     }
 
-    private GameObject Button(string pipath, EventDelegate.Callback picallback)
+    private static UIButton Button(string pipath)
     {
-        GameObject go = GameObject.Find("GUIMenu/" + pipath);
-        go.GetComponent<UIButton>().onClick.Add(new EventDelegate(picallback));
-        return go;
+        return GameObject.Find("GUIMenu/" + pipath).GetComponent<UIButton>();
     }
 
     private static string InputText(string pipath)
@@ -102,39 +148,9 @@ public class OnlineAccountController : MonoBehaviour
         GUIManagerMenu.CurrentGuiManager.showmessage(pimessage, f);
     }
 
-    // Invia il form alla pagina del server; con "result" 0 chiama piok, altrimenti piko (o mostra l'errore)
-    private IEnumerator Post(string pipage, WWWForm piform, Action<JSONObject> piok, Action<JSONObject> piko = null)
-    {
-        ShowWait(true);
-        WWW result = new WWW(getbaseaddress(pipage), piform);
-        yield return result;
-        ShowWait(false);
-        if (!string.IsNullOrEmpty(result.error))
-        {
-            Message("Error during connection to server");
-        }
-        else
-        {
-            JSONObject json = JSONObject.Parse(result.text);
-            if (json.GetNumber("result") == 0)
-                piok(json);
-            else if (piko != null)
-                piko(json);
-            else
-                Message(ErrorText(json));
-        }
-    }
-
     private static string ErrorText(JSONObject json)
     {
         return "Error Id: " + json.GetNumber("result").ToString() + "\r\n" + json.GetString("error");
-    }
-
-    private WWWForm SessionForm()
-    {
-        WWWForm form = new WWWForm();
-        form.AddField("id_session", currentid_session);
-        return form;
     }
 
     public void BTOnlineMode_OnClick()
@@ -149,27 +165,44 @@ public class OnlineAccountController : MonoBehaviour
     public void BTLogin_OnClick()
     {
         GUIManagerMenu.CurrentGuiManager.PlayClickSound();
-        WWWForm form = new WWWForm();
-        form.AddField("user", InputText("frmOnline/suser"));
-        form.AddField("password", InputText("frmOnline/spassword"));
-        StartCoroutine(Post("login.php", form, LoginOk, json =>
-        {
-            // un conto non ancora confermato puo' farsi rimandare l'e-mail di conferma
-            GUIManagerMenu.MessageFunction f = null;
-            if (json.GetNumber("result") == 2)
-                f = GUIManagerMenu.CurrentGuiManager.GoToSendEmail;
-            Message(ErrorText(json), f);
-        }));
+        ShowWait(true);
+        StartCoroutine(postdatalogin(InputText("frmOnline/suser"), InputText("frmOnline/spassword")));
     }
 
-    private void LoginOk(JSONObject json)
+    IEnumerator postdatalogin(string piuser, string pipassword)
     {
-        currentid_session = json.GetString("id_session");
-        currentuser = new OnlineUserInfo();
-        currentuser.user = json.GetString("user");
-        currentlevel = (int)json.GetNumber("level");
-        currentpoints = (long)json.GetNumber("points");
-        ShowLoggedIn();
+        WWWForm form = new WWWForm();
+        form.AddField("user", piuser);
+        form.AddField("password", pipassword);
+        WWW result = new WWW(getbaseaddress("login.php"), form);
+        yield return result;
+        ShowWait(false);
+        if (!string.IsNullOrEmpty(result.error))
+        {
+            Message("Error during connection to server");
+        }
+        else
+        {
+            JSONObject json = JSONObject.Parse(result.text);
+            if (json.GetNumber("result") == 0)
+            {
+                currentid_session = json.GetString("id_session");
+                currentuser = new OnlineUserInfo();
+                currentuser.user = json.GetString("user");
+                currentlevel = (int)json.GetNumber("level");
+                currentpoints = (long)json.GetNumber("points");
+                ShowLoggedIn();
+            }
+            else if (json.GetNumber("result") == 2)
+            {
+                // un conto non ancora confermato puo' farsi rimandare l'e-mail di conferma
+                Message(ErrorText(json), GUIManagerMenu.CurrentGuiManager.GoToSendEmail);
+            }
+            else
+            {
+                Message(ErrorText(json));
+            }
+        }
     }
 
     public void ShowLoggedIn()
@@ -198,66 +231,192 @@ public class OnlineAccountController : MonoBehaviour
     public void BTSignIn_OnClick()
     {
         GUIManagerMenu.CurrentGuiManager.PlayClickSound();
+        ShowWait(true);
+        StartCoroutine(postdatanewaccount(InputText("frmNewAccount/savatar"), InputText("frmNewAccount/spassword1"), InputText("frmNewAccount/spassword2"), InputText("frmNewAccount/semail")));
+    }
+
+    IEnumerator postdatanewaccount(string piuser, string pipassword1, string pipassword2, string piemail)
+    {
         WWWForm form = new WWWForm();
-        form.AddField("user", InputText("frmNewAccount/savatar"));
-        form.AddField("password1", InputText("frmNewAccount/spassword1"));
-        form.AddField("password2", InputText("frmNewAccount/spassword2"));
-        form.AddField("email", InputText("frmNewAccount/semail"));
-        StartCoroutine(Post("newaccount.php", form, json => Message("Account created: confirm it from the e-mail we sent you", GUIManagerMenu.CurrentGuiManager.GotoOnline)));
+        form.AddField("user", piuser);
+        form.AddField("password1", pipassword1);
+        form.AddField("password2", pipassword2);
+        form.AddField("email", piemail);
+        WWW result = new WWW(getbaseaddress("newaccount.php"), form);
+        yield return result;
+        ShowWait(false);
+        if (!string.IsNullOrEmpty(result.error))
+        {
+            Message("Error during connection to server");
+        }
+        else
+        {
+            JSONObject json = JSONObject.Parse(result.text);
+            if (json.GetNumber("result") == 0)
+                Message("Account created: confirm it from the e-mail we sent you", GUIManagerMenu.CurrentGuiManager.GotoOnline);
+            else
+                Message(ErrorText(json));
+        }
     }
 
     public void BTSendPwd_OnClick()
     {
         GUIManagerMenu.CurrentGuiManager.PlayClickSound();
+        ShowWait(true);
+        StartCoroutine(postdatasendpwd(InputText("frmSendPwd/ssendpwd")));
+    }
+
+    IEnumerator postdatasendpwd(string piemail)
+    {
         WWWForm form = new WWWForm();
-        form.AddField("email", InputText("frmSendPwd/ssendpwd"));
-        StartCoroutine(Post("sendpwd.php", form, json => Message("Your password has been sent to your e-mail", GUIManagerMenu.CurrentGuiManager.GotoOnline)));
+        form.AddField("email", piemail);
+        WWW result = new WWW(getbaseaddress("sendpwd.php"), form);
+        yield return result;
+        ShowWait(false);
+        if (!string.IsNullOrEmpty(result.error))
+        {
+            Message("Error during connection to server");
+        }
+        else
+        {
+            JSONObject json = JSONObject.Parse(result.text);
+            if (json.GetNumber("result") == 0)
+                Message("Your password has been sent to your e-mail", GUIManagerMenu.CurrentGuiManager.GotoOnline);
+            else
+                Message(ErrorText(json));
+        }
     }
 
     public void BTSendEmail_OnClick()
     {
         GUIManagerMenu.CurrentGuiManager.PlayClickSound();
+        ShowWait(true);
+        StartCoroutine(postdatasendemail(InputText("frmSendEmail/ssendemail")));
+    }
+
+    IEnumerator postdatasendemail(string piemail)
+    {
         WWWForm form = new WWWForm();
-        form.AddField("email", InputText("frmSendEmail/ssendemail"));
-        StartCoroutine(Post("sendemail.php", form, json => Message("The confirmation e-mail has been sent again", GUIManagerMenu.CurrentGuiManager.GotoOnline)));
+        form.AddField("email", piemail);
+        WWW result = new WWW(getbaseaddress("sendemail.php"), form);
+        yield return result;
+        ShowWait(false);
+        if (!string.IsNullOrEmpty(result.error))
+        {
+            Message("Error during connection to server");
+        }
+        else
+        {
+            JSONObject json = JSONObject.Parse(result.text);
+            if (json.GetNumber("result") == 0)
+                Message("The confirmation e-mail has been sent again", GUIManagerMenu.CurrentGuiManager.GotoOnline);
+            else
+                Message(ErrorText(json));
+        }
     }
 
     public void BTConfirmCambiaPwd_OnClick()
     {
         GUIManagerMenu.CurrentGuiManager.PlayClickSound();
-        WWWForm form = SessionForm();
-        form.AddField("oldpassword", InputText("frmCambiaPwd/soldpassword"));
-        form.AddField("newpassword1", InputText("frmCambiaPwd/snewpassword1"));
-        form.AddField("newpassword2", InputText("frmCambiaPwd/snewpassword2"));
-        StartCoroutine(Post("cambiapwd.php", form, json => Message("Password changed", ShowLoggedIn)));
+        ShowWait(true);
+        StartCoroutine(postdatacambiapwd(currentid_session, InputText("frmCambiaPwd/soldpassword"), InputText("frmCambiaPwd/snewpassword1"), InputText("frmCambiaPwd/snewpassword2")));
+    }
+
+    IEnumerator postdatacambiapwd(string piid_session, string pioldpassword, string pinewpassword1, string pinewpassword2)
+    {
+        WWWForm form = new WWWForm();
+        form.AddField("id_session", piid_session);
+        form.AddField("oldpassword", pioldpassword);
+        form.AddField("newpassword1", pinewpassword1);
+        form.AddField("newpassword2", pinewpassword2);
+        WWW result = new WWW(getbaseaddress("cambiapwd.php"), form);
+        yield return result;
+        ShowWait(false);
+        if (!string.IsNullOrEmpty(result.error))
+        {
+            Message("Error during connection to server");
+        }
+        else
+        {
+            JSONObject json = JSONObject.Parse(result.text);
+            if (json.GetNumber("result") == 0)
+                Message("Password changed", ShowLoggedIn);
+            else
+                Message(ErrorText(json));
+        }
     }
 
     public void BTLogout_OnClick()
     {
         GUIManagerMenu.CurrentGuiManager.PlayClickSound();
-        StartCoroutine(Post("logout.php", SessionForm(), json =>
+        ShowWait(true);
+        StartCoroutine(postdatalogout(currentid_session));
+    }
+
+    IEnumerator postdatalogout(string piid_session)
+    {
+        WWWForm form = new WWWForm();
+        form.AddField("id_session", piid_session);
+        WWW result = new WWW(getbaseaddress("logout.php"), form);
+        yield return result;
+        ShowWait(false);
+        if (!string.IsNullOrEmpty(result.error))
         {
-            LoggedOut();
-            GUIManagerMenu.CurrentGuiManager.GotoOnline();
-        }));
+            Message("Error during connection to server");
+        }
+        else
+        {
+            JSONObject json = JSONObject.Parse(result.text);
+            if (json.GetNumber("result") == 0)
+            {
+                LoggedOut();
+                GUIManagerMenu.CurrentGuiManager.GotoOnline();
+            }
+            else
+            {
+                Message(ErrorText(json));
+            }
+        }
     }
 
     public void BTShowRemoveAccount_OnClick()
     {
         GUIManagerMenu.CurrentGuiManager.PlayClickSound();
-        GameObject bt = GameObject.Find("GUIMenu/frmLoggedIn").transform.Find("btremoveaccount").gameObject;
-        bt.SetActive(!bt.activeSelf);
+        btremoveaccount.gameObject.SetActive(!btremoveaccount.gameObject.activeSelf);
     }
 
     public void BTRemoveAccount_OnClick()
     {
         GUIManagerMenu.CurrentGuiManager.PlayClickSound();
-        StartCoroutine(Post("removeaccount.php", SessionForm(), json =>
+        ShowWait(true);
+        StartCoroutine(postdataremoveaccount(currentid_session));
+    }
+
+    IEnumerator postdataremoveaccount(string piid_session)
+    {
+        WWWForm form = new WWWForm();
+        form.AddField("id_session", piid_session);
+        WWW result = new WWW(getbaseaddress("removeaccount.php"), form);
+        yield return result;
+        ShowWait(false);
+        if (!string.IsNullOrEmpty(result.error))
         {
-            LoggedOut();
-            GameObject.Find("GUIMenu/frmLoggedIn/btremoveaccount").SetActive(false);
-            Message("Account removed", GUIManagerMenu.CurrentGuiManager.GotoOnline);
-        }));
+            Message("Error during connection to server");
+        }
+        else
+        {
+            JSONObject json = JSONObject.Parse(result.text);
+            if (json.GetNumber("result") == 0)
+            {
+                LoggedOut();
+                btremoveaccount.gameObject.SetActive(false);
+                Message("Account removed", GUIManagerMenu.CurrentGuiManager.GotoOnline);
+            }
+            else
+            {
+                Message(ErrorText(json));
+            }
+        }
     }
 
     public void BTRoomSelection_OnClick()
@@ -290,8 +449,10 @@ public class OnlineAccountController : MonoBehaviour
         {
             CustomRoomInfo room = new CustomRoomInfo();
             room.RoomName = info.name;
-            room.Level = info.customProperties["level"] is int ? (int)info.customProperties["level"] : 0;
-            room.PasswordCheck = info.customProperties["passwordcheck"] as string ?? string.Empty;
+            if (info.customProperties["level"] != null)
+                room.Level = (int)info.customProperties["level"];
+            if (info.customProperties["passwordcheck"] != null)
+                room.PasswordCheck = (string)info.customProperties["passwordcheck"];
             room.PlayerCount = info.playerCount;
             room.IsPlaying = !info.open;
             if (filter.Length > 0 && filter != LevelManager.LevelToString(room.Level))
@@ -314,11 +475,11 @@ public class OnlineAccountController : MonoBehaviour
         for (int i = 0; i < RoomsPerPage; i++)
         {
             int n = roompage * RoomsPerPage + i;
-            posizione[i].SetActive(n < rooms.Count);
+            posizione[i].gameObject.SetActive(n < rooms.Count);
             if (n < rooms.Count)
             {
                 CustomRoomInfo room = rooms[n];
-                posizione[i].GetComponent<RoomController>().SetRoom(room.RoomName, room.Level, currentlevel, room.PlayerCount, room.PasswordCheck, room.IsPlaying);
+                posizione[i].SetRoom(room.RoomName, room.Level, currentlevel, room.PlayerCount, room.PasswordCheck, room.IsPlaying);
             }
         }
         Label("frmRoomSelection/lpagination").text = (roompage + 1).ToString() + "/" + Pages().ToString();
@@ -354,10 +515,10 @@ public class OnlineAccountController : MonoBehaviour
         GUIManagerMenu.CurrentGuiManager.GotoRoomSelection();
     }
 
-    public void BTPosizione_OnClick(int piposizione)
+    public void BTPosizione_OnClick()
     {
         GUIManagerMenu.CurrentGuiManager.PlayClickSound();
-        RoomController room = posizione[piposizione].GetComponent<RoomController>();
+        RoomController room = UIButton.current.GetComponent<RoomController>();
         if (room.Messaggio.Length > 0)
         {
             Message(room.Messaggio);
@@ -494,8 +655,9 @@ public class OnlineAccountController : MonoBehaviour
         Transform tfrmwaitroom = GameObject.Find("GUIMenu/frmWaitRoom").transform;
 
         tfrmwaitroom.Find("sroomname").GetComponent<UILabel>().text = room.name;
-        string password = room.customProperties["password"] as string;
-        tfrmwaitroom.Find("sroompassword").GetComponent<UILabel>().text = password ?? string.Empty;
+        tfrmwaitroom.Find("sroompassword").GetComponent<UILabel>().text = string.Empty;
+        if (room.customProperties["password"] != null)
+            tfrmwaitroom.Find("sroompassword").GetComponent<UILabel>().text = (string)room.customProperties["password"];
 
         PhotonPlayer[] players = PhotonNetwork.playerList;
         for (int i = 0; i < 4; i++)
@@ -507,6 +669,6 @@ public class OnlineAccountController : MonoBehaviour
 
         tfrmwaitroom.Find("lwait").GetComponent<UILabel>().text = "Waiting for players: " + room.playerCount.ToString() + "/4";
         // solo il master avvia la partita
-        tfrmwaitroom.Find("btstartnetworkgame").gameObject.SetActive(PhotonNetwork.isMasterClient);
+        btstartnetworkgame.gameObject.SetActive(PhotonNetwork.isMasterClient);
     }
 }
