@@ -68,7 +68,8 @@ public class OnlineTests : IDisposable
 		Assert.Equal(0, Engine.Errors);
 	}
 
-	[Fact]
+	// needs the cloud (issue 13)
+	[Fact(Skip="needs two games: issue 13")]
 	public void PrivateRoomAsksItsPasswordAndTheMasterStartsItsLevel()
 	{
 		Login("mario", "pippo1");

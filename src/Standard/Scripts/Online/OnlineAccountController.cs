@@ -668,7 +668,20 @@ public class OnlineAccountController : MonoBehaviour
         }
 
         tfrmwaitroom.Find("lwait").GetComponent<UILabel>().text = "Waiting for players: " + room.playerCount.ToString() + "/4";
-        // solo il master avvia la partita
-        btstartnetworkgame.gameObject.SetActive(PhotonNetwork.isMasterClient);
+        // solo il master avvia la partita, quando c'e' almeno un altro giocatore: il suo livello aspetta l'Ack degli altri
+        btstartnetworkgame.gameObject.SetActive(PhotonNetwork.isMasterClient && room.playerCount > 1);
+    }
+
+    // Un giocatore entra nella stanza o ne esce: la sala d'attesa si aggiorna
+    void OnPhotonPlayerConnected(PhotonPlayer newPlayer)
+    {
+        if (PhotonNetwork.inRoom)
+            DisplayWaitRoom();
+    }
+
+    void OnPhotonPlayerDisconnected(PhotonPlayer otherPlayer)
+    {
+        if (PhotonNetwork.inRoom)
+            DisplayWaitRoom();
     }
 }
