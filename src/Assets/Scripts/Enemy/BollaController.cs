@@ -2,8 +2,8 @@ using UnityEngine;
 
 // La bolla del nemico (figlio "bolla" o "scalebolla/bolla"): si vede quando il nemico e' imblubbato,
 // con l'aspetto normale o con quello del tempo extra. Il player che tocca la bolla fa scoppiare il nemico.
-public class BollaController : MonoBehaviour {
-
+public class BollaController : MonoBehaviour
+{
 	public Texture StandardBubble;
 	public Texture ExtraTimeBubble;
 	// La chiave in NetworkGameController.Specials dell'esplosione di questo nemico
