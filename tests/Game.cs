@@ -30,9 +30,11 @@ public class Game : IDisposable
 			foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, null);
 			if (t.TypeInitializer == null) continue;
+			// the runtime runs a static constructor once: call it again as a method
 			DynamicMethod init = new DynamicMethod("init", null, Type.EmptyTypes, t.Module, true);
-			init.GetILGenerator().Emit(OpCodes.Call, t.TypeInitializer);
-			init.GetILGenerator().Emit(OpCodes.Ret);
+			ILGenerator il = init.GetILGenerator();
+			il.Emit(OpCodes.Call, t.TypeInitializer);
+			il.Emit(OpCodes.Ret);
 			((Action)init.CreateDelegate(typeof(Action)))();
 		}
 		Host.Start(Data);
