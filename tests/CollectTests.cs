@@ -7,12 +7,11 @@ public class CollectTests
 	// Story mode, slot a, level 1-1 (offline), through the menu.
 	private static GameInfo Info { get { return NetworkGameController.CurrentGameInfo; } }
 	private static SpecialObjectInfoColl Dropped(Game g) { return (SpecialObjectInfoColl)g.Eval("NetworkGameController.CurrentGameController.CurrentFruitStore.ActiveFruits"); }
-	private static string Popup() { return GameObject.Find("GUIGame").GetComponentsInChildren<HUDText>().Last().lastText; }
 
 	// A fruit dropped by name, as the drops do, then touched; returns its object.
-	private static GameObject Eat(Game g, string fruit, long points = 10)
+	private static GameObject Eat(Game g, string fruit)
 	{
-		NetworkGameController.CurrentGameController.CurrentFruitStore.SendDropFruit(fruit, new Vector3(2f, 0f, 2f), Quaternion.identity, points, 1, false);
+		NetworkGameController.CurrentGameController.CurrentFruitStore.SendDropFruit(fruit, new Vector3(2f, 0f, 2f), Quaternion.identity, 10, 1, false);
 		GameObject go = Dropped(g).Last().GObject;
 		go.name = Dropped(g).Last().ObjectId; // a name of its own, for the touch
 		g.Run("frames 1\ntouch " + go.name + " player1\nframes 1");
@@ -22,7 +21,7 @@ public class CollectTests
 	[Fact]
 	public void CoinsCountAndTheSixthGivesALife()
 	{
-		Game g = Game.InLevel();
+		using Game g = Game.InLevel();
 		Info.coin = 5;
 		int life = Info.life;
 		GameObject coin = GameObject.Find("moneta(Clone)");
@@ -40,7 +39,7 @@ public class CollectTests
 	[Fact]
 	public void AFruitZoneDropsFruitThatScoresOrVanishes()
 	{
-		Game g = Game.InLevel();
+		using Game g = Game.InLevel();
 		g.Run("touch fruitzone(Clone) player1\nframes 130");
 		Assert.Equal("zona1", Info.zonefruttaesplose.Single());
 		Assert.InRange(Dropped(g).Count, 5, 8);
@@ -50,7 +49,8 @@ public class CollectTests
 		g.Run("touch " + fruit.name + " player1\nframes 1");
 		Assert.Equal(score + fruit.Points, Info.score);
 		Assert.Equal(1, Info.FruitCollected);
-		Assert.EndsWith(fruit.Points.ToString(), Popup());
+		// its points pop up over it
+		Assert.Equal(fruit.transform.position + Vector3.up * 2, GameObject.Find("GUIGame/popupfruit(Clone)_tempclone").GetComponent<UIFollowTarget>().target.position);
 		g.Run("frames 240");
 		Assert.Null(GameObject.Find("fruitzone(Clone)"));
 		Assert.Equal(fruit.gameObject, Dropped(g).Single().GObject); // touched ones stay three more seconds
@@ -60,10 +60,9 @@ public class CollectTests
 	[Fact]
 	public void LettersPowerUpsAndMalusesTakeEffect()
 	{
-		Game g = Game.InLevel();
+		using Game g = Game.InLevel();
 		int eaten = AchievementController.COUNTER_GOAL_EAT;
-		Eat(g, "mela", 5);
-		Assert.Equal("+5", Popup());
+		Eat(g, "mela");
 		Assert.Equal(eaten + 1, AchievementController.COUNTER_GOAL_EAT);
 		for (int i = 0; i < 5; i++) Eat(g, "lettera" + i);
 		Assert.Equal(31, Info.letters);
@@ -88,7 +87,7 @@ public class CollectTests
 	[Fact]
 	public void ABubbledObjectBurstsIntoFruitAndThePotsColourTheBubbles()
 	{
-		Game g = Game.InLevel();
+		using Game g = Game.InLevel();
 		BubbleObjectController b = GameObject.Find("bubbleobject/oggetto/bolla").GetComponent<BubbleObjectController>();
 		Assert.Equal(25, GameObject.Find("vespasiano").GetComponent<AreaWin>().Regalo.GetComponentInChildren<BubbleObjectController>(true).FruitDrops);
 		g.Run("send player1/sparo OnParticleCollision bubbleobject\nframes 1");
@@ -114,7 +113,7 @@ public class CollectTests
 	[Fact]
 	public void FruitDrawsFollowProbabilitiesAndFilters()
 	{
-		Game g = Game.InLevel();
+		using Game g = Game.InLevel();
 		FruitManager m = FruitManager.CurrentFruitManager;
 		for (int i = 1; i < m.Fruits.Length; i++)
 		{

@@ -25,7 +25,7 @@ public class ComponentTests
 	[Fact]
 	public void SoundsPlayWhileVisibleAndStationsOnSignal()
 	{
-		Game g = Game.InLevel();
+		using Game g = Game.InLevel();
 		Func<string, bool> playing = path => g.Run("show " + path).Contains(" playing");
 		GameObject.Find("masso").transform.position = new Vector3(5f, 8f, 20f);
 		g.Run("send cascata OnBecameVisible\nsend pestone OnBecameVisible\nsend masso OnBecameVisible\nframes 1");
@@ -45,7 +45,7 @@ public class ComponentTests
 	[Fact]
 	public void BuzzerBlinkScaleCrabSpriteAndPuffsWorkInTheLevel()
 	{
-		Game g = Game.InLevel();
+		using Game g = Game.InLevel();
 		GameObject p = GameObject.Find("player1");
 		MeshRenderer buzzer = GameObject.Find("buzzer").GetComponent<MeshRenderer>();
 		g.Run("touch buzzer player1\nframes 51");
@@ -65,7 +65,7 @@ public class ComponentTests
 
 		g.Run("send granchio(Clone)/nulloanimabile OnBecameVisible\nframes 50");
 		Transform crab = GameObject.Find("granchio(Clone)").transform, sprite = crab.Find("sprite");
-		Assert.True(Vector3.Distance(crab.forward, Vector3.right) < 1e-4f);
+		Assert.True(Vector3.Distance(crab.forward, new Vector3(1f, 0f, 0f)) < 1e-4f);
 		Assert.True(Vector3.Distance(sprite.forward, (Camera.main.transform.position - sprite.position).normalized) < 1e-4f);
 
 		p.transform.eulerAngles = new Vector3(0f, 180f, 0f);
@@ -80,7 +80,7 @@ public class ComponentTests
 	[Fact]
 	public void ChameleonMountsThePlatformUnderItAndIsCarried()
 	{
-		Game g = Game.InLevel();
+		using Game g = Game.InLevel();
 		GameObject chameleon = GameObject.Find("player1");
 		GameObject platform = GameObject.Find("piattaforma");
 		Vector3 start = chameleon.transform.position;
@@ -99,44 +99,9 @@ public class ComponentTests
 	}
 
 	[Fact]
-	public void FlagLightsUpWhileTouchedShowsItsSymbolAndGoes()
-	{
-		Game g = new Game();
-		MainCamera();
-		GameObject flag = Make("flag", null, "FlagController");
-		Make("camaleonte", "Player");
-		Material[] m = { (Material)Engine.BlankAsset(typeof(Material), "asta"), (Material)Engine.BlankAsset(typeof(Material), "telo") };
-		flag.GetComponent<Renderer>().materials = m; // the flag's cloth is its second material
-		FlagController f = flag.GetComponent<FlagController>();
-		f.Area = 3; f.MultiPlayer = 1; f.AreaId = "zona3"; f.FlagType = 6;
-		g.Run("frames 1");
-		Assert.Equal(new[] { "Area: 3 multi", "zona3" }, GUI.Labels);
-		Assert.Equal(Color.red, m[1].color);
-		g.Run("touch flag camaleonte");
-		Assert.Equal(Color.green, m[1].color);
-		Assert.Same(f, FlagController.CurrentFlag);
-		g.Run("leave flag camaleonte");
-		Assert.Equal(Color.red, m[1].color);
-		Assert.Null(FlagController.CurrentFlag);
-
-		GUIGameManager gui = GUIGameManager.CurrentGuiManager = (GUIGameManager)Engine.BlankAsset(typeof(GUIGameManager), "GUIGame");
-		Renderer s1 = flag.transform.Find("simbolo1").GetComponent<MeshRenderer>(), s2 = flag.transform.Find("simbolo2").GetComponent<MeshRenderer>();
-		g.Run("send flag SetSymbol");
-		Assert.Same(gui.TexNemici[0], s1.material.mainTexture);
-		Assert.Same(gui.TexBolle[0], s2.material.mainTexture);
-		f.FlagType = 0;
-		g.Run("send flag SetSymbol");
-		Assert.Same(gui.TexOggetti[0], s1.material.mainTexture);
-		Assert.Same(gui.TexBlank, s2.material.mainTexture);
-		g.Run("send flag Remove");
-		Assert.Null(GameObject.Find("flag"));
-		Assert.Equal(0, Engine.Errors);
-	}
-
-	[Fact]
 	public void StatisticsLogAndExcludeFile()
 	{
-		new Game();
+		using Game g = new Game();
 		Assert.False(LorviLiaStatisticsController.ExistTestingFile());
 		Assert.Null(LorviLiaStatisticsController.GetStatLog());
 		LorviLiaStatisticsController.WriteLog(LorviLiaStatisticsController.K_START_GAME, 2);

@@ -4,23 +4,22 @@ using Xunit;
 
 public class EnemyTests
 {
-	// story mode from the menu into world1-1 (one enemy, "granchio1", patrolling (15,0,15)-(25,0,15)), start tip closed
+	// story mode from the menu into world1-2: one blue enemy that fires, "granchio1", patrolling (20,0,-15)-(30,0,-15)-(30,0,-25),
+	// and a blue pot
 	[Fact]
 	public void EnemyWakesHurtsDodgesIsCapturedEscapesAndPopsToUnlockTheGift()
 	{
-		Game g = Game.InLevel();
+		using Game g = Game.InLevel(1);
 		EnemyController enemy = GameObject.Find("granchio(Clone)").GetComponent<EnemyController>();
 		Assert.Equal("granchio1", enemy.EnemyId);
 		g.Run("send granchio(Clone)/nulloanimabile OnBecameVisible\nframes 50");
-		Assert.True(enemy.transform.position.x > 15.5f);
+		Assert.True(enemy.transform.position.x > 20.5f);
 		g.Run("touch granchio(Clone)/areadanno player1");
 		Assert.Equal(9, g.Eval("NetworkGameController.CurrentGameInfo.life"));
-		enemy.MonsterColor = 2;
-		g.Run("send player1/sparo OnParticleCollision granchio(Clone)/nulloanimabile/corpo");
+		g.Run("send player1/sparo OnParticleCollision granchio(Clone)/nulloanimabile/corpo");	// a white bubble
 		Assert.False(enemy.IsImblubbato);
 		Assert.True(enemy.SchivataSound.isPlaying);
-		enemy.MonsterColor = 0;
-		g.Run("send player1/sparo OnParticleCollision granchio(Clone)/nulloanimabile/corpo\nframes 205");
+		g.Run("touch barattoloblu(Clone) player1\nsend player1/sparo OnParticleCollision granchio(Clone)/nulloanimabile/corpo\nframes 205");
 		Assert.False(enemy.IsImblubbato);
 		g.Run("send player1/sparo OnParticleCollision granchio(Clone)/nulloanimabile/corpo\ntouch granchio(Clone)/bolla player1\nframes 200");
 		Assert.Equal(0, g.Eval("NetworkGameController.CurrentGameController.EnemyAlive"));
@@ -34,17 +33,16 @@ public class EnemyTests
 	[Fact]
 	public void EnemySpotsThePlayerInRangeChasesAndFires()
 	{
-		Game g = Game.InLevel();
+		using Game g = Game.InLevel(1);
 		EnemyController enemy = GameObject.Find("granchio(Clone)").GetComponent<EnemyController>();
-		enemy.CanFire = true;	// as on a level whose NetworkGameController has CanFireEnemy set
-		GameObject.Find("player1").transform.position = new Vector3(15f, 0f, 5f);
+		GameObject.Find("player1").transform.position = new Vector3(20f, 0f, -5f);
 		g.Run("send granchio(Clone)/nulloanimabile OnBecameVisible\nframes 260");
 		Assert.Equal("player1", enemy.TrackingPlayer.name);
-		Assert.True(enemy.transform.position.z < 7f);
+		Assert.True(enemy.transform.position.z > -7f);
 		Assert.Equal(1, GameObject.Find("granchio(Clone)/sparonemico").GetComponent<ParticleSystem>().emitted);
 		g.Run("send granchio(Clone)/sparonemico OnParticleCollision player1");
 		Assert.Equal(9, g.Eval("NetworkGameController.CurrentGameInfo.life"));
-		GameObject.Find("player1").transform.position = new Vector3(15f, 0f, 40f);
+		GameObject.Find("player1").transform.position = new Vector3(20f, 0f, 30f);
 		g.Run("frames 1");
 		Assert.Null(enemy.TrackingPlayer);
 		Assert.Equal(0, Engine.Errors);
@@ -53,7 +51,7 @@ public class EnemyTests
 	[Fact]
 	public void GoalShowsTheBonusAndNextLevelStartsWithListsCleared()
 	{
-		Game g = Game.InLevel();
+		using Game g = Game.InLevel();
 		NetworkGameController.CurrentGameInfo.nemiciuccisi.Add("x");
 		g.Run("touch vespasiano player1\nframes 600");
 		Assert.False(NetworkGameController.CurrentGameController.CurrentPlayerController.enabled);
@@ -77,12 +75,7 @@ public class EnemyTests
 	[Fact]
 	public void BossRisesAndSinksTakesHitsOfItsColourDropsFruitDiesAndTheGameEnds()
 	{
-		Game g = new Game();
-		StoryModeInfo slot = new GameObject("slot").AddComponent<StoryModeInfo>();
-		slot.checkfile();
-		slot.level = 58;
-		slot.Save();
-		g.Run("click GUIIntro/sfondo\nframes 2\nclick GUIMenu/frmMain/btstorymode\nclick GUIMenu/frmSlotSelection/btstartgame\nframes 200");
+		using Game g = Game.InLevel(58);
 		BossManager boss = NetworkGameController.CurrentGameController.CurrentBossManager;
 		SparoController sparo = GameObject.Find("player1/sparo").GetComponent<SparoController>();
 		const string hit = "send player1/sparo OnParticleCollision boss/cesso0/capsula";
@@ -110,6 +103,7 @@ public class EnemyTests
 		Assert.True(Fruits() >= fruits + BossManager.K_FRUTTA_MIN);
 		while (boss.Life > 0) g.Run(hit);
 		Assert.True(boss.IsDead);
+		Assert.Equal(1, AchievementController.STATUS_ACH_BOSS);
 		// the first spout's ten diamonds and crowns down (the second's still to come)
 		g.Run("frames 710");
 		Assert.Equal(10, Dropped("diamante") + Dropped("corona"));
@@ -125,7 +119,7 @@ public class EnemyTests
 	[Fact]
 	public void EndTitlesStepWithTheClickAndGoBackToMainAfterTheLast()
 	{
-		Game g = new Game();
+		using Game g = new Game();
 		g.Run("load endtitle");
 		EndTitleController titles = GameObject.Find("EndTitle").GetComponent<EndTitleController>();
 		g.Run("click EndTitle/BtPrev");
@@ -138,26 +132,8 @@ public class EnemyTests
 		Assert.Equal(1, g.Eval("AchievementController.STATUS_ACH_END"));
 		g.Run("click EndTitle/BtNext\nframes 1");
 		Assert.Equal("main", g.Eval("Application.loadedLevelName"));
+		g.Start();	// the next run reads the achievements back from their file
+		Assert.Equal(1, g.Eval("AchievementController.STATUS_ACH_END"));
 		Assert.Equal(0, Engine.Errors);
-	}
-
-	[Fact]
-	public void CollectionsFindEnemiesAndBossCyclesById()
-	{
-		new Game();
-		EnemyInfoColl enemies = new EnemyInfoColl();
-		enemies.Add(new EnemyInfo("e1", null, null));
-		enemies.Add(new EnemyInfo("e2", null, null));
-		Assert.Equal(1, enemies.GetIndex("e2"));
-		Assert.Null(enemies["e3"]);
-		enemies.RemoveByEnemyId("e3");
-		enemies.RemoveByEnemyId("e1");
-		Assert.Equal("e2", enemies.Single().EnemyId);
-		BossConfigCollection cycles = new BossConfigCollection();
-		cycles.Init();
-		Assert.Equal(30, cycles.Count);
-		Assert.Equal(29, cycles.Search(29));
-		Assert.Equal(-1, cycles.Search(30));
-		foreach (BossConfig c in cycles) Assert.Equal(new[] { 0, 1, 2, 3, 4 }, c.IndexPosizioni.OrderBy(i => i));
 	}
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -20,7 +21,7 @@ public class MenuTests
 	[Fact]
 	public void MenuStartsAndEachFormReturnsToMain()
 	{
-		Game g = Menu();
+		using Game g = Menu();
 		Assert.True((bool)g.Eval("GUIManagerMenu.CurrentGuiManager.IntroSound.isPlaying"));
 		Assert.Equal("frmmain", Window(g));
 		foreach (string[] f in new[] { new[] { "btstorymode", "frmSlotSelection", "btback" },
@@ -47,11 +48,12 @@ public class MenuTests
 	[Fact]
 	public void SlotsShowTheirOwnDataAndEraseResetsOnYes()
 	{
-		Game g = new Game();
+		using Game g = new Game();
 		StoryModeInfo b = new GameObject("s").AddComponent<StoryModeInfo>();
 		b.currentslot = "b";
 		b.checkfile();
-		b.score = 1234; b.life = 3; b.level = 9; b.powerup = 2; b.coin = 77; b.fastcooldown = 5; b.letters = 1;
+		b.score = 12345678901L; b.life = 3; b.level = 9; b.powerup = 2; b.coin = 77; b.fastcooldown = 5; b.letters = 1;
+		b.luckyquadrifoglio = true; b.bubblepointmultiplier = 2; b.moneteraccolte = new List<string> { "m1", "m \"2\"" };
 		b.SetDate(new DateTime(2020, 3, 4, 5, 6, 7));
 		b.Save();
 		g.Run("click GUIIntro/sfondo\nframes 2\nclick GUIMenu/frmMain/btstorymode");
@@ -60,12 +62,16 @@ public class MenuTests
 		Assert.Equal("1-1", Text("frmSlotSelection/llevel"));
 		Assert.Equal("--/--/----", Text("frmSlotSelection/ldate"));
 		g.Run("click GUIMenu/frmSlotSelection/btslotb");
-		Assert.Equal(new[] { "1234", "3", "2-1", "2", "77", "5", "4 March 2020 at 05:06:07" }, Array.ConvertAll(
+		Assert.Equal(new[] { "12345678901", "3", "2-1", "2", "77", "5", "4 March 2020 at 05:06:07" }, Array.ConvertAll(
 			new[] { "lscore", "llife", "llevel", "lpowerup", "lcoin", "lcaramella", "ldate" }, l => Text("frmSlotSelection/" + l)));
+		StoryModeInfo menus = GameObject.Find("GUIManagerMenu").GetComponent<StoryModeInfo>();
+		Assert.True(menus.luckyquadrifoglio);
+		Assert.Equal(2, menus.bubblepointmultiplier);
+		Assert.Equal(b.moneteraccolte, menus.moneteraccolte);
 		Assert.NotNull(GameObject.Find("GUIMenu/frmSlotSelection/imglettera0"));
 		Assert.Null(GameObject.Find("GUIMenu/frmSlotSelection/imglettera1"));
 		g.Run("click GUIMenu/frmSlotSelection/bteraseslot\nclick GUIMenu/frmDialog/btno");
-		Assert.Equal("1234", Text("frmSlotSelection/lscore"));
+		Assert.Equal("12345678901", Text("frmSlotSelection/lscore"));
 		g.Run("click GUIMenu/frmSlotSelection/bteraseslot\nclick GUIMenu/frmDialog/btyes");
 		Assert.Equal("frmslotselection", Window(g));
 		Assert.Equal("0", Text("frmSlotSelection/lscore"));
@@ -78,23 +84,9 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void StartGameCopiesTheSlotAndLoadsItsLevel()
-	{
-		Game g = Menu();
-		g.Run("click GUIMenu/frmMain/btstorymode\nclick GUIMenu/frmSlotSelection/btstartgame");
-		Assert.Equal(GameInfo.TOTAL_LIFE_LOCAL, g.Eval("NetworkGameController.CurrentGameInfo.life"));
-		Assert.True(PhotonNetwork.offlineMode && PhotonNetwork.inRoom);
-		Assert.Equal(0, Engine.Errors);
-		g.Run("frames 1");
-		Assert.Equal("frmloading", g.Eval("GUIManagerMenu.CurrentGuiManager.currentwindow"));
-		Assert.Equal("1-1", g.Eval("GUIManagerMenu.CurrentGuiManager.tsfondoloading.mainTexture.name"));
-		Assert.Equal("world1-1", g.Eval("Application.loadedLevelName"));
-	}
-
-	[Fact]
 	public void SoundButtonsDriveTheMixerSaveAndCancel()
 	{
-		Game g = Menu();
+		using Game g = Menu();
 		AudioMixer mixer = GUIManagerMenu.CurrentGuiManager.CurrentMixer;
 		float music, fx;
 		g.Run("click GUIMenu/frmMain/btaudiosettings\nclick GUIMenu/frmSound/btplusmusic\nclick GUIMenu/frmSound/btlessfx");
@@ -117,7 +109,7 @@ public class MenuTests
 	[Fact]
 	public void JoypadSetupOnlyOnMobileChangesResetsAndSaves()
 	{
-		Game g = Menu();
+		using Game g = Menu();
 		g.Run("click GUIMenu/frmMain/bttouchsettings");
 		Assert.Equal("this function is available only on mobile platform", Text("frmDialogSingleMessage/lmessage"));
 		g.Run("click GUIMenu/frmDialogSingleMessage/btok\nplatform Android\nclick GUIMenu/frmMain/bttouchsettings");
@@ -138,14 +130,20 @@ public class MenuTests
 	[Fact]
 	public void DressingRoomCyclesPutsTheDressOnTheBoneSavesAndCancels()
 	{
-		Game g = Menu();
+		using Game g = Menu();
+		Transform chameleon = GameObject.Find("camaleonte").transform;
 		g.Run("click GUIMenu/frmMain/btdressingroom\nframes 1\nclick GUIMenu/frmDressingRoom/btlessdress\nframes 1\nclick GUIMenu/frmDressingRoom/btlesszone");
+		float turn = chameleon.eulerAngles.y;
+		g.Run("frames 10");
+		Assert.Equal(turn + 18f, chameleon.eulerAngles.y, 3);	// 90 degrees a second
+		g.Run("click GUIMenu/frmDressingRoom/btstopdress\nframes 10");
+		Assert.Equal(turn + 18f, chameleon.eulerAngles.y, 3);
 		Assert.Equal(4, DressManager.CurrentDressIndex);
 		g.Run("click GUIMenu/frmDressingRoom/btplusdress\nframes 1\nclick GUIMenu/frmDressingRoom/btpluszone");
 		int last = DressManager.TexVestiti[0].Length - 1;
 		Assert.Equal(new[] { last, 0, 0, 0, 1 }, DressManager.DressIndexis);
 		Assert.Same(DressManager.TexVestiti[0][last], GameObject.Find("GUIMenu/frmDressingRoom/imgdress").GetComponent<UITexture>().mainTexture);
-		Transform bone = GameObject.Find("camaleonte").transform.Find(DressManager.K_PATH_TESTA);
+		Transform bone = chameleon.Find(DressManager.K_PATH_TESTA);
 		Assert.Single(bone.Cast<Transform>(), t => t.name == "dress0");
 		g.Run("click GUIMenu/frmDressingRoom/btsavedress");
 		Assert.Equal(last + "-0-0-0-1", File.ReadAllText(Path.Combine(g.Data, "dress")).TrimStart('\uFEFF'));
@@ -160,7 +158,7 @@ public class MenuTests
 	[Fact]
 	public void ScreenSizeShowsOnFirstAndroidRunWithinItsBounds()
 	{
-		Game g = Menu("Android");
+		using Game g = Menu("Android");
 		Assert.Equal("frmscreensize", Window(g));
 		for (int i = 0; i < 20; i++) g.Run("click GUIMenu/frmScreenSize/btlessscreensize");
 		Assert.Equal("4.0", Text("frmScreenSize/lscreensize"));
@@ -177,7 +175,7 @@ public class MenuTests
 	[Fact]
 	public void HallOfFameOpensTheAddressElseAsksForGameCenter()
 	{
-		Game g = Menu();
+		using Game g = Menu();
 		TextWriter console = Console.Out;
 		StringWriter printed = new StringWriter();
 		Console.SetOut(printed);

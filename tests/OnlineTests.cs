@@ -15,7 +15,6 @@ public class OnlineTests : IDisposable
 	{
 		Environment.SetEnvironmentVariable("CAMALEONTE_SERVER", server.Address);
 		Environment.SetEnvironmentVariable("CAMALEONTE_PHOTON", "127.0.0.1:" + cloud.Port);
-		OnlineAccountController.currentid_session = string.Empty;
 		server.Accounts.Add(new GameServer.Account { user = "mario", password = "pippo1", email = "m@x.it", confirmed = true, level = 3 });
 		g = new Game();
 		g.Run("load main");
@@ -23,6 +22,7 @@ public class OnlineTests : IDisposable
 
 	public void Dispose()
 	{
+		g.Dispose();
 		server.Dispose();
 		cloud.Dispose();
 		Environment.SetEnvironmentVariable("CAMALEONTE_SERVER", null);

@@ -7,7 +7,7 @@ public class TouchTests
 	[Fact]
 	public void OnAndroidTheKnobWalksAndTheButtonsFireAndJump()
 	{
-		Game g = new Game();
+		using Game g = new Game();
 		g.Run("click GUIIntro/sfondo\nframes 2\nplatform Android\nclick GUIMenu/frmMain/btstorymode\nclick GUIMenu/frmSlotSelection/btstartgame\nframes 200\nclick GUIGame/frmTip/btclosetip\nframes 1");
 		JoypadInfo pad = NetworkGameController.CurrentGameController.CurrentJoypad;
 		Transform p = GameObject.Find("player1").transform;
