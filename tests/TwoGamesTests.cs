@@ -55,12 +55,14 @@ public class TwoGamesTests : IDisposable
 		a.Run("click GUIMenu/frmRoomSelection/btcreateroom\nclick GUIMenu/frmCreateRoom/btleveldown\nclick GUIMenu/frmCreateRoom/btleveldown\nclick GUIMenu/frmCreateRoom/btleveldown"
 			+ "\nclick GUIMenu/frmCreateRoom/chkprivateroom\ntype GUIMenu/frmCreateRoom/sroompassword 1234\nclick GUIMenu/frmCreateRoom/btcreateroomandwait").Wait();
 		a.Until("show GUIMenu/frmWaitRoom", Shown);
+		Assert.Contains("not found", a.Run("show GUIMenu/frmWaitRoom/btstartnetworkgame").Result);	// alone, the master can't start
 		b.Until("show GUIMenu/frmRoomSelection/posizione0", ", active");
 		b.Run("click GUIMenu/frmRoomSelection/posizione0\ntype GUIMenu/frmJoinRoom/senterroompassword 9999\nclick GUIMenu/frmJoinRoom/btjoinroom").Wait();
 		Assert.Equal("Wrong room password", b.Label("GUIMenu/frmDialogSingleMessage/lmessage"));
 		b.Run("click GUIMenu/frmDialogSingleMessage/btok\ntype GUIMenu/frmJoinRoom/senterroompassword 1234\nclick GUIMenu/frmJoinRoom/btjoinroom").Wait();
 		Both("show GUIMenu/frmWaitRoom/lplayer2", "luigi");
 		foreach (GameProcess g in new[] { a, b }) Assert.Equal("mario", g.Label("GUIMenu/frmWaitRoom/lplayer1"));
+		Assert.Contains("not found", b.Run("show GUIMenu/frmWaitRoom/btstartnetworkgame").Result);
 		// A starts: both load the level, the master builds it when B has loaded it, each HUD shows the room's lives
 		a.Run("click GUIMenu/frmWaitRoom/btstartnetworkgame").Wait();
 		Both("show GUIGame/frmGame/llife", "text \"8\"");

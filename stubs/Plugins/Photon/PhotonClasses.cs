@@ -1,4 +1,4 @@
-// Stand-in for Photon PUN classic's small types: PunRPC, PhotonTargets, ViewSynchronization, Photon.MonoBehaviour, PhotonMessageInfo, PhotonStream, the GetActive extension.
+// Stand-in for Photon PUN classic's small types: PunRPC, PhotonTargets, ViewSynchronization, ConnectionState, Photon.MonoBehaviour, PhotonMessageInfo, PhotonStream, the GetActive extension.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -12,7 +12,7 @@ public enum PhotonTargets { All, Others, MasterClient, AllBuffered, OthersBuffer
 
 public enum ViewSynchronization { Off, ReliableDeltaCompressed, Unreliable, UnreliableOnChange }
 
-public enum ConnectionState { Disconnected, Connecting, Connected, Disconnecting, InitializingApplication }
+public enum ConnectionState { Disconnected, Connecting, Connected }
 
 namespace Photon
 {
@@ -23,24 +23,8 @@ namespace Photon
 	}
 }
 
-/// <summary>Who sent an RPC or a serialization, and when.</summary>
-public struct PhotonMessageInfo
-{
-	public readonly PhotonPlayer sender;
-	public readonly PhotonView photonView;
-	private readonly double mTimestamp;
-
-	public PhotonMessageInfo(PhotonPlayer player, double timestamp, PhotonView view)
-	{
-		sender = player;
-		mTimestamp = timestamp;
-		photonView = view;
-	}
-
-	public double timestamp { get { return mTimestamp; } }
-
-	public override string ToString() { return "[PhotonMessageInfo: Sender='" + sender + "' Timestamp=" + mTimestamp + "]"; }
-}
+/// <summary>What comes with a serialization (OnPhotonSerializeView's second parameter); nothing reads it here.</summary>
+public struct PhotonMessageInfo { }
 
 /// <summary>The values a view writes in OnPhotonSerializeView and the same view in the other games reads back in order: a plain queue.</summary>
 public class PhotonStream

@@ -36,7 +36,7 @@ public static class PhotonNetwork
 	private static bool busy;          // an operation is on its way to the cloud
 	private static bool lobby;
 	private static Room current;       // the cloud room this player is in
-	private static PhotonPlayer local = new PhotonPlayer(true, -1, string.Empty);
+	private static PhotonPlayer local = new PhotonPlayer(-1, string.Empty);
 	private static RoomInfo[] roomList = new RoomInfo[0];
 	private static Connection cloud;
 	private static int nextViewID;
@@ -70,7 +70,6 @@ public static class PhotonNetwork
 	public static Room room { get { return offline ? offlineRoom : current; } }
 	public static bool inRoom { get { return room != null && (offline || !busy); } }
 	public static PhotonPlayer player { get { return local; } }
-	public static double time { get { return Time.time; } }
 
 	public static PhotonPlayer masterClient
 	{
@@ -101,7 +100,7 @@ public static class PhotonNetwork
 		AuthValues = null;
 		offline = false;
 		offlineRoom = null;
-		local = new PhotonPlayer(true, -1, string.Empty);
+		local = new PhotonPlayer(-1, string.Empty);
 		nextViewID = 0;
 		views.Clear();
 		queue.Clear();
@@ -276,7 +275,7 @@ public static class PhotonNetwork
 	internal static void RoomChanged(Room r)
 	{
 		if (!offline && r == current && cloud != null)
-			cloud.Send(new JsonObject { ["op"] = "set", ["open"] = r.open, ["visible"] = r.visible });
+			cloud.Send(new JsonObject { ["op"] = "set", ["open"] = r.mOpen, ["visible"] = r.mVisible });
 	}
 
 	private static bool EnterOfflineRoom(string what, string roomName, RoomOptions options)
@@ -324,7 +323,7 @@ public static class PhotonNetwork
 				local.mID = (int)m["actor"];
 				current = (Room)Listed(new Room((string)m["room"]["name"], null), m["room"].AsObject());
 				foreach (JsonNode p in m["players"].AsArray())
-					current.players.Add((int)p["actor"] == local.ID ? local : new PhotonPlayer(false, (int)p["actor"], (string)p["name"]));
+					current.players.Add((int)p["actor"] == local.ID ? local : new PhotonPlayer((int)p["actor"], (string)p["name"]));
 				current.masterID = (int)m["master"];
 				if ((bool)m["created"]) Engine.Broadcast("OnCreatedRoom");
 				Engine.Broadcast("OnJoinedRoom");
@@ -343,12 +342,12 @@ public static class PhotonNetwork
 				if (state == ConnectionState.Connected) OnMaster();
 				break;
 			case "player+":
-				PhotonPlayer joined = new PhotonPlayer(false, (int)m["actor"], (string)m["name"]);
+				PhotonPlayer joined = new PhotonPlayer((int)m["actor"], (string)m["name"]);
 				current.players.Add(joined);
 				Engine.Broadcast("OnPhotonPlayerConnected", joined);
 				break;
 			case "player-":
-				PhotonPlayer gone = Sender((int)m["actor"]);
+				PhotonPlayer gone = Player((int)m["actor"]);
 				current.players.Remove(gone);
 				Engine.Broadcast("OnPhotonPlayerDisconnected", gone);
 				break;
@@ -359,10 +358,10 @@ public static class PhotonNetwork
 			case "rpc":
 				PhotonView target = Find((int)m["view"]);
 				if (target == null) Debug.LogWarning("Received RPC \"" + m["method"] + "\" for view " + m["view"] + ", which does not exist here.");
-				else ExecuteRpc(target, (string)m["method"], (object[])Decode(m["args"]), Sender((int)m["sender"]));
+				else ExecuteRpc(target, (string)m["method"], (object[])Decode(m["args"]));
 				break;
 			case "inst":
-				Spawn((string)m["prefab"], Ints(m["ids"]), Sender((int)m["sender"]), (object[])Decode(m["data"]), (Vector3)Decode(m["pos"]), (Quaternion)Decode(m["rot"]));
+				Spawn((string)m["prefab"], Ints(m["ids"]), Player((int)m["sender"]), (object[])Decode(m["data"]), (Vector3)Decode(m["pos"]), (Quaternion)Decode(m["rot"]));
 				break;
 			case "destroy":
 				PhotonView doomed = Find((int)m["view"]);
@@ -371,8 +370,7 @@ public static class PhotonNetwork
 			case "ser":
 				PhotonView observed = Find((int)m["view"]);
 				if (observed != null && !observed.isMine)
-					Engine.Send(observed.gameObject, "OnPhotonSerializeView", new PhotonStream(false, (object[])Decode(m["data"])),
-						new PhotonMessageInfo(Sender((int)m["sender"]), time, observed));
+					Engine.Send(observed.gameObject, "OnPhotonSerializeView", new PhotonStream(false, (object[])Decode(m["data"])), new PhotonMessageInfo());
 				break;
 			case "closed":
 				Drop();
@@ -402,10 +400,10 @@ public static class PhotonNetwork
 		return info;
 	}
 
-	private static PhotonPlayer Sender(int actor)
+	private static PhotonPlayer Player(int actor)
 	{
 		PhotonPlayer p = room == null ? null : room.players.Find(x => x.ID == actor);
-		return p ?? new PhotonPlayer(false, actor, string.Empty);
+		return p ?? new PhotonPlayer(actor, string.Empty);
 	}
 
 	private static int[] Ints(JsonNode a)
@@ -495,15 +493,15 @@ public static class PhotonNetwork
 			case PhotonTargets.All:
 			case PhotonTargets.AllBuffered:
 				SendRpc(view, methodName, "others", buffered, args);
-				ExecuteRpc(view, methodName, args, local);
+				ExecuteRpc(view, methodName, args);
 				break;
 			case PhotonTargets.MasterClient:
-				if (isMasterClient) ExecuteRpc(view, methodName, args, local);
+				if (isMasterClient) ExecuteRpc(view, methodName, args);
 				else SendRpc(view, methodName, "master", false, args);
 				break;
 			case PhotonTargets.AllViaServer:
 			case PhotonTargets.AllBufferedViaServer:
-				if (offline) Later(() => { if (view != null) ExecuteRpc(view, methodName, args, local); });
+				if (offline) Later(() => { if (view != null) ExecuteRpc(view, methodName, args); });
 				else SendRpc(view, methodName, "all", buffered, args);
 				break;
 			default:    // Others, OthersBuffered
@@ -533,29 +531,23 @@ public static class PhotonNetwork
 		return l;
 	}
 
-	// The arguments for m, with a trailing PhotonMessageInfo when m asks for one; null when they do not fit.
-	private static object[] Fit(MethodInfo m, object[] args, PhotonMessageInfo info)
+	// Whether the arguments fit m's parameters.
+	private static bool Fit(MethodInfo m, object[] args)
 	{
 		ParameterInfo[] ps = m.GetParameters();
-		bool withInfo = ps.Length == args.Length + 1 && ps[ps.Length - 1].ParameterType == typeof(PhotonMessageInfo);
-		if (ps.Length != args.Length && !withInfo) return null;
+		if (ps.Length != args.Length) return false;
 		for (int i = 0; i < args.Length; i++)
 		{
 			Type pt = ps[i].ParameterType;
-			if (args[i] == null ? pt.IsValueType && Nullable.GetUnderlyingType(pt) == null : !pt.IsInstanceOfType(args[i])) return null;
+			if (args[i] == null ? pt.IsValueType && Nullable.GetUnderlyingType(pt) == null : !pt.IsInstanceOfType(args[i])) return false;
 		}
-		if (!withInfo) return args;
-		object[] all = new object[args.Length + 1];
-		args.CopyTo(all, 0);
-		all[args.Length] = info;
-		return all;
+		return true;
 	}
 
 	/// <summary>Runs the [PunRPC] method of that name on every script of the view's object, as a received RPC does.</summary>
-	private static void ExecuteRpc(PhotonView view, string methodName, object[] args, PhotonPlayer sender)
+	private static void ExecuteRpc(PhotonView view, string methodName, object[] args)
 	{
 		GameObject go = view.gameObject;
-		PhotonMessageInfo info = new PhotonMessageInfo(sender, time, view);
 		bool named = false, ran = false;
 		foreach (Component c in Engine.ComponentsOf(go))
 		{
@@ -564,11 +556,10 @@ public static class PhotonNetwork
 			foreach (MethodInfo m in RpcMethods(mb.GetType(), methodName))
 			{
 				named = true;
-				object[] callArgs = Fit(m, args, info);
-				if (callArgs == null) continue;
+				if (!Fit(m, args)) continue;
 				ran = true;
 				object result;
-				try { result = m.Invoke(mb, callArgs.Length == 0 ? null : callArgs); }
+				try { result = m.Invoke(mb, args.Length == 0 ? null : args); }
 				catch (TargetInvocationException e) { ExceptionDispatchInfo.Capture(e.InnerException).Throw(); throw; }
 				if (result is IEnumerator) mb.StartCoroutine((IEnumerator)result);
 				break;
@@ -641,11 +632,8 @@ public static class PhotonNetwork
 		PhotonView[] prefabViews = prefab.GetComponentsInChildren<PhotonView>(true);
 		// the views' ids, owner and data go on the prefab just for the cloning, so the clone has them in its Awake
 		for (int i = 0; i < prefabViews.Length; i++) prefabViews[i].Prepare(ids[i], owner, data);
-		GameObject go;
-		try { go = (GameObject)UnityEngine.Object.Instantiate(prefab, position, rotation); }
+		try { return (GameObject)UnityEngine.Object.Instantiate(prefab, position, rotation); }
 		finally { foreach (PhotonView v in prefabViews) v.Unprepare(); }
-		Engine.Send(go, "OnPhotonInstantiate", new PhotonMessageInfo(owner, time, go.GetComponentInChildren<PhotonView>()));
-		return go;
 	}
 
 	/// <summary>Destroys a networked object (its owner or the master client may), here and in the others' games.</summary>
@@ -683,7 +671,7 @@ public static class PhotonNetwork
 		{
 			if (v == null || v.synchronization == ViewSynchronization.Off || !v.isMine || !v.gameObject.activeInHierarchy) continue;
 			PhotonStream stream = new PhotonStream(true, null);
-			Engine.Send(v.gameObject, "OnPhotonSerializeView", stream, new PhotonMessageInfo(local, time, v));
+			Engine.Send(v.gameObject, "OnPhotonSerializeView", stream, new PhotonMessageInfo());
 			if (stream.Count > 0) cloud.Send(new JsonObject { ["op"] = "ser", ["view"] = v.viewID, ["data"] = Encode(stream.ToArray()) });
 		}
 	}

@@ -18,7 +18,7 @@ namespace ExitGames.Client.Photon
 	}
 }
 
-public enum CustomAuthenticationType : byte { Custom = 0, Steam = 1, Facebook = 2, None = byte.MaxValue }
+public enum CustomAuthenticationType : byte { Custom = 0, None = byte.MaxValue }
 
 /// <summary>What the client shows the cloud when it connects. The stand-in cloud accepts everyone.</summary>
 public class AuthenticationValues
@@ -31,30 +31,22 @@ public class AuthenticationValues
 		string pair = System.Uri.EscapeDataString(key) + "=" + System.Uri.EscapeDataString(value ?? string.Empty);
 		AuthGetParameters = string.IsNullOrEmpty(AuthGetParameters) ? pair : AuthGetParameters + "&" + pair;
 	}
-
-	public override string ToString() { return "AuthenticationValues " + AuthType + " " + AuthGetParameters; }
 }
 
 /// <summary>A player. This process's own player is PhotonNetwork.player; its ID is its number in the room (-1 outside one).</summary>
 public class PhotonPlayer
 {
-	private readonly bool mLocal;
 	private string mName = string.Empty;
-	private readonly Hashtable mProperties = new Hashtable();
 	internal int mID = -1;
 
-	public PhotonPlayer(bool isLocal, int actorID, string name)
+	internal PhotonPlayer(int actorID, string name)
 	{
-		mLocal = isLocal;
 		mID = actorID;
 		mName = name ?? string.Empty;
 	}
 
 	public int ID { get { return mID; } }
 	public string name { get { return mName; } set { mName = value ?? string.Empty; } }
-	public bool isLocal { get { return mLocal; } }
-	public bool isMasterClient { get { return PhotonNetwork.masterClient == this; } }
-	public Hashtable customProperties { get { return mProperties; } }
 
 	public override string ToString() { return "#" + mID.ToString("00") + " '" + mName + "'"; }
 }
@@ -73,9 +65,7 @@ public class RoomInfo
 
 	public string name { get { return mName; } }
 	public virtual int playerCount { get { return mListedPlayers; } }
-	public int maxPlayers { get { return mMaxPlayers; } }
 	public bool open { get { return mOpen; } }
-	public bool visible { get { return mVisible; } }
 	public Hashtable customProperties { get { return mProperties; } }
 
 	public override string ToString()
@@ -114,5 +104,4 @@ public class RoomOptions
 public class TypedLobby
 {
 	public static readonly TypedLobby Default = new TypedLobby();
-	public string name = string.Empty;
 }

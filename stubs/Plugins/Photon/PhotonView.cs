@@ -20,7 +20,6 @@ public class PhotonView : Photon.MonoBehaviour
 			if (mViewID == 0 && !mInstantiated) Awake();
 			return mViewID;
 		}
-		set { mViewID = value; }
 	}
 
 	private void Awake()
@@ -35,10 +34,10 @@ public class PhotonView : Photon.MonoBehaviour
 	/// <summary>The player who instantiated it (null for a scene view).</summary>
 	public PhotonPlayer owner { get { return mInstantiated ? mOwner : null; } }
 
-	public bool isSceneView { get { return !mInstantiated; } }
+	internal bool isSceneView { get { return !mInstantiated; } }
 
 	/// <summary>The data given to PhotonNetwork.Instantiate (null for a scene view).</summary>
-	public object[] instantiationData { get { return mInstantiationData; } set { mInstantiationData = value; } }
+	public object[] instantiationData { get { return mInstantiationData; } }
 
 	public void RPC(string methodName, PhotonTargets target, params object[] parameters)
 	{
