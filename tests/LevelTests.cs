@@ -113,6 +113,7 @@ public class LevelTests
 		Assert.True(c.IsDead && Shown("frmGameOver"));
 		g.Run("click GUIGame/frmGameOver/btbacktomain\nframes 3");
 		Assert.Equal("main", g.Eval("Application.loadedLevelName"));
+		Assert.Equal("frmmain", g.Eval("GUIManagerMenu.CurrentGuiManager.currentwindow"));	// no "Disconnected" error over it
 		Assert.Equal(0, Engine.Errors);
 	}
 
