@@ -23,7 +23,7 @@ using Debug = UnityEngine.Debug;
 /// in order, and the callbacks (OnJoinedLobby, OnJoinedRoom, OnPhotonPlayerConnected, ...) reach every MonoBehaviour then.
 /// RPCs that reach this player run at once, as PUN runs them locally (the *ViaServer ones when they come back).
 /// Every 5 frames the views this player owns whose synchronization is not Off send what OnPhotonSerializeView writes.
-/// Tests: PhotonNetwork.Reset() puts everything back as at start.
+/// The host (a new run): PhotonNetwork.Reset() puts everything back as at start.
 /// </summary>
 public static class PhotonNetwork
 {
