@@ -174,8 +174,6 @@ public static class PhotonNetwork
 		{
 			offline = false;
 			offlineRoom = null;
-			lobby = false;
-			local.mID = -1;
 		}
 		else if (state == ConnectionState.Disconnected) return;
 		Drop();
@@ -191,7 +189,7 @@ public static class PhotonNetwork
 		lobby = false;
 		current = null;
 		roomList = new RoomInfo[0];
-		local.mID = offline ? 1 : -1;
+		local.mID = -1;
 	}
 
 	// ---------------------------------------------------------------- rooms
@@ -214,7 +212,7 @@ public static class PhotonNetwork
 		JsonArray lobbyprops = new JsonArray();
 		foreach (string key in o.customRoomPropertiesForLobby ?? new string[0]) lobbyprops.Add(key);
 		return Operation(new JsonObject { ["op"] = "create", ["room"] = roomName ?? Guid.NewGuid().ToString(), ["max"] = o.maxPlayers,
-			["props"] = Encode(o.customRoomProperties ?? new Hashtable())[1].DeepClone(), ["lobbyprops"] = lobbyprops });
+			["props"] = Props(o.customRoomProperties), ["lobbyprops"] = lobbyprops });
 	}
 
 	public static bool JoinRoom(string roomName)
@@ -361,7 +359,7 @@ public static class PhotonNetwork
 				else ExecuteRpc(target, (string)m["method"], (object[])Decode(m["args"]));
 				break;
 			case "inst":
-				Spawn((string)m["prefab"], Ints(m["ids"]), Player((int)m["sender"]), (object[])Decode(m["data"]), (Vector3)Decode(m["pos"]), (Quaternion)Decode(m["rot"]));
+				Spawn(Resources.Load<GameObject>((string)m["prefab"]), Ints(m["ids"]), Player((int)m["sender"]), (object[])Decode(m["data"]), (Vector3)Decode(m["pos"]), (Quaternion)Decode(m["rot"]));
 				break;
 			case "destroy":
 				PhotonView doomed = Find((int)m["view"]);
@@ -419,9 +417,7 @@ public static class PhotonNetwork
 		if (v == null) return null;
 		if (v is int) return new JsonArray("i", (int)v);
 		if (v is long) return new JsonArray("l", (long)v);
-		if (v is short) return new JsonArray("h", (short)v);
 		if (v is float) return new JsonArray("f", (float)v);
-		if (v is double) return new JsonArray("d", (double)v);
 		if (v is bool) return new JsonArray("b", (bool)v);
 		if (v is string) return new JsonArray("s", (string)v);
 		if (v is Vector3) { Vector3 p = (Vector3)v; return new JsonArray("v", p.x, p.y, p.z); }
@@ -432,13 +428,16 @@ public static class PhotonNetwork
 			foreach (object e in (object[])v) a.Add(Encode(e));
 			return a;
 		}
-		if (v is Hashtable)
-		{
-			JsonObject o = new JsonObject();
-			foreach (KeyValuePair<object, object> kv in (Hashtable)v) o[kv.Key.ToString()] = Encode(kv.Value);
-			return new JsonArray("t", o);
-		}
 		throw new ArgumentException("PhotonNetwork can't send a " + v.GetType().Name);
+	}
+
+	// A room's custom properties: each value encoded, by key.
+	private static JsonObject Props(Hashtable properties)
+	{
+		JsonObject o = new JsonObject();
+		if (properties != null)
+			foreach (KeyValuePair<object, object> kv in properties) o[kv.Key.ToString()] = Encode(kv.Value);
+		return o;
 	}
 
 	private static object Decode(JsonNode n)
@@ -449,21 +448,15 @@ public static class PhotonNetwork
 		{
 			case "i": return (int)a[1];
 			case "l": return (long)a[1];
-			case "h": return (short)a[1];
 			case "f": return (float)a[1];
-			case "d": return (double)a[1];
 			case "b": return (bool)a[1];
 			case "s": return (string)a[1];
 			case "v": return new Vector3((float)a[1], (float)a[2], (float)a[3]);
 			case "q": return new Quaternion((float)a[1], (float)a[2], (float)a[3], (float)a[4]);
-			case "a":
+			default:    // "a"
 				object[] o = new object[a.Count - 1];
 				for (int i = 0; i < o.Length; i++) o[i] = Decode(a[i + 1]);
 				return o;
-			default:
-				Hashtable t = new Hashtable();
-				foreach (KeyValuePair<string, JsonNode> kv in a[1].AsObject()) t[kv.Key] = Decode(kv.Value);
-				return t;
 		}
 	}
 
@@ -623,12 +616,11 @@ public static class PhotonNetwork
 		for (int i = 0; i < n; i++) sent.Add(ids[i] = local.ID * 100000 + ++nextViewID);
 		if (!offline)
 			cloud.Send(new JsonObject { ["op"] = "inst", ["prefab"] = prefabName, ["ids"] = sent, ["data"] = Encode(data), ["pos"] = Encode(position), ["rot"] = Encode(rotation) });
-		return Spawn(prefabName, ids, local, data, position, rotation);
+		return Spawn(prefab, ids, local, data, position, rotation);
 	}
 
-	private static GameObject Spawn(string prefabName, int[] ids, PhotonPlayer owner, object[] data, Vector3 position, Quaternion rotation)
+	private static GameObject Spawn(GameObject prefab, int[] ids, PhotonPlayer owner, object[] data, Vector3 position, Quaternion rotation)
 	{
-		GameObject prefab = Resources.Load<GameObject>(prefabName);
 		PhotonView[] prefabViews = prefab.GetComponentsInChildren<PhotonView>(true);
 		// the views' ids, owner and data go on the prefab just for the cloning, so the clone has them in its Awake
 		for (int i = 0; i < prefabViews.Length; i++) prefabViews[i].Prepare(ids[i], owner, data);
