@@ -40,6 +40,13 @@ public class GameProcess : IDisposable
 		return output;
 	}
 
+	/// <summary>From the intro, logs in and goes to the rooms (connecting to the cloud).</summary>
+	public Task<string> ToRooms(string user, string password)
+	{
+		return Run("click GUIIntro/sfondo\nframes 2\nclick GUIMenu/frmMain/btonlinemode\ntype GUIMenu/frmOnline/suser " + user + "\ntype GUIMenu/frmOnline/spassword " + password
+			+ "\nclick GUIMenu/frmOnline/btlogin\nframes 5\nclick GUIMenu/frmLoggedIn/btroomselection");
+	}
+
 	/// <summary>Runs frames until what the command prints holds the text (what comes through the cloud takes its time).</summary>
 	public void Until(string command, string text)
 	{

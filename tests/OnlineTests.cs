@@ -98,8 +98,7 @@ public class OnlineTests : IDisposable
 		}
 		try
 		{
-			Task.WaitAll(Array.ConvertAll(others, p => p.Run("click GUIIntro/sfondo\nframes 2\nclick GUIMenu/frmMain/btonlinemode\ntype GUIMenu/frmOnline/suser p"
-				+ Array.IndexOf(others, p) + "\ntype GUIMenu/frmOnline/spassword pippo1\nclick GUIMenu/frmOnline/btlogin\nframes 5\nclick GUIMenu/frmLoggedIn/btroomselection")));
+			Task.WaitAll(Array.ConvertAll(others, p => p.ToRooms("p" + Array.IndexOf(others, p), "pippo1")));
 			foreach (GameProcess p in others) p.Until("show GUIMenu/frmRoomSelection", "at (0, 0, 0)");
 			others[0].Run("click GUIMenu/frmRoomSelection/btcreateroom\nclick GUIMenu/frmCreateRoom/btcreateroomandwait").Wait();
 			others[0].Until("show GUIMenu/frmWaitRoom", "at (0, 0, 0)");

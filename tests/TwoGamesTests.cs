@@ -32,12 +32,6 @@ public class TwoGamesTests : IDisposable
 
 	private const string Shown = "at (0, 0, 0)";
 
-	private static string Login(string user, string password)
-	{
-		return "click GUIIntro/sfondo\nframes 2\nclick GUIMenu/frmMain/btonlinemode\ntype GUIMenu/frmOnline/suser " + user + "\ntype GUIMenu/frmOnline/spassword " + password
-			+ "\nclick GUIMenu/frmOnline/btlogin\nframes 5\nclick GUIMenu/frmLoggedIn/btroomselection";
-	}
-
 	private void Both(int frames) { Task.WaitAll(a.Run("frames " + frames), b.Run("frames " + frames)); }
 
 	/// <summary>Both games run until what the command prints in each holds the text.</summary>
@@ -50,7 +44,7 @@ public class TwoGamesTests : IDisposable
 	[Fact]
 	public void TwoGamesPlayOneRoom()
 	{
-		Task.WaitAll(a.Run(Login("mario", "pippo1")), b.Run(Login("luigi", "abcd")));
+		Task.WaitAll(a.ToRooms("mario", "pippo1"), b.ToRooms("luigi", "abcd"));
 		Both("show GUIMenu/frmRoomSelection", Shown);
 		a.Run("click GUIMenu/frmRoomSelection/btcreateroom\nclick GUIMenu/frmCreateRoom/btleveldown\nclick GUIMenu/frmCreateRoom/btleveldown\nclick GUIMenu/frmCreateRoom/btleveldown"
 			+ "\nclick GUIMenu/frmCreateRoom/chkprivateroom\ntype GUIMenu/frmCreateRoom/sroompassword 1234\nclick GUIMenu/frmCreateRoom/btcreateroomandwait").Wait();
