@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -134,6 +135,9 @@ public class EnemyTests
 		Assert.Equal("main", g.Eval("Application.loadedLevelName"));
 		g.Start();	// the next run reads the achievements back from their file
 		Assert.Equal(1, g.Eval("AchievementController.STATUS_ACH_END"));
+		File.WriteAllText(Path.Combine(g.Data, "achievements"), "{\"STATUS_ACH_END\": 1, \"Coll");	// cut short by a crash while saving
+		g.Start();
+		Assert.Equal(0, g.Eval("AchievementController.STATUS_ACH_END"));
 		Assert.Equal(0, Engine.Errors);
 	}
 }

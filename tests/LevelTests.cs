@@ -143,6 +143,8 @@ public class LevelTests
 		Assert.True(Shown("frmGame") && Time.timeScale == 1f);
 		g.Run("click GUIGame/frmGame/btpause\nclick GUIGame/frmPause/btsaveb");
 		Assert.Equal(77, Slot("b").score);
+		g.Run("click GUIGame/frmPause/btsavea\nframes 2");
+		Assert.True(Shown("frmPause") && Slot("a").score == 77);	// slot A only saves, as B and C do
 		g.Run("click GUIGame/frmPause/btquit\nclick GUIGame/frmDialog/btno\nframes 2");
 		Assert.True(Shown("frmPause"));
 		g.Run("click GUIGame/frmPause/btquit\nclick GUIGame/frmDialog/btyes\nframes 3");

@@ -121,6 +121,11 @@ public class MenuTests
 		Assert.Equal(button + 5, GameObject.Find("GUIMenu/frmSetupJoypad/jfire").GetComponent<UITexture>().width);
 		g.Run("click GUIMenu/frmSetupJoypad/btreset");
 		Assert.Equal((button, knob, sens), (j.sizebutton, j.sizeknob, j.sensibility));
+		Transform fire = GameObject.Find("GUIMenu/frmSetupJoypad/jfire").transform;
+		Vector3 at = fire.localPosition;
+		int fx = (int)at.x + Screen.width / 2, fy = (int)at.y + Screen.height / 2;
+		g.Run("finger 0 Began " + fx + " " + fy + "\nframes 1\nfinger 0 Canceled " + fx + " " + fy + "\nframes 1\nfinger 0 Began 300 300\nframes 1\nfinger 0 Moved 400 300\nframes 1");
+		Assert.Equal(at, fire.localPosition);	// a cancelled touch lets go of the button it held
 		g.Run("click GUIMenu/frmSetupJoypad/btlesssizebutton\nclick GUIMenu/frmSetupJoypad/btsave");
 		Assert.Equal("frmmain", Window(g));
 		Assert.Contains("\"sizebutton\":" + (button - 5), File.ReadAllText(Path.Combine(g.Data, "joypad")));

@@ -135,6 +135,7 @@ public class OnlineTests : IDisposable
 		story.score = 777;
 		story.SetDate(new DateTime(2020, 5, 6, 7, 8, 9));
 		story.Save();
+		Assert.True(DateHelper.GetDate(new DateTime(2020, 5, 6, 7, 8, 9)) > 2020L * 12 * 31 * 24 * 60 * 60);	// the seconds since year 0 need 64 bits
 		g.Run("click GUIMenu/frmDialogSingleMessage/btok\nclick GUIMenu/frmSlotSelection/btback");
 		Login("mario", "pippo1");
 		g.Run("click GUIMenu/frmLoggedIn/btback\nframes 1\nclick GUIMenu/frmMain/btstorymode\nclick GUIMenu/frmSlotSelection/btsync\nframes 2\nclick GUIMenu/frmSlotSync/btdevicetocloud\nframes 2");

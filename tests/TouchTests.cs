@@ -21,6 +21,8 @@ public class TouchTests
 		g.Run("finger 1 Began " + (pad.xjump + Screen.width / 2) + " " + (pad.yjump + Screen.height / 2) + "\nframes 5");
 		Assert.True(p.position.y > 1f);
 		Assert.Equal(1, NetworkGameController.CurrentGameInfo.score);	// held, the fire button shoots once
+		g.Run("finger 0 Canceled 0 0\nfinger 1 Canceled 0 0\nframes 60\nfinger 3 Began " + (pad.xfire + Screen.width / 2) + " " + (pad.yfire + Screen.height / 2) + "\nframes 1");
+		Assert.Equal(2, NetworkGameController.CurrentGameInfo.score);	// a touch the system cancels frees its button
 		Assert.Equal(0, Engine.Errors);
 	}
 }

@@ -837,7 +837,7 @@ public class CamaleontePlayerController : MonoBehaviour
                         tjknob.localPosition = new Vector3(startknobpos.x + dxtouch, startknobpos.y + dytouch, 0);
                     }
                 }
-                else if (ttouch.phase == TouchPhase.Ended) {
+                else if (ttouch.phase == TouchPhase.Ended || ttouch.phase == TouchPhase.Canceled) {
 
                     if (ttouch.fingerId == touchindexfire) {
                         touchfireflag = false;

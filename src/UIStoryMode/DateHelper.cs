@@ -13,7 +13,7 @@ public class DateHelper : MonoBehaviour {
 						totalMilliseconds += (hh * 60 * 60 );
 						totalMilliseconds += (dd * 24 * 60 * 60);
 						totalMilliseconds += (mm * 31 * 24 * 60 * 60) ;
-						totalMilliseconds += (yyyy * 12 * 31 * 24 * 60 * 60) ;			
+						totalMilliseconds += ((long)yyyy * 12 * 31 * 24 * 60 * 60) ;			
 				}
 		return totalMilliseconds;
 	}

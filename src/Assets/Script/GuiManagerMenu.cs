@@ -1881,7 +1881,7 @@ public class GUIManagerMenu : MonoBehaviour
                     }
 
                 }
-                if (touch.phase == TouchPhase.Ended)
+                if (touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled)
                 {
                     if (touch.fingerId == touchindexfire)
                     {
@@ -2265,8 +2265,11 @@ public class GUIManagerMenu : MonoBehaviour
     public void BTLessSizeButton_OnClick()
     {
         ClickSound.Play();
-        CurrentJoypad.sizebutton -= 5;
-        SetJoypadTexture(true, false);
+        if (CurrentJoypad.sizebutton > 10)
+        {
+            CurrentJoypad.sizebutton -= 5;
+            SetJoypadTexture(true, false);
+        }
     }
 
     public void BTPlusSizeKnob_OnClick()
@@ -2279,8 +2282,11 @@ public class GUIManagerMenu : MonoBehaviour
     public void BTLessSizeKnob_OnClick()
     {
         ClickSound.Play();
-        CurrentJoypad.sizeknob -= 5;
-        SetJoypadTexture(true, false);
+        if (CurrentJoypad.sizeknob > 10)
+        {
+            CurrentJoypad.sizeknob -= 5;
+            SetJoypadTexture(true, false);
+        }
     }
 
     public void BTPlusSensibility_OnClick()
@@ -2947,7 +2953,7 @@ public class GUIManagerMenu : MonoBehaviour
 
     public void StartSyncDress()
     {
-        btsync.enabled = false;
+        btsyncdress.enabled = false;
         pnlloading.enabled = true;
         animloading.enabled = true;
         StartCoroutine(postdatadress(OnlineAccountController.currentid_session, DressManager.DressIndexesToString()));
@@ -3045,7 +3051,7 @@ public class GUIManagerMenu : MonoBehaviour
 
 
         }
-        btsync.enabled = true;
+        btsyncdress.enabled = true;
         pnlloading.enabled = false;
         animloading.enabled = false;
     }

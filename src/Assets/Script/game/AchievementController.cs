@@ -93,6 +93,7 @@ public static class AchievementController
 		string filename = Application.persistentDataPath + "/" + NOMEFILE;
 		if (!File.Exists(filename)) return;
 		JSONObject json = JSONObject.Parse(File.ReadAllText(filename, Encoding.UTF8));
+		if (json == null) return;
 		CollectedPointsSingleplayer = (long)json.GetNumber("CollectedPointsSingleplayer");
 		CollectedPointsMultiplayer = (long)json.GetNumber("CollectedPointsMultiplayer");
 		STATUS_ACH_END = (int)json.GetNumber("STATUS_ACH_END");

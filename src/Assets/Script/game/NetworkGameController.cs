@@ -397,7 +397,6 @@ public class NetworkGameController : MonoBehaviour
 	{
 		SaveSlot ("a");
 		AchievementController.SaveAch ();
-		ConfirmQuitGame ();
 	}
 	public void BTSaveB_OnClick ()
 	{
