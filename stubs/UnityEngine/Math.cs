@@ -421,6 +421,8 @@ namespace UnityEngine
 		public static float Clamp(float value, float min, float max) { return value < min ? min : value > max ? max : value; }
 		public static int Clamp(int value, int min, int max) { return value < min ? min : value > max ? max : value; }
 		public static float Clamp01(float value) { return Clamp(value, 0f, 1f); }
+		// The shortest turn from current to target, in degrees from -180 to 180.
+		public static float DeltaAngle(float current, float target) { float d = (target - current) % 360f; return d > 180f ? d - 360f : d < -180f ? d + 360f : d; }
 
 		// t is clamped to [0, 1].
 		public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }

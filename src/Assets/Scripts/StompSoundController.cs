@@ -32,7 +32,7 @@ public class StompSoundController : MonoBehaviour {
 		Vector3 p1 = transform.TransformPoint(transform.localPosition);
 		Vector3 p2 = transform.TransformPoint(transform.localPosition+ (RayDirection*RayLength) );
 
-		StompRay.origin = transform.position;
+		StompRay.origin = transform.TransformPoint(RayOrigin);
 		StompRay.direction = p2-p1;
 		bool ris =  Physics.Raycast(StompRay,out StompHit, RayLength );
 		return ris;

@@ -25,7 +25,7 @@ public class BubbleUtility : MonoBehaviour
 	public static string GenerateRandomRoomName()
 	{
 		string r;
-		char c = (char)UnityEngine.Random.Range(97,122);
+		char c = (char)UnityEngine.Random.Range(97,123);
 		r = CharToWord(c) + GenerateRoomPassword(5);;
 		return r;
 	}

@@ -150,9 +150,9 @@ public class FruitExplosionTrigger : MonoBehaviour
 	[PunRPC]
 	void PlayFX()
 	{
-		TriggerSound.Play();
 		if (FX == null)
 			ImpostaComponenti();
+		TriggerSound.Play();
 		FX.Play();
 	}
 }

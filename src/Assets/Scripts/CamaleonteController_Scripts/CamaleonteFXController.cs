@@ -83,7 +83,7 @@ public class CamaleonteFXController : MonoBehaviour {
 		
 		CurrentRotation=this.transform.rotation.eulerAngles.y;
 		
-		if(Mathf.Abs(CurrentRotation-OldRotation) >150f){
+		if(Mathf.Abs(Mathf.DeltaAngle(OldRotation,CurrentRotation)) >150f){
 			sgommataemitter.Emit(100);
 		}
 		

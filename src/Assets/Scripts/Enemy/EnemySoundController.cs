@@ -46,7 +46,7 @@ public class EnemySoundController : MonoBehaviour
 	
 	public void FrustaRun()
 	{
-		if (!FrustaHi.isPlaying && !Sleep) FrustaHi.Play();
+		if (SoundEnabled && !FrustaHi.isPlaying && !Sleep) FrustaHi.Play();
 	}
 	
 	public void FrustaCaptured()
@@ -56,7 +56,7 @@ public class EnemySoundController : MonoBehaviour
 	
 	public void FornoDoor()
 	{
-		if (!Sleep) FornoSound.Play();
+		if (SoundEnabled && !Sleep) FornoSound.Play();
 	}
 	
 	public void Jump()

@@ -184,7 +184,9 @@ public class OnlineAccountController : MonoBehaviour
         else
         {
             JSONObject json = JSONObject.Parse(result.text);
-            if (json.GetNumber("result") == 0)
+            if (json == null)
+                Message("Error during connection to server");
+            else if (json.GetNumber("result") == 0)
             {
                 currentid_session = json.GetString("id_session");
                 currentuser = new OnlineUserInfo();
@@ -252,7 +254,9 @@ public class OnlineAccountController : MonoBehaviour
         else
         {
             JSONObject json = JSONObject.Parse(result.text);
-            if (json.GetNumber("result") == 0)
+            if (json == null)
+                Message("Error during connection to server");
+            else if (json.GetNumber("result") == 0)
                 Message("Account created: confirm it from the e-mail we sent you", GUIManagerMenu.CurrentGuiManager.GotoOnline);
             else
                 Message(ErrorText(json));
@@ -280,7 +284,9 @@ public class OnlineAccountController : MonoBehaviour
         else
         {
             JSONObject json = JSONObject.Parse(result.text);
-            if (json.GetNumber("result") == 0)
+            if (json == null)
+                Message("Error during connection to server");
+            else if (json.GetNumber("result") == 0)
                 Message("Your password has been sent to your e-mail", GUIManagerMenu.CurrentGuiManager.GotoOnline);
             else
                 Message(ErrorText(json));
@@ -308,7 +314,9 @@ public class OnlineAccountController : MonoBehaviour
         else
         {
             JSONObject json = JSONObject.Parse(result.text);
-            if (json.GetNumber("result") == 0)
+            if (json == null)
+                Message("Error during connection to server");
+            else if (json.GetNumber("result") == 0)
                 Message("The confirmation e-mail has been sent again", GUIManagerMenu.CurrentGuiManager.GotoOnline);
             else
                 Message(ErrorText(json));
@@ -339,7 +347,9 @@ public class OnlineAccountController : MonoBehaviour
         else
         {
             JSONObject json = JSONObject.Parse(result.text);
-            if (json.GetNumber("result") == 0)
+            if (json == null)
+                Message("Error during connection to server");
+            else if (json.GetNumber("result") == 0)
                 Message("Password changed", ShowLoggedIn);
             else
                 Message(ErrorText(json));
@@ -367,7 +377,9 @@ public class OnlineAccountController : MonoBehaviour
         else
         {
             JSONObject json = JSONObject.Parse(result.text);
-            if (json.GetNumber("result") == 0)
+            if (json == null)
+                Message("Error during connection to server");
+            else if (json.GetNumber("result") == 0)
             {
                 LoggedOut();
                 GUIManagerMenu.CurrentGuiManager.GotoOnline();
@@ -406,7 +418,9 @@ public class OnlineAccountController : MonoBehaviour
         else
         {
             JSONObject json = JSONObject.Parse(result.text);
-            if (json.GetNumber("result") == 0)
+            if (json == null)
+                Message("Error during connection to server");
+            else if (json.GetNumber("result") == 0)
             {
                 LoggedOut();
                 btremoveaccount.gameObject.SetActive(false);

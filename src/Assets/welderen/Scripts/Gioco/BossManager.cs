@@ -281,7 +281,7 @@ public class BossManager : MonoBehaviour {
         yield return new WaitForSeconds(7);
         PioggiaStelle.SetActive(true);
 
-        ph.RPC("PlayBGMusicWin", PhotonTargets.All);
+        if (PhotonEnabled) ph.RPC("PlayBGMusicWin", PhotonTargets.All);
     }
 
     [PunRPC]
@@ -333,7 +333,7 @@ public class BossManager : MonoBehaviour {
 
         if (PhotonEnabled) {
             int iFruit = Random.Range(K_FRUTTA_MIN, K_FRUTTA_MAX);
-            int spawnIndex = Random.Range(0, TSpawnFruits.Length - 1);
+            int spawnIndex = Random.Range(0, TSpawnFruits.Length);
             StartCoroutine(DropFruits(iFruit, spawnIndex, false));
         }
     }
