@@ -77,7 +77,14 @@ public class OnlineTests : IDisposable
 		Assert.True(Shown("frmOnline"));
 		Assert.Equal("", OnlineAccountController.currentid_session);
 		g.Run("click GUIMenu/frmOnline/btforgotpassword\ntype GUIMenu/frmSendPwd/ssendpwd m@x.it\nclick GUIMenu/frmSendPwd/btsendpwd\nframes 2");
-		Login("mario", server.Mails[0].Substring(server.Mails[0].LastIndexOf(' ') + 1));
+		string mailed = server.Mails[0].Substring(server.Mails[0].LastIndexOf(' ') + 1);
+		Login("mario", mailed);
+		server.Sessions.Clear();	// the session expires on the server: logging out still ends it here
+		g.Run("click GUIMenu/frmLoggedIn/btlogout\nframes 3");
+		Assert.Contains("Session expired", Message());
+		g.Run("click GUIMenu/frmDialogSingleMessage/btok\nclick GUIMenu/frmMain/btonlinemode");
+		Assert.True(Shown("frmOnline"));
+		Login("mario", mailed);
 		Assert.True(Shown("frmLoggedIn"));
 		g.Run("click GUIMenu/frmLoggedIn/btshowremoveaccount\nclick GUIMenu/frmLoggedIn/btremoveaccount\nframes 3");
 		Assert.Equal("Account removed", Message());
@@ -124,6 +131,35 @@ public class OnlineTests : IDisposable
 		{
 			foreach (GameProcess p in others) p.Dispose();
 		}
+	}
+
+	[Fact]
+	public void APrivateRoomChosenIsJoinedEvenWhenTheListMovesUnderIt()
+	{
+		server.Accounts.Add(new GameServer.Account { user = "p0", password = "pippo1", email = "0@x.it", confirmed = true, level = 3 });
+		server.Accounts.Add(new GameServer.Account { user = "p1", password = "pippo1", email = "1@x.it", confirmed = true, level = 3 });
+		using GameProcess a = new GameProcess(server, cloud), b = new GameProcess(server, cloud);
+		Task.WaitAll(a.ToRooms("p0", "pippo1"), b.ToRooms("p1", "pippo1"));
+		a.Until("show GUIMenu/frmRoomSelection", "at (0, 0, 0)");
+		a.Run("click GUIMenu/frmRoomSelection/btcreateroom\nclick GUIMenu/frmCreateRoom/btcreateroomandwait").Wait();
+		a.Until("show GUIMenu/frmWaitRoom", "at (0, 0, 0)");
+		b.Until("show GUIMenu/frmRoomSelection", "at (0, 0, 0)");
+		b.Run("click GUIMenu/frmRoomSelection/btcreateroom\nclick GUIMenu/frmCreateRoom/chkprivateroom\ntype GUIMenu/frmCreateRoom/sroompassword 1234\nclick GUIMenu/frmCreateRoom/btcreateroomandwait").Wait();
+		b.Until("show GUIMenu/frmWaitRoom", "at (0, 0, 0)");
+		Login("mario", "pippo1");
+		g.Run("click GUIMenu/frmLoggedIn/btroomselection");
+		Until(() => PhotonNetwork.GetRoomList().Length == 2);
+		g.Run("click GUIMenu/frmRoomSelection/posizione1");
+		Assert.True(Shown("frmJoinRoom"));
+		// a's room closes and a opens another: b's private room moves up, a's new one takes its place in the list
+		a.Run("click GUIMenu/frmWaitRoom/btback").Wait();
+		a.Until("show GUIMenu/frmRoomSelection", "at (0, 0, 0)");
+		a.Run("click GUIMenu/frmRoomSelection/btcreateroom\nclick GUIMenu/frmCreateRoom/btcreateroomandwait").Wait();
+		Until(() => PhotonNetwork.GetRoomList().Length == 2 && GameObject.Find("GUIMenu/frmRoomSelection/posizione0").GetComponent<RoomController>().PasswordCheck.Length > 0);
+		g.Run("type GUIMenu/frmJoinRoom/senterroompassword 1234\nclick GUIMenu/frmJoinRoom/btjoinroom");
+		Until(() => Shown("frmWaitRoom"));
+		Assert.Equal("1234", PhotonNetwork.room.customProperties["password"]);	// b's room
+		Assert.Equal(0, Engine.Errors);
 	}
 
 	[Fact]

@@ -33,7 +33,8 @@ public class OnlineAccountController : MonoBehaviour
     private List<CustomRoomInfo> rooms = new List<CustomRoomInfo>();
     private int roompage = 0;
     private int roomlevel = 0;
-    private RoomController selectedroom;
+    private string selectedroomname;
+    private string selectedroompasswordcheck;
     private RoomController[] posizione = new RoomController[RoomsPerPage];
 
     private UIButton btonlinemode;
@@ -386,7 +387,8 @@ public class OnlineAccountController : MonoBehaviour
             }
             else
             {
-                Message(ErrorText(json));
+                LoggedOut();
+                Message(ErrorText(json), GUIManagerMenu.CurrentGuiManager.GotoOnline);
             }
         }
     }
@@ -539,7 +541,8 @@ public class OnlineAccountController : MonoBehaviour
         }
         else if (room.PasswordCheck.Length > 0)
         {
-            selectedroom = room;
+            selectedroomname = room.RoomName;
+            selectedroompasswordcheck = room.PasswordCheck;
             GameObject.Find("GUIMenu/frmJoinRoom/senterroompassword").GetComponent<UIInput>().value = string.Empty;
             GUIManagerMenu.CurrentGuiManager.GoToJoinRoom();
         }
@@ -552,8 +555,8 @@ public class OnlineAccountController : MonoBehaviour
     public void BTJoinRoom_OnClick()
     {
         GUIManagerMenu.CurrentGuiManager.PlayClickSound();
-        if (BubbleUtility.EncryptRoom(InputText("frmJoinRoom/senterroompassword")) == selectedroom.PasswordCheck)
-            PhotonNetwork.JoinRoom(selectedroom.RoomName);
+        if (BubbleUtility.EncryptRoom(InputText("frmJoinRoom/senterroompassword")) == selectedroompasswordcheck)
+            PhotonNetwork.JoinRoom(selectedroomname);
         else
             Message("Wrong room password");
     }
