@@ -1831,7 +1831,7 @@ public class GUIManagerMenu : MonoBehaviour
                                 if (temptouchpos.y <= tjfire.transform.localPosition.y + (int)(CurrentJoypad.sizebutton * 0.5f))
                                 {
                                     touchindexfire = touch.fingerId;
-                                    startfirepos = (Vector3)touch.position;
+                                    startfirepos = touch.position;
                                     startfirepost = tjfire.localPosition;
                                 }
                             }
@@ -1847,7 +1847,7 @@ public class GUIManagerMenu : MonoBehaviour
                                 if (temptouchpos.y <= tjjump.transform.localPosition.y + (int)(CurrentJoypad.sizebutton * 0.5f))
                                 {
                                     touchindexjump = touch.fingerId;
-                                    startjumppos = (Vector3)touch.position;
+                                    startjumppos = touch.position;
                                     startjumppost = tjjump.localPosition;
                                 }
                             }
@@ -2366,14 +2366,14 @@ public class GUIManagerMenu : MonoBehaviour
     public void BTResetMusic_OnClick()
     {
         ClickSound.Play();
-        CurrentSound.music = -4.0f;
+        CurrentSound.music = SoundInfo.DEFAULT_MUSIC;
         ApplySoundSetting(CurrentSound.music, CurrentSound.fx);
     }
 
     public void BTMuteMusic_OnClick()
     {
         ClickSound.Play();
-        CurrentSound.music = -70.0f;
+        CurrentSound.music = SoundInfo.DEFAULT_MUTEMUSIC;
         ApplySoundSetting(CurrentSound.music, CurrentSound.fx);
     }
 
@@ -2393,14 +2393,14 @@ public class GUIManagerMenu : MonoBehaviour
 
     public void BTResetFX_OnClick()
     {
-        CurrentSound.fx = 0.0f;
+        CurrentSound.fx = SoundInfo.DEFAULT_FX;
         ApplySoundSetting(CurrentSound.music, CurrentSound.fx);
         ClickSound.Play();
     }
 
     public void BTMuteFX_OnClick()
     {
-        CurrentSound.fx = -70.0f;
+        CurrentSound.fx = SoundInfo.DEFAULT_MUTEFX;
         ApplySoundSetting(CurrentSound.music, CurrentSound.fx);
         ClickSound.Play();
     }
