@@ -233,7 +233,7 @@ public class NetworkGameController : MonoBehaviour
 	}
 	private void ShowDepotenziamento ()
 	{
-		if (CurrentGameInfo.currentdepotenziamento == -1) {
+		if (CurrentGameInfo.currentdepotenziamento == DEPOTENZIAMENTO_DISABLE) {
 			imgenemy.SetActive (true);
 			imgdepotenziamento.SetActive (false);
 			ldepotenziamento.text = string.Empty;
@@ -249,12 +249,12 @@ public class NetworkGameController : MonoBehaviour
 		lscore.text = CurrentGameInfo.score.ToString ();
 		lcoin.text = CurrentGameInfo.coin.ToString ();
 		lenemy.text = CurrentGameController.EnemyAlive.ToString ();
-		imglettera5.SetActive (CollectLettera.IsCollected (CurrentGameInfo.letters, 32));
-		imglettera4.SetActive (CollectLettera.IsCollected (CurrentGameInfo.letters, 16));
-		imglettera3.SetActive (CollectLettera.IsCollected (CurrentGameInfo.letters, 8));
-		imglettera2.SetActive (CollectLettera.IsCollected (CurrentGameInfo.letters, 4));
-		imglettera1.SetActive (CollectLettera.IsCollected (CurrentGameInfo.letters, 2));
-		imglettera0.SetActive (CollectLettera.IsCollected (CurrentGameInfo.letters, 1));
+		imglettera5.SetActive (CollectLettera.IsCollected (CurrentGameInfo.letters, CollectLettera.BUBBLE_5));
+		imglettera4.SetActive (CollectLettera.IsCollected (CurrentGameInfo.letters, CollectLettera.BUBBLE_4));
+		imglettera3.SetActive (CollectLettera.IsCollected (CurrentGameInfo.letters, CollectLettera.BUBBLE_3));
+		imglettera2.SetActive (CollectLettera.IsCollected (CurrentGameInfo.letters, CollectLettera.BUBBLE_2));
+		imglettera1.SetActive (CollectLettera.IsCollected (CurrentGameInfo.letters, CollectLettera.BUBBLE_1));
+		imglettera0.SetActive (CollectLettera.IsCollected (CurrentGameInfo.letters, CollectLettera.BUBBLE_0));
 		ShowDepotenziamento ();
 		
 		
@@ -354,7 +354,7 @@ public class NetworkGameController : MonoBehaviour
 			oldbubblecolor = CurrentGameInfo.bubblecolor;
 			if (olddepotenziamento != CurrentGameInfo.currentdepotenziamento) {
 				ShowDepotenziamento ();
-			} else if (CurrentGameInfo.currentdepotenziamento != -1) {
+			} else if (CurrentGameInfo.currentdepotenziamento != DEPOTENZIAMENTO_DISABLE) {
 				ldepotenziamento.text = ((int)(CurrentGameInfo.currentdepotenziamentotimelenght - (Time.time - CurrentGameInfo.lasttimedepotenziamento))).ToString ();
 			}
 			olddepotenziamento = CurrentGameInfo.currentdepotenziamento;
@@ -598,7 +598,7 @@ public class NetworkGameController : MonoBehaviour
 			object[] objData = pv.instantiationData;
 			int currentcolor = (int)(objData [0]);
 			string curenemyid = (string)(objData [1]);
-			if (currentcolor != 0) {
+			if (currentcolor != COLOR_WHITE) {
 				ColoredMonster = true;
 			}
 			EnemyController ECont = EnemyChecker [i].GetComponent<EnemyController> ();
@@ -783,16 +783,16 @@ public class NetworkGameController : MonoBehaviour
 			currentx = CurrentFlag.x;
 			currenty = CurrentFlag.y;
 			currentz = CurrentFlag.z;
-			if (currentflagtype == 0 && CurrentGameInfo.moneteraccolte.IndexOf (currentenemyid) == -1) {
+			if (currentflagtype == GUIGameManager.MONETA_TYPE && CurrentGameInfo.moneteraccolte.IndexOf (currentenemyid) == -1) {
 				object[] _data = new object[1] { CurrentFlag.EnemyId };
 				GameObject gocoin = PhotonNetwork.Instantiate ("moneta", new Vector3 (currentx, currenty, currentz), Quaternion.identity, 0, _data);
 			}
 			// zona frutta   
-			if (currentflagtype == 4 && CurrentGameInfo.zonefruttaesplose.IndexOf (currentenemyid) == -1) {
+			if (currentflagtype == GUIGameManager.FRUTTA_TYPE && CurrentGameInfo.zonefruttaesplose.IndexOf (currentenemyid) == -1) {
 				object[] _data = new object[1] { CurrentFlag.EnemyId };
 				GameObject gofruit = PhotonNetwork.Instantiate ("fruitzone", new Vector3 (currentx, currenty, currentz), Quaternion.identity, 0, _data);
 			}
-			if (currentflagtype == 6) {
+			if (currentflagtype == GUIGameManager.ENEMY_TYPE) {
 				if (CurrentGameInfo.nemiciuccisi.IndexOf (currentenemyid) == -1) {
 					if (currentenemyid != lastenemyid) {
 						if (EnemyPositions.Count > 0) {
@@ -801,9 +801,9 @@ public class NetworkGameController : MonoBehaviour
 							}
 							string _prefabname = BubbleUtility.GetEnemyPrefabName (lastenemytype);							
 							object[] _data = new object[2]{ lastcolorbubble, lastenemyid };
-							current = (GameObject)PhotonNetwork.Instantiate (_prefabname, 
+							current = PhotonNetwork.Instantiate (_prefabname, 
                                   EnemyPositions [0], Quaternion.identity, 0, _data);
-							currentnav = (NavMeshAgent)current.GetComponent<NavMeshAgent> ();
+							currentnav = current.GetComponent<NavMeshAgent> ();
 							currentenemy = current.GetComponent<EnemyController> ();
 							currentenemy.Waypoints = EnemyPositions.ToArray ();
 							current.transform.position = currentenemy.Waypoints [0];
@@ -819,15 +819,15 @@ public class NetworkGameController : MonoBehaviour
 					lastcolorbubble = currentcolorbubble;
 				}
 			} else {
-				if (currentflagtype == 2 ||
-                    currentflagtype == 1 ||
-                    currentflagtype == 3) {
+				if (currentflagtype == GUIGameManager.BARATTOLO_BLU_TYPE ||
+                    currentflagtype == GUIGameManager.BARATTOLO_ROSSO_TYPE ||
+                    currentflagtype == GUIGameManager.BARATTOLO_GIALLO_TYPE) {
 					string _resourcestring = "barattolorosso";
 					switch (currentflagtype) {
-					case 2:
+					case GUIGameManager.BARATTOLO_BLU_TYPE:
 						_resourcestring = "barattoloblu";
 						break;
-					case 3:
+					case GUIGameManager.BARATTOLO_GIALLO_TYPE:
 						_resourcestring = "barattologiallo";
 						break;
 					}
@@ -840,9 +840,9 @@ public class NetworkGameController : MonoBehaviour
 		if (EnemyPositions.Count > 0 && CurrentGameInfo.nemiciuccisi.IndexOf (lastenemyid) == -1) {
 			string _prefabname = BubbleUtility.GetEnemyPrefabName (lastenemytype);
 			object[] _data = new object[2]{ lastcolorbubble, lastenemyid };
-			current = (GameObject)PhotonNetwork.Instantiate (_prefabname, 
+			current = PhotonNetwork.Instantiate (_prefabname, 
                                   EnemyPositions [0], Quaternion.identity, 0, _data);
-			currentnav = (NavMeshAgent)current.GetComponent<NavMeshAgent> ();
+			currentnav = current.GetComponent<NavMeshAgent> ();
 			currentenemy = current.GetComponent<EnemyController> ();
 			currentenemy.Waypoints = EnemyPositions.ToArray ();
 			current.transform.position = currentenemy.Waypoints [0];
@@ -941,7 +941,7 @@ public class NetworkGameController : MonoBehaviour
 				{
 					int _clevel=(int)PhotonNetwork.room.customProperties ["level"];
 					CurrentGameInfo=new GameInfo();
-					CurrentGameInfo.life=(int)PhotonNetwork.room.playerCount * 4;
+					CurrentGameInfo.life=PhotonNetwork.room.playerCount * GameInfo.TOTAL_LIFE_NETWORK;
 	                CurrentGameInfo.score=OnlineAccountController.currentpoints;					
 					CurrentGameInfo.letters=0;
 					CurrentGameInfo.level=_clevel;
@@ -1005,7 +1005,7 @@ public class NetworkGameController : MonoBehaviour
 						_f.z = currentz;
 						_f.Area = currentarea;						
 						_f.MultiPlayer = currentmultiplayer;
-						if(_f.FlagType==0)
+						if(_f.FlagType==GUIGameManager.MONETA_TYPE)
 						{
 							_f.EnemyId=numeromonetaeltritubi.ToString();
 							numeromonetaeltritubi++;
@@ -1050,7 +1050,7 @@ public class NetworkGameController : MonoBehaviour
 			soi.TObject = result.transform;
 			Areas.Add (soi);
 			if (GlobalZoomOut) {
-				GameObject gcage = (GameObject)Instantiate (cage);
+				GameObject gcage = Instantiate (cage);
 				gcage.transform.position = result.transform.position;
 				gcage.transform.rotation = result.transform.rotation;
 			}
@@ -1059,7 +1059,7 @@ public class NetworkGameController : MonoBehaviour
 		
 		string SpawnPlayerName = GetPlayerName ();
 		object[] instantiateData = new object[3] { SpawnPlayerName, GetPlayerColor (), DressManager.DressIndexesToString () };
-		GameObject newPlayer = (GameObject)PhotonNetwork.Instantiate ("camaleonte", this.PlayerSpawnPosition, 
+		GameObject newPlayer = PhotonNetwork.Instantiate ("camaleonte", this.PlayerSpawnPosition, 
                                                                   this.PlayerSpawnRotation, 0, instantiateData);		
 		newPlayer.name = GetPlayerName ();
 		newPlayer.GetComponent<CamaleontePlayerController> ().enabled = true;
@@ -1068,9 +1068,9 @@ public class NetworkGameController : MonoBehaviour
 		CPC.CurrentListener = GameObject.Find ("bgmusic").transform;
 		CPC.GlobalCanJump = GlobalCanJump;
 		if (CurrentGameInfo.fastcooldown==0){	
-			CPC.CoolDown =0.2f;
+			CPC.CoolDown =CamaleontePlayerController.DEFAULT_COOLDOWN;
 		} else {
-			CPC.CoolDown =0.1f;
+			CPC.CoolDown =CamaleontePlayerController.FAST_COOLDOWN;
 		}
 		if(CurrentGameInfo.fastcooldown==2){
 			CPC.SendSetFireRange(true);
@@ -1164,7 +1164,7 @@ public class NetworkGameController : MonoBehaviour
 		lpunteggiofinale.text = "EXTRA BONUS:\r\n\r\n";
 		CurrentGameController.Players [WinnerIndex].Controller.PlayPuntiFinale ();
 		yield return new WaitForSeconds (0.3f);
-		lpunteggiofinale.text = lpunteggiofinale.text + "FRUITS COLLECTED:   " + CurrentGameInfo.FruitCollected.ToString () + "  x  10  =  " + ((CurrentGameInfo.FruitCollected) * DEPOTENZIAMENTO_IMBUTO).ToString () + "\r\n";
+		lpunteggiofinale.text = lpunteggiofinale.text + "FRUITS COLLECTED:   " + CurrentGameInfo.FruitCollected.ToString () + "  x  10  =  " + ((CurrentGameInfo.FruitCollected) * 10).ToString () + "\r\n";
 		CurrentGameController.Players [WinnerIndex].Controller.PlayPuntiFinale ();
 		yield return new WaitForSeconds (0.3f);
 		lpunteggiofinale.text = lpunteggiofinale.text + "COINS COLLECTED:   " + CurrentGameInfo.CoinCollected.ToString () + "  x  50  =  " + (CurrentGameInfo.CoinCollected * 50).ToString () + "\r\n";
@@ -1181,7 +1181,7 @@ public class NetworkGameController : MonoBehaviour
 		}
 		CurrentGameController.Players [WinnerIndex].Controller.PlayPuntiFinale ();
 		yield return new WaitForSeconds (0.3f);
-		int finalscore = CurrentGameInfo.FruitCollected * DEPOTENZIAMENTO_IMBUTO + CurrentGameInfo.CoinCollected * 50 + CurrentGameInfo.EnemyKilled * 30 + GoalScore;
+		int finalscore = CurrentGameInfo.FruitCollected * 10 + CurrentGameInfo.CoinCollected * 50 + CurrentGameInfo.EnemyKilled * 30 + GoalScore;
 		lpunteggiofinale.text = lpunteggiofinale.text + "TOTAL BONUS SCORE:   " + finalscore.ToString () + "\r\n\r\n";
 		CurrentGameController.Players [WinnerIndex].Controller.PlayPuntiFinale ();
 		yield return new WaitForSeconds (0.3f);

@@ -178,7 +178,6 @@ public class GUIGameManager : MonoBehaviour
 	private GameObject gbtstoprec;
 	private GameObject gbtdisablerec;
 
-	private static Dictionary<string, int> ze;
 	private int formloaded = 6;
 
 	void BTStore_OnClick() {
