@@ -252,7 +252,7 @@ public class CamaleontePlayerController : MonoBehaviour
     public AudioSource[] bgmusic;
     #endregion
     #region VARIABILI DEPOTENZIAMENTO
-    public int CurrentDepotenziamento = -1;
+    public int CurrentDepotenziamento = NetworkGameController.DEPOTENZIAMENTO_DISABLE;
     private float LastTimeDepotenziamento = -30f;
     public bool GlobalCanJump = true;
     public bool LocalCanJump = true;
@@ -338,7 +338,7 @@ public class CamaleontePlayerController : MonoBehaviour
         if ((ph == null) || (pioggiaemitter == null)) {
             ImpostaComponenti();
         }
-        if(CurrentDepotenziamento==10){
+        if(CurrentDepotenziamento==NetworkGameController.DEPOTENZIAMENTO_IMBUTO){
             Minimize();
         }
         CurrentDepotenziamento = piDepotenziamento;
@@ -348,7 +348,7 @@ public class CamaleontePlayerController : MonoBehaviour
         NetworkGameController.CurrentGameInfo.lasttimedepotenziamento = LastTimeDepotenziamento;
         int k = 0;
         switch (piDepotenziamento) {
-            case -1:
+            case NetworkGameController.DEPOTENZIAMENTO_DISABLE:
                 ExternalSpeedForce = 1f;
                 ph.RPC("SetPioggia", PhotonTargets.All, false);
                 ph.RPC("SetNeve", PhotonTargets.All, false);
@@ -359,7 +359,7 @@ public class CamaleontePlayerController : MonoBehaviour
                     NetworkGameController.CurrentGameController.SetLight(true);
                 }
                 break;
-            case 0:
+            case NetworkGameController.DEPOTENZIAMENTO_SLOWDOWNPLAYER:
                 ExternalSpeedForce = 1f;
                 ph.RPC("SetPioggia", PhotonTargets.All, false);
                 ph.RPC("SetNeve", PhotonTargets.All, false);
@@ -371,7 +371,7 @@ public class CamaleontePlayerController : MonoBehaviour
                 }
                 ExternalSpeedForce = 0.5f;
                 break;
-            case 4:
+            case NetworkGameController.DEPOTENZIAMENTO_CIUCCIO:
                 ExternalSpeedForce = 1f;
                 ph.RPC("SetPioggia", PhotonTargets.All, false);
                 ph.RPC("SetNeve", PhotonTargets.All, false);
@@ -382,7 +382,7 @@ public class CamaleontePlayerController : MonoBehaviour
                     NetworkGameController.CurrentGameController.SetLight(true);
                 }
                 break;
-            case 3:
+            case NetworkGameController.DEPOTENZIAMENTO_DONUT:
                 ExternalSpeedForce = 1f;
                 ph.RPC("SetPioggia", PhotonTargets.All, false);
                 ph.RPC("SetNeve", PhotonTargets.All, false);
@@ -393,7 +393,7 @@ public class CamaleontePlayerController : MonoBehaviour
                     NetworkGameController.CurrentGameController.SetLight(true);
                 }
                 break;
-            case 1:
+            case NetworkGameController.DEPOTENZIAMENTO_RAIN:
                 ExternalSpeedForce = 1f;
                 ph.RPC("SetPioggia", PhotonTargets.All, true);
                 ph.RPC("SetNeve", PhotonTargets.All, false);
@@ -404,7 +404,7 @@ public class CamaleontePlayerController : MonoBehaviour
                     NetworkGameController.CurrentGameController.SetLight(true);
                 }
                 break;
-            case 2:
+            case NetworkGameController.DEPOTENZIAMENTO_SNOW:
                 ExternalSpeedForce = 1f;
                 ph.RPC("SetPioggia", PhotonTargets.All, false);
                 ph.RPC("SetNeve", PhotonTargets.All, true);
@@ -415,7 +415,7 @@ public class CamaleontePlayerController : MonoBehaviour
                     NetworkGameController.CurrentGameController.SetLight(true);
                 }
                 break;
-            case 5:
+            case NetworkGameController.DEPOTENZIAMENTO_FUNGO:
                 ExternalSpeedForce = 1f;
                 ph.RPC("SetPioggia", PhotonTargets.All, false);
                 ph.RPC("SetNeve", PhotonTargets.All, false);
@@ -425,7 +425,7 @@ public class CamaleontePlayerController : MonoBehaviour
                     NetworkGameController.CurrentGameController.SetLight(true);
                 }
                 LocalCanJump = true;
-                for (k = 0; k < 5; k++) {
+                for (k = 0; k < NetworkGameController.DEPOTENZIAMENTO_FUNGO_MACCHIE_COUNT; k++) {
                     GameObject tgo;
                     tgo = (GameObject)Instantiate(NetworkGameController.CurrentGameController.Specials["macchia"+UnityEngine.Random.Range(1,5).ToString()+"a"].GObject, Vector3.zero, Quaternion.identity);
                     tgo.transform.parent = GameObject.Find("GUIGame").transform;
@@ -446,7 +446,7 @@ public class CamaleontePlayerController : MonoBehaviour
                     tgo.SetActive(true);
                 }
                 break;
-            case 9:
+            case NetworkGameController.DEPOTENZIAMENTO_POLIPO:
                 ExternalSpeedForce = 1f;
                 ph.RPC("SetPioggia", PhotonTargets.All, false);
                 ph.RPC("SetNeve", PhotonTargets.All, false);
@@ -456,7 +456,7 @@ public class CamaleontePlayerController : MonoBehaviour
                     NetworkGameController.CurrentGameController.SetLight(true);
                 }
                 LocalCanJump = true;
-                for (k = 0; k < 5; k++) {
+                for (k = 0; k < NetworkGameController.DEPOTENZIAMENTO_POLIPO_MACCHIE_COUNT; k++) {
                     GameObject tgo;
                     tgo = (GameObject)Instantiate(NetworkGameController.CurrentGameController.Specials["macchia"+UnityEngine.Random.Range(1,5).ToString()+"b"].GObject, Vector3.zero, Quaternion.identity);
                     tgo.transform.parent = GameObject.Find("GUIGame").transform;
@@ -477,7 +477,7 @@ public class CamaleontePlayerController : MonoBehaviour
                     tgo.SetActive(true);
                 }
                 break;
-            case 6:
+            case NetworkGameController.DEPOTENZIAMENTO_PEPERONCINO:
                 ExternalSpeedForce = 1f;
                 ph.RPC("SetPioggia", PhotonTargets.All, false);
                 ph.RPC("SetNeve", PhotonTargets.All, false);
@@ -488,7 +488,7 @@ public class CamaleontePlayerController : MonoBehaviour
                     NetworkGameController.CurrentGameController.SetLight(true);
                 }
                 break;
-            case 8:
+            case NetworkGameController.DEPOTENZIAMENTO_COLLA:
                 ExternalSpeedForce = 1f;
                 ph.RPC("SetPioggia", PhotonTargets.All, false);
                 ph.RPC("SetNeve", PhotonTargets.All, false);
@@ -499,7 +499,7 @@ public class CamaleontePlayerController : MonoBehaviour
                     NetworkGameController.CurrentGameController.SetLight(true);
                 }
                 break;
-            case 7:
+            case NetworkGameController.DEPOTENZIAMENTO_LUNA:
                 ExternalSpeedForce = 1f;
                 ph.RPC("SetPioggia", PhotonTargets.All, false);
                 ph.RPC("SetNeve", PhotonTargets.All, false);
@@ -508,7 +508,7 @@ public class CamaleontePlayerController : MonoBehaviour
                 LocalCanJump = true;
                 NetworkGameController.CurrentGameController.SetLight(false);
                 break;
-            case 10:
+            case NetworkGameController.DEPOTENZIAMENTO_IMBUTO:
                 ExternalSpeedForce = 1f;
                 ph.RPC("SetPioggia", PhotonTargets.All, false);
                 ph.RPC("SetNeve", PhotonTargets.All, false);
@@ -572,7 +572,7 @@ public class CamaleontePlayerController : MonoBehaviour
         neveemitter = gameObject.transform.FindChild("neve").gameObject.GetComponent<ParticleSystem>();
         JumpIndicator = gameObject.transform.FindChild("area");
         LandingRay = new Ray(transform.position, Vector3.down);
-        HeadRay = new Ray(LandingRay.origin + Vector3.up * 2, Vector3.up);
+        HeadRay = new Ray(LandingRay.origin + Vector3.up * CAMALEONTEHEIGTH, Vector3.up);
         JumpIndicatorRay = new Ray(transform.position, Vector3.down);
         blinker = GetComponent<BlinkController>();
         CameraY = ShortViewCameraY;
@@ -734,9 +734,9 @@ public class CamaleontePlayerController : MonoBehaviour
             }
         }
         #endregion
-        if (CurrentDepotenziamento != -1) {
+        if (CurrentDepotenziamento != NetworkGameController.DEPOTENZIAMENTO_DISABLE) {
             if (Time.time - LastTimeDepotenziamento > (NetworkGameController.CurrentGameInfo.currentdepotenziamentotimelenght)) {
-                SetDepotenziamento(-1, 10f);
+                SetDepotenziamento(NetworkGameController.DEPOTENZIAMENTO_DISABLE, NetworkGameController.DEPOTENZIAMENTO_DEFAULT_TIME);
             }
         }
         #region CAMALEONTE IS DAMAGED
@@ -933,27 +933,27 @@ public class CamaleontePlayerController : MonoBehaviour
         if (sparo) {
             if (Time.time - LastCoolDown > CoolDown) {
                 float tupsidedown = 0f;
-                if (CurrentDepotenziamento == 10) {
+                if (CurrentDepotenziamento == NetworkGameController.DEPOTENZIAMENTO_IMBUTO) {
                     tupsidedown = -15f;
                 }
-                if (CurrentDepotenziamento == 3) {
+                if (CurrentDepotenziamento == NetworkGameController.DEPOTENZIAMENTO_DONUT) {
                         float tdirection = fartdirection[UnityEngine.Random.Range(0, fartdirection.Length)];
                             Spara(tupsidedown,tdirection, FART_SOUND, canfireduringjump, true,true,Vector3.zero,Quaternion.identity);
                         NetworkGameController.CurrentGameController.SetNewScore(BUBBLESHOTPOINTS * -NetworkGameController.CurrentGameInfo.bubblepointmultiplier);
                         ph.RPC("Spara", PhotonTargets.Others, tupsidedown,tdirection, FART_SOUND, canfireduringjump, true,false,FireGlobalPosition,FireGlobalRotation);
 
-                        if (NetworkGameController.CurrentGameInfo.bubblecolor != 0) {
+                        if (NetworkGameController.CurrentGameInfo.bubblecolor != NetworkGameController.COLOR_WHITE) {
                             NetworkGameController.CurrentGameInfo.bubblecounter -= 1;
                             if (NetworkGameController.CurrentGameInfo.bubblecounter == 0) {
-                                NetworkGameController.CurrentGameInfo.bubblecolor = 0;
+                                NetworkGameController.CurrentGameInfo.bubblecolor = NetworkGameController.COLOR_WHITE;
                                 NetworkGameController.CurrentGameInfo.bubblecounter = -1;
                                 NetworkGameController.CurrentGameInfo.bubblepointmultiplier = 1;
-                                SendChangeBubbleColor(0);
+                                SendChangeBubbleColor(NetworkGameController.COLOR_WHITE);
                             }
                         }
                         LastCoolDown = Time.time;
                 }
-                else if(CurrentDepotenziamento==4) {
+                else if(CurrentDepotenziamento==NetworkGameController.DEPOTENZIAMENTO_CIUCCIO) {
                         Rutto(canfireduringjump);
                         NetworkGameController.CurrentGameController.SetNewScore(BUBBLESHOTPOINTS * -NetworkGameController.CurrentGameInfo.bubblepointmultiplier);
                         ph.RPC("Rutto", PhotonTargets.Others, canfireduringjump);
@@ -961,7 +961,7 @@ public class CamaleontePlayerController : MonoBehaviour
                     LastCoolDown = Time.time;
                 }
                 else {
-                    int TempSound = 0;
+                    int TempSound = BUBBLE_SOUND;
                     int tj = 0;
                     foreach (float td in FireDirections[NetworkGameController.CurrentGameInfo.powerup]) {
                         if(tj>0){
@@ -970,17 +970,17 @@ public class CamaleontePlayerController : MonoBehaviour
                         Spara(tupsidedown, td, TempSound, canfireduringjump,false,true,Vector3.zero,Quaternion.identity);
                         NetworkGameController.CurrentGameController.SetNewScore(BUBBLESHOTPOINTS * NetworkGameController.CurrentGameInfo.bubblepointmultiplier);
                         ph.RPC("Spara", PhotonTargets.Others, tupsidedown, td, TempSound, canfireduringjump,false,false,FireGlobalPosition,FireGlobalRotation);
-                        if (NetworkGameController.CurrentGameInfo.bubblecolor != 0) {
+                        if (NetworkGameController.CurrentGameInfo.bubblecolor != NetworkGameController.COLOR_WHITE) {
                             NetworkGameController.CurrentGameInfo.bubblecounter -= 1;
                             if (NetworkGameController.CurrentGameInfo.bubblecounter == 0) {
-                                NetworkGameController.CurrentGameInfo.bubblecolor = 0;
+                                NetworkGameController.CurrentGameInfo.bubblecolor = NetworkGameController.COLOR_WHITE;
                                 NetworkGameController.CurrentGameInfo.bubblecounter = -1;
                                 NetworkGameController.CurrentGameInfo.bubblepointmultiplier = 1;
-                                SendChangeBubbleColor(0);
+                                SendChangeBubbleColor(NetworkGameController.COLOR_WHITE);
                             }
                         }
                         LastCoolDown = Time.time;
-                        TempSound = 0;
+                        TempSound = BUBBLE_SOUND;
                         tj++;
                     }
                     
@@ -1112,7 +1112,7 @@ public class CamaleontePlayerController : MonoBehaviour
                 canfireduringjump = 1;
             }
             if (FlagCraniata && !FlagFallingDown) {
-                if (tjump < SHORT_FIRE_RANGE) {
+                if (tjump < 70f) {
                     SkipCraniata = 90 - tjump;
                 }
                 else {
@@ -1149,7 +1149,7 @@ public class CamaleontePlayerController : MonoBehaviour
     private float oldy = 0f;
     private float dsalto = 0f;
     private bool IsCraniataSarda() {
-        HeadRay.origin = transform.position + Vector3.up * 2;
+        HeadRay.origin = transform.position + Vector3.up * CAMALEONTEHEIGTH;
         bool tRes=Physics.Raycast(HeadRay, out Hit, RayGroundHeight);
         return tRes;
     }
@@ -1374,27 +1374,27 @@ public class CamaleontePlayerController : MonoBehaviour
             ImpostaComponenti();
         }
         switch (piColor) {
-            case 0: //white                
+            case NetworkGameController.COLOR_WHITE: //white                
                     firecontroller.LastBubbleColor = piColor;
                     fireemitter.GetComponent<Renderer>().material.mainTexture = WhiteBubble;
                     tsmr.material.mainTexture = WhiteCamaleonte;
                 break;
-            case 1: //red
+            case NetworkGameController.COLOR_RED: //red
                     firecontroller.LastBubbleColor = piColor;
                     fireemitter.GetComponent<Renderer>().material.mainTexture = RedBubble;
                     tsmr.material.mainTexture = RedCamaleonte;
                 break;
-            case 2: //bleu
+            case NetworkGameController.COLOR_BLUE: //bleu
                     firecontroller.LastBubbleColor = piColor;
                     fireemitter.GetComponent<Renderer>().material.mainTexture = BlueBubble;
                     tsmr.material.mainTexture = BlueCamaleonte;
                 break;
-            case 3: //yellow
+            case NetworkGameController.COLOR_YELLOW: //yellow
                     firecontroller.LastBubbleColor = piColor;
                     fireemitter.GetComponent<Renderer>().material.mainTexture = YellowBubble;
                     tsmr.material.mainTexture = YellowCamaleonte;
                 break;
-            case 4: //rainbow
+            case NetworkGameController.COLOR_RAINBOW: //rainbow
                     firecontroller.LastBubbleColor = piColor;
                     fireemitter.GetComponent<Renderer>().material.mainTexture = RainbowBubble;
                     tsmr.material.mainTexture = RainbowCamaleonte;
