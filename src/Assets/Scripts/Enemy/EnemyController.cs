@@ -599,13 +599,13 @@ public class EnemyController : MonoBehaviour
 			LayerMask mask = 2;
 			
 			// Controllo filtro frutta
-			int filtrofrutta = 0;
+			int filtrofrutta = FruitManager.FILTERFRUIT_NOFILTER;
 			bool poisoned = false;
 			long extramultiply = 1;
-			if (NetworkGameController.CurrentGameInfo.currentdepotenziamento == 1) filtrofrutta = 2;
-			if (NetworkGameController.CurrentGameInfo.currentdepotenziamento == 2) 
+			if (NetworkGameController.CurrentGameInfo.currentdepotenziamento == NetworkGameController.DEPOTENZIAMENTO_RAIN) filtrofrutta = FruitManager.FILTERFRUIT_ONLYDEPOTENZIAMENTO;
+			if (NetworkGameController.CurrentGameInfo.currentdepotenziamento == NetworkGameController.DEPOTENZIAMENTO_SNOW) 
 			{
-				filtrofrutta = 1;
+				filtrofrutta = FruitManager.FILTERFRUIT_ONLYFRUIT;
 				extramultiply = -1;
 				poisoned = true;
 			}
@@ -649,7 +649,7 @@ public class EnemyController : MonoBehaviour
 					}
 
 					
-					yield return new WaitForSeconds(0.3f);
+					yield return new WaitForSeconds(DROPFRUITTIMEINTERVAL);
 					NetworkGameController.CurrentGameController.CurrentFruitStore.SendDropFruit(fruttaname,Hit.point,transform.rotation,points * multiply * extramultiply,size,poisoned);
 				}
 				
@@ -681,10 +681,10 @@ public class EnemyController : MonoBehaviour
 		if (BollaMeshRender == null) ImpostaComponenti();
 		switch (piColor)
 		{
-			case 0: BollaMeshRender.enabled = false; break;
-			case 1: BollaMeshRender.enabled = true; BollaMeshRender.material.mainTexture = RedBubble; break;
-			case 2: BollaMeshRender.enabled = true; BollaMeshRender.material.mainTexture = BlueBubble; break;
-			case 3: BollaMeshRender.enabled = true; BollaMeshRender.material.mainTexture = YellowBubble; break;
+			case NetworkGameController.COLOR_WHITE: BollaMeshRender.enabled = false; break;
+			case NetworkGameController.COLOR_RED: BollaMeshRender.enabled = true; BollaMeshRender.material.mainTexture = RedBubble; break;
+			case NetworkGameController.COLOR_BLUE: BollaMeshRender.enabled = true; BollaMeshRender.material.mainTexture = BlueBubble; break;
+			case NetworkGameController.COLOR_YELLOW: BollaMeshRender.enabled = true; BollaMeshRender.material.mainTexture = YellowBubble; break;
 		}
 	}
 	#endregion
@@ -730,7 +730,7 @@ public class EnemyInfoColl : List<EnemyInfo>
 		return tindex;
 	}
 	
-	public new EnemyInfo this [string piName]
+	public EnemyInfo this [string piName]
 	{
 		get
 		{

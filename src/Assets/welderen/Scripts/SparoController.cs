@@ -16,12 +16,12 @@ public class SparoController : MonoBehaviour {
 
         if (other.CompareTag("bodyenemy")) {
             enemyController = other.GetComponentInParent<EnemyController>();
-            if (this.LastBubbleColor != enemyController.MonsterColor && enemyController.MonsterColor != 0 && this.LastBubbleColor != 4) {
+            if (this.LastBubbleColor != enemyController.MonsterColor && enemyController.MonsterColor != NetworkGameController.COLOR_WHITE && this.LastBubbleColor != NetworkGameController.COLOR_RAINBOW) {
                 soundPlayed = true;
             }
         } else if (other.CompareTag("bollaenemy")) {
             enemyController = other.GetComponentInParent<EnemyController>();
-            if (this.LastBubbleColor != enemyController.MonsterColor && enemyController.MonsterColor != 0 && this.LastBubbleColor != 4) {
+            if (this.LastBubbleColor != enemyController.MonsterColor && enemyController.MonsterColor != NetworkGameController.COLOR_WHITE && this.LastBubbleColor != NetworkGameController.COLOR_RAINBOW) {
                 soundPlayed = true;
             }
         } else if (other.CompareTag("bubbleobject")) {
@@ -29,7 +29,7 @@ public class SparoController : MonoBehaviour {
             bubbleObject.HitByBubble();
         } else if(other.CompareTag("boss")) {
             if (NetworkGameController.CurrentGameController.CurrentBossManager.CanReceiveBubble) {
-                if (this.LastBubbleColor != NetworkGameController.CurrentGameController.CurrentBossManager.CurrentPolipoColor && NetworkGameController.CurrentGameController.CurrentBossManager.CurrentPolipoColor != 0 && this.LastBubbleColor != 4) {
+                if (this.LastBubbleColor != NetworkGameController.CurrentGameController.CurrentBossManager.CurrentPolipoColor && NetworkGameController.CurrentGameController.CurrentBossManager.CurrentPolipoColor != NetworkGameController.COLOR_WHITE && this.LastBubbleColor != NetworkGameController.COLOR_RAINBOW) {
                     NetworkGameController.CurrentGameController.CurrentBossManager.PlaySchivato();
                 }
                 else {
@@ -51,7 +51,7 @@ public class SparoController : MonoBehaviour {
             }
 
             if (this.enabled) {
-                if (this.LastBubbleColor == enemyController.MonsterColor || this.LastBubbleColor == 4 || (enemyController.MonsterColor == 0 && this.LastBubbleColor >= 0)) {
+                if (this.LastBubbleColor == enemyController.MonsterColor || this.LastBubbleColor == NetworkGameController.COLOR_RAINBOW || (enemyController.MonsterColor == NetworkGameController.COLOR_WHITE && this.LastBubbleColor >= 0)) {
                     enemyController.SendInblubbatoToMaster();
                 }
             }

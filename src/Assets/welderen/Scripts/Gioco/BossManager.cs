@@ -50,8 +50,8 @@ public class BossManager : MonoBehaviour {
         0.25f, 0.1f, 0, -0.1f, -0.25f
     };
     private int DownUpCounter;
-    private float[] LastTimeEvent = new float[5];
-    private bool[] AnimatorSet = new bool[5];
+    private float[] LastTimeEvent = new float[K_MAX];
+    private bool[] AnimatorSet = new bool[K_MAX];
 
     public const float K_TIME_DOWN = 4f;
     public const float K_TIME_UP = 4f;
@@ -71,7 +71,7 @@ public class BossManager : MonoBehaviour {
     private bool AllUp;
     private bool AllDown;
 
-    private int[] SwapSottoCessi = new int[5];
+    private int[] SwapSottoCessi = new int[K_MAX];
 
     private long CycleId;
 
@@ -110,21 +110,21 @@ public class BossManager : MonoBehaviour {
     }
 
     public void PlaySchivato() {
-        SchivatoSound[IndexPosizioni[0]].Play();
+        SchivatoSound[IndexPosizioni[K_INDEX_POLIPO]].Play();
     }
 
     [PunRPC]
     public void PlaySingleHit() {
-        SingleHitSound[IndexPosizioni[0]].Play();
+        SingleHitSound[IndexPosizioni[K_INDEX_POLIPO]].Play();
     }
 
     [PunRPC]
     public void PlayMultipleHit() {
-        MultipleHitSound[IndexPosizioni[0]].Play();
+        MultipleHitSound[IndexPosizioni[K_INDEX_POLIPO]].Play();
         AllDown = false;
         AllUp = false;
 
-        DownUpCounter = 5;
+        DownUpCounter = K_MAX;
         int i = 0;
         for (i = 0; i < K_MAX; i++) {
             AnimatorSet[i] = true;
@@ -217,7 +217,7 @@ public class BossManager : MonoBehaviour {
             Capsule[i].enabled = false;
         }
         if (piEnabled) {
-            Capsule[IndexPosizioni[0]].enabled = true;
+            Capsule[IndexPosizioni[K_INDEX_POLIPO]].enabled = true;
         }
     }
 
@@ -268,7 +268,7 @@ public class BossManager : MonoBehaviour {
         HideLifeBar();
         Anims[K_INDEX_POLIPO].SetBool("isdead", true);
         IsDead = true;
-        DeadSound[IndexPosizioni[0]].Play();
+        DeadSound[IndexPosizioni[K_INDEX_POLIPO]].Play();
 
         if (!certificato) {
             AchievementController.FinalBossFlagMultiplier = 0;
@@ -310,7 +310,7 @@ public class BossManager : MonoBehaviour {
         IsDead = true;
         AllDown = false;
         AllUp = false;
-        DownUpCounter = 5;
+        DownUpCounter = K_MAX;
 
         int i = 0;
         for (i = 0; i < K_MAX; i++) {
@@ -395,7 +395,7 @@ public class BossManager : MonoBehaviour {
             LastTimeEvent[i] = Time.time;
         }
 
-        CurrentPolipoColor = 0;
+        CurrentPolipoColor = NetworkGameController.COLOR_WHITE;
         SetPolipoColor(CurrentPolipoColor);
 
         SetPosition();
@@ -448,7 +448,7 @@ public class BossManager : MonoBehaviour {
             yield return new WaitForSeconds(3);
         }
 
-        TPolipo[0].gameObject.SetActive(false);
+        TPolipo[K_INDEX_POLIPO].gameObject.SetActive(false);
         yield return new WaitForSeconds(2);
 
         ph.RPC("OpenDoor", PhotonTargets.All);
@@ -487,19 +487,19 @@ public class BossManager : MonoBehaviour {
         LayerMask mask = 2;
 
         // -- Frutta sfigata
-        int filtrofrutta = 0;
-        if (NetworkGameController.CurrentGameInfo.currentdepotenziamento == 1) {
-            filtrofrutta = 2;
+        int filtrofrutta = FruitManager.FILTERFRUIT_NOFILTER;
+        if (NetworkGameController.CurrentGameInfo.currentdepotenziamento == NetworkGameController.DEPOTENZIAMENTO_RAIN) {
+            filtrofrutta = FruitManager.FILTERFRUIT_ONLYDEPOTENZIAMENTO;
         }
-        else if (NetworkGameController.CurrentGameInfo.currentdepotenziamento == 2) {
-            filtrofrutta = 1;
+        else if (NetworkGameController.CurrentGameInfo.currentdepotenziamento == NetworkGameController.DEPOTENZIAMENTO_SNOW) {
+            filtrofrutta = FruitManager.FILTERFRUIT_ONLYFRUIT;
         }
 
         bool poisoned = false;
         long extramultiply = 1;
 
-        if (NetworkGameController.CurrentGameInfo.currentdepotenziamento == 2) {
-            filtrofrutta = 1;
+        if (NetworkGameController.CurrentGameInfo.currentdepotenziamento == NetworkGameController.DEPOTENZIAMENTO_SNOW) {
+            filtrofrutta = FruitManager.FILTERFRUIT_ONLYFRUIT;
             extramultiply = -1;
             poisoned = true;
         }

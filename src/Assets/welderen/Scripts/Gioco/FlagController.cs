@@ -35,7 +35,7 @@ public class FlagController : MonoBehaviour {
             ImpostaComponenti();
         }
 
-        if (this.FlagType == 6) {
+        if (this.FlagType == GUIGameManager.ENEMY_TYPE) {
             // Nemico
             Simbolo1.material.mainTexture = GUIGameManager.CurrentGuiManager.TexNemici[this.EnemyType];
             Simbolo2.material.mainTexture = GUIGameManager.CurrentGuiManager.TexBolle[this.BubbleColor];
