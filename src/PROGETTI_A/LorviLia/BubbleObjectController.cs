@@ -135,22 +135,22 @@ public class BubbleObjectController : MonoBehaviour
         int size = 1;
         long multiply = 1;
 
-        int filtrofrutta = 0;
+        int filtrofrutta = FruitManager.FILTERFRUIT_NOFILTER;
         bool poisoned = false;
         long extramultiply = 1;
-        if (NetworkGameController.CurrentGameInfo.currentdepotenziamento == 1)
+        if (NetworkGameController.CurrentGameInfo.currentdepotenziamento == NetworkGameController.DEPOTENZIAMENTO_RAIN)
         {
-            filtrofrutta = 2;
+            filtrofrutta = FruitManager.FILTERFRUIT_ONLYDEPOTENZIAMENTO;
         }
-        else if (NetworkGameController.CurrentGameInfo.currentdepotenziamento == 2)
+        else if (NetworkGameController.CurrentGameInfo.currentdepotenziamento == NetworkGameController.DEPOTENZIAMENTO_SNOW)
         {
-            filtrofrutta = 1;
+            filtrofrutta = FruitManager.FILTERFRUIT_ONLYFRUIT;
             extramultiply = -1;
             poisoned = true;
         }
         else if (this.IsRegalo)
         {
-            filtrofrutta = 3;
+            filtrofrutta = FruitManager.FILTERFRUIT_FRUIT_AND_POTENZIAMENTO;
         }
 
         while (contafrutta < (piExtraDrops + 1))

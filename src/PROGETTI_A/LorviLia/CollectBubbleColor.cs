@@ -7,7 +7,7 @@ public class CollectBubbleColor : MonoBehaviour
     public int BubbleColor = 1;
     public float EmitTime = 2.5f;
     private float LastEmitTime = -10f;
-    public int BubbleRecharge = 50;
+    public int BubbleRecharge = DEFAULT_BUBBLE_CHARGE;
     private PhotonView ph;
     public AudioSource[] CollectSound;
     private void ImpostaComponenti()

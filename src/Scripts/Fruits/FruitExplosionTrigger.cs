@@ -89,11 +89,11 @@ public class FruitExplosionTrigger : MonoBehaviour
 		int filtrofrutta = FruitManager.FILTERFRUIT_NOFILTER;
 		bool poisoned = false;
 		long extramultiply = 1;
-		if (NetworkGameController.CurrentGameInfo.currentdepotenziamento == 1)
+		if (NetworkGameController.CurrentGameInfo.currentdepotenziamento == NetworkGameController.DEPOTENZIAMENTO_RAIN)
 		{
 			filtrofrutta = FruitManager.FILTERFRUIT_ONLYDEPOTENZIAMENTO;
 		}
-		if (NetworkGameController.CurrentGameInfo.currentdepotenziamento == 2)
+		if (NetworkGameController.CurrentGameInfo.currentdepotenziamento == NetworkGameController.DEPOTENZIAMENTO_SNOW)
 		{
 			filtrofrutta = FruitManager.FILTERFRUIT_ONLYFRUIT;
 			extramultiply = -1;

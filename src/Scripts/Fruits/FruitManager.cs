@@ -100,7 +100,7 @@ public class FruitManager : MonoBehaviour
 				{
 					fruitindex = DropFruit();
 
-					if (CurrentFruitManager.Fruits[fruitindex].FruitType == 0)
+					if (CurrentFruitManager.Fruits[fruitindex].FruitType == FRUITTYPE)
 						if (CurrentFruitManager.Fruits[fruitindex].Imported)
 							indicefilterok = countresult;
 					countresult++;
@@ -118,7 +118,7 @@ public class FruitManager : MonoBehaviour
 				{
 					fruitindex = DropFruit();
 
-					if (CurrentFruitManager.Fruits[fruitindex].FruitType == 2)
+					if (CurrentFruitManager.Fruits[fruitindex].FruitType == DEPOTENZIAMENTOTYPE)
 						if (CurrentFruitManager.Fruits[fruitindex].Imported)
 							indicefilterok = countresult;
 

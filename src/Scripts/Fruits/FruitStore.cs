@@ -96,7 +96,7 @@ public class FruitStore : MonoBehaviour
 		rotationscript.enabled = true;
 
 		string fxrotto = string.Empty;
-		if(NetworkGameController.CurrentGameController.CurrentPlayerController.CurrentDepotenziamento==2)
+		if(NetworkGameController.CurrentGameController.CurrentPlayerController.CurrentDepotenziamento==NetworkGameController.DEPOTENZIAMENTO_SNOW)
 		{
 			fxrotto = "marcia";
 		}
@@ -227,11 +227,11 @@ public class FruitStore : MonoBehaviour
 		int filtrofrutta = FruitManager.FILTERFRUIT_NOFILTER;
 		bool poisoned = false;
 		long extramultiply = 1;
-		if (NetworkGameController.CurrentGameInfo.currentdepotenziamento == 1)
+		if (NetworkGameController.CurrentGameInfo.currentdepotenziamento == NetworkGameController.DEPOTENZIAMENTO_RAIN)
 		{
 			filtrofrutta = FruitManager.FILTERFRUIT_ONLYDEPOTENZIAMENTO;
 		}
-		if (NetworkGameController.CurrentGameInfo.currentdepotenziamento == 2)
+		if (NetworkGameController.CurrentGameInfo.currentdepotenziamento == NetworkGameController.DEPOTENZIAMENTO_SNOW)
 		{
 			filtrofrutta = FruitManager.FILTERFRUIT_ONLYFRUIT;
 			extramultiply = -1;

@@ -37,9 +37,9 @@ public class GameInfo
 
 	}
 
-	public int currentdepotenziamento = -1;
+	public int currentdepotenziamento = NetworkGameController.DEPOTENZIAMENTO_DISABLE;
 
-	public float currentdepotenziamentotimelenght = 10f;
+	public float currentdepotenziamentotimelenght = NetworkGameController.DEPOTENZIAMENTO_DEFAULT_TIME;
 
 	public float lasttimedepotenziamento = -30f;
 	public List<string> moneteraccolte;

@@ -15,7 +15,7 @@ public class CollectFruit : MonoBehaviour
     public Color NormalColor = new Color(0.8f, 0.8f, 0.8f);
     public Color MarcioColor = new Color(0.2235f, 0.3372f, 0.0f);
     
-    public int Depotenziamento = -1;
+    public int Depotenziamento = NetworkGameController.DEPOTENZIAMENTO_DISABLE;
     public float DepotenziamentoTimeLenght = 10.0f;
     
     //Power Up
@@ -162,7 +162,7 @@ public class CollectFruit : MonoBehaviour
                     if(NetworkGameController.CurrentGameInfo.fastcooldown>2)
                         NetworkGameController.CurrentGameInfo.fastcooldown=2;
                     
-                    cm.CoolDown=0.1f;
+                    cm.CoolDown=CamaleontePlayerController.FAST_COOLDOWN;
                     
                     if(NetworkGameController.CurrentGameInfo.fastcooldown==2)
                         cm.SendSetFireRange(true);
@@ -189,7 +189,7 @@ public class CollectFruit : MonoBehaviour
                     }
                 }
                 
-                if(Depotenziamento!=-1)
+                if(Depotenziamento!=NetworkGameController.DEPOTENZIAMENTO_DISABLE)
                 {
                     if(!PhotonNetwork.offlineMode)
                         cm.SendSetOtherDepotenziamento(Depotenziamento,DepotenziamentoTimeLenght);
@@ -203,9 +203,9 @@ public class CollectFruit : MonoBehaviour
                 
                 if(PowerUpFireRainbow)
                 {
-                    cm.SendChangeBubbleColor(4);
-                    NetworkGameController.CurrentGameInfo.bubblecolor=4;
-                    NetworkGameController.CurrentGameInfo.bubblecounter=50;
+                    cm.SendChangeBubbleColor(NetworkGameController.COLOR_RAINBOW);
+                    NetworkGameController.CurrentGameInfo.bubblecolor=NetworkGameController.COLOR_RAINBOW;
+                    NetworkGameController.CurrentGameInfo.bubblecounter=CollectBubbleColor.DEFAULT_BUBBLE_CHARGE;
                     NetworkGameController.CurrentGameInfo.bubblepointmultiplier=2;
                     r=0;
                     g=1;

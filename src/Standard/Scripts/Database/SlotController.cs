@@ -191,12 +191,12 @@ public class SlotController : MonoBehaviour
         
         
 
-        imglettera5.SetActive(CollectLettera.IsCollected(pistory.letters, 32));
-        imglettera4.SetActive(CollectLettera.IsCollected(pistory.letters, 16));
-        imglettera3.SetActive(CollectLettera.IsCollected(pistory.letters, 8));
-        imglettera2.SetActive(CollectLettera.IsCollected(pistory.letters, 4));
-        imglettera1.SetActive(CollectLettera.IsCollected(pistory.letters, 2));
-        imglettera0.SetActive(CollectLettera.IsCollected(pistory.letters, 1));
+        imglettera5.SetActive(CollectLettera.IsCollected(pistory.letters, CollectLettera.BUBBLE_5));
+        imglettera4.SetActive(CollectLettera.IsCollected(pistory.letters, CollectLettera.BUBBLE_4));
+        imglettera3.SetActive(CollectLettera.IsCollected(pistory.letters, CollectLettera.BUBBLE_3));
+        imglettera2.SetActive(CollectLettera.IsCollected(pistory.letters, CollectLettera.BUBBLE_2));
+        imglettera1.SetActive(CollectLettera.IsCollected(pistory.letters, CollectLettera.BUBBLE_1));
+        imglettera0.SetActive(CollectLettera.IsCollected(pistory.letters, CollectLettera.BUBBLE_0));
     }
     private void GoToSlot(string piSlot)
     {
@@ -270,8 +270,8 @@ public class SlotController : MonoBehaviour
         NetworkGameController.CurrentGameInfo.luckyferrodicavallo = CurrentStory.luckyferrodicavallo;
 
         NetworkGameController.CurrentGameInfo.currentarealoader = CurrentStory.currentarealoader;
-        NetworkGameController.CurrentGameInfo.currentdepotenziamento = -1;
-        NetworkGameController.CurrentGameInfo.currentdepotenziamentotimelenght = 10;
+        NetworkGameController.CurrentGameInfo.currentdepotenziamento = NetworkGameController.DEPOTENZIAMENTO_DISABLE;
+        NetworkGameController.CurrentGameInfo.currentdepotenziamentotimelenght = NetworkGameController.DEPOTENZIAMENTO_DEFAULT_TIME;
         NetworkGameController.CurrentGameInfo.lasttimedepotenziamento = -30;
 
         NetworkGameController.CurrentGameInfo.moneteraccolte = CurrentStory.moneteraccolte;
