@@ -4,18 +4,18 @@ using UnityEngine;
 public class DateHelper : MonoBehaviour {
 
 	public static long GetDate(int yyyy, int mm, int dd, int hh, int mi, int ss){
-		long totalMilliseconds = 0 ;
+		long totalSeconds = 0 ;
 		if (yyyy == -1) {
-						totalMilliseconds = -1;
+						totalSeconds = -1;
 				} else {
-						totalMilliseconds += ss;
-						totalMilliseconds += (mi * 60) ;
-						totalMilliseconds += (hh * 60 * 60 );
-						totalMilliseconds += (dd * 24 * 60 * 60);
-						totalMilliseconds += (mm * 31 * 24 * 60 * 60) ;
-						totalMilliseconds += ((long)yyyy * 12 * 31 * 24 * 60 * 60) ;			
+						totalSeconds += ss;
+						totalSeconds += (mi * 60) ;
+						totalSeconds += (hh * 60 * 60 );
+						totalSeconds += (dd * 24 * 60 * 60);
+						totalSeconds += (mm * 31 * 24 * 60 * 60) ;
+						totalSeconds += ((long)yyyy * 12 * 31 * 24 * 60 * 60) ;			
 				}
-		return totalMilliseconds;
+		return totalSeconds;
 	}
 
 		public static long GetDate(DateTime pidate){

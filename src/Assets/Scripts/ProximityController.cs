@@ -74,7 +74,7 @@ public class ProximityController : MonoBehaviour {
 			{
 				OldPlayerInRange = false;
 			}
-			if( CurrentDist < 15f*15f*CurrentWatchRange )
+			if( CurrentDist < WATCHRANGE*WATCHRANGE*CurrentWatchRange )
 			{		
 				PlayerInRange = true;
 			} 

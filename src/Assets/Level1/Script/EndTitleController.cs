@@ -13,7 +13,7 @@ public class EndTitleController : MonoBehaviour
 	
 	void Start ()
 	{
-		float scalef = Screen.height / 1080.0f;
+		float scalef = Screen.height / GUIResizer.DefaultHeight;
 		Title.transform.localScale = new Vector3(scalef,scalef,scalef);
 		Title.transform.localScale = new Vector3(scalef,scalef,scalef);
 		BtNext.transform.localScale = new Vector3(scalef,scalef,scalef);

@@ -199,7 +199,7 @@ public class GUIResizer : MonoBehaviour
     public void ResizeWithAnchorRight(UIWidget piWidget, JSONArray piBlueprint)
     {
         float scale = Screen.height / DefaultHeight;
-        float DefaultWidthh = Screen.width / scale;
+        float screenWidth = Screen.width / scale;
         
         int i = 0;
         int index = -1;
@@ -212,7 +212,7 @@ public class GUIResizer : MonoBehaviour
                 float height = (float)bp.GetNumber("Height");
 
                 float top = 540 - (float)bp.GetNumber("Top") - height * 0.5f;
-                float left = DefaultWidthh * 0.5f - width * 0.5f;
+                float left = screenWidth * 0.5f - width * 0.5f;
 
                 piWidget.transform.localPosition = new Vector3(left * scale, top * scale);
                 piWidget.width = (int)width;

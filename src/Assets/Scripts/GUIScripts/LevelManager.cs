@@ -239,7 +239,7 @@ public class LevelManager : MonoBehaviour
 		WWWForm form = new WWWForm();
 		form.AddField ("id_session",piid_session);
 		form.AddField ("points",(int)pipoints);
-		form.AddField ("level",(int)pilevel);
+		form.AddField ("level",pilevel);
 		WWW result = new WWW(url, form);
 		yield return result;
 		if (!string.IsNullOrEmpty(result.error))
